@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker event with no data.
+/// </summary>
+public class BlacholeFinishedEvent
+{
+}

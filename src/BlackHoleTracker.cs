@@ -1,0 +1,15 @@
+using Hub.Game;
+
+/// <summary>
+/// Adds one for each finished black hole minigame.
+/// </summary>
+public class BlackHoleTracker : BaseTracker {
+	
+	public override void StartTracking() {
+		BlackholeGameManager.BlackholeMinigameFinished += Completed;
+	}
+
+	void Completed() {
+		AddValue(1);
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class DottedLineObject : MonoBehaviour 
+{
+    [SerializeField]
+    Material						lineMaterial;
+    [SerializeField]
+    Color							color;
+    [SerializeField]
+    float							size;
+    [SerializeField]
+    float							dotsPerMeter;
+    [SerializeField]
+    float							dotWidth;
+    [SerializeField]
+    float							dotLength;
+
+    void Start () 
+    {
+        // Draws in the camera's post-render callback so the GL calls run after the scene is
+        // rendered.
+        Hub.Camera.Events.onPostRender += OnPostRender;
+    }
+    
+    void OnDestroy()
+    {
+        // Unsubscribe, or the camera event keeps calling into this destroyed object.
+        Hub.Camera.Events.onPostRender -= OnPostRender;
+    }
+
+    void OnPostRender()
+    {
+        lineMaterial.SetPass(0);
+
+        GL.PushMatrix ();
+        GL.MultMatrix (transform.localToWorldMatrix);
+
+        // The transform's matrix is already applied, yet the ellipse centre is also the world
+        // position, so a non-origin object is offset twice.
+        GLUtils.DrawDottedEllipse(new Math2D.Ellipse((Vector2)transform.position, size, size, 0f), dotsPerMeter, dotWidth, dotLength, new Color(color.r ,color.g, color.b, color.a));	
+        
+        GL.PopMatrix ();
+    }
+
+}

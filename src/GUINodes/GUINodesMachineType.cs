@@ -1,0 +1,11 @@
+namespace GUINodes {
+	public enum GUINodesMachineType {
+		/// <summary>
+		/// Each member names a separate UI node machine.
+		/// </summary>
+		MAIN,
+		POPUP,
+		ACCOUNT,
+		PAUSE,
+	}
+}

@@ -1,0 +1,12 @@
+using Nodes;
+
+namespace GUINodes
+{
+    /// <summary>
+    /// Adds no behaviour; everything comes from InitializerState.
+    /// </summary>
+    [Classification("GUINodes")]
+    public class StateInitPause : InitializerState
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Nodes;
+
+namespace GUINodes
+{
+    [Classification("GUINodes")]
+    public class StateMainCustomizeSolarSystem : SceneState
+    {
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            // Switches navigation to customizer mode on entry and leaves it unchanged on exit.
+            Hub.Navigation.GameMode = NavigationHub.Mode.CUSTOMIZER;
+        }
+    }
+}

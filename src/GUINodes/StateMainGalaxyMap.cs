@@ -1,0 +1,13 @@
+using Nodes;
+using UnityEngine;
+
+namespace GUINodes
+{
+    /// <summary>
+    /// Adds no behaviour; everything comes from SceneState.
+    /// </summary>
+    [Classification("GUINodes")]
+    public class StateMainGalaxyMap : SceneState
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace GUINodes
+{
+    /// <summary>
+    /// GUI node state for the main leaderboard.
+    /// </summary>
+    [Nodes.Classification("GUINodes")]
+    public class StateMainLeaderboard : SceneState
+    {
+    }
+}

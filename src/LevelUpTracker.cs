@@ -1,0 +1,23 @@
+using System.Collections;
+using Hub.Ship;
+
+/// <summary>
+/// Every five seconds, reports the profile level plus one.
+/// </summary>
+public class LevelUpTracker : BaseTracker {
+
+	public override void StartTracking() {
+		Coroutines.Run(TrackDistance());
+	}
+
+	IEnumerator TrackDistance()  {
+		while(UnityEngine.Application.isPlaying) {
+			var t = new Timer(5);
+			while(t) {
+				yield return null;
+			}
+			SetValue(InterstellarProfileManager.CurrentSaveGame.Profile.Level + 1);
+		}
+	}
+
+}

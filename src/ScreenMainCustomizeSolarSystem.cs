@@ -1,0 +1,9 @@
+using Hub;
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour beyond the base screen.
+/// </summary>
+public class ScreenMainCustomizeSolarSystem : ScreenInterstellar
+{
+}

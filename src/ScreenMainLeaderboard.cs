@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Screen type for the main leaderboard.
+/// </summary>
+public class ScreenMainLeaderboard : ScreenInterstellar 
+{
+}

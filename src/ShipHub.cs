@@ -1,0 +1,40 @@
+/// <summary>
+/// Spawners are found by tag on first use and kept; the upgrade and style hubs are created once
+/// with the ShipHub.
+/// </summary>
+public class ShipHub {
+    private ShipSpawner spawner;
+    private BlackholeShipSpawner blackholeShipSpawner;
+
+    public ShipUpgradesHub Upgrades;
+    public ShipStyleHub Style;
+
+    public ShipHub() {
+        Upgrades = new ShipUpgradesHub();
+        Style = new ShipStyleHub();
+    }
+
+    public ShipSpawner Spawner {
+        get {
+            return spawner ?? (spawner = Hierarchy.GetComponentWithTag<ShipSpawner>());
+        }
+    }
+
+    public BlackholeShipSpawner BlackholeShipSpawner {
+        get {
+            return blackholeShipSpawner ?? (blackholeShipSpawner = Hierarchy.GetComponentWithTag<BlackholeShipSpawner>());
+        }
+    }
+
+    public ShipHandle Instance {
+        get {
+            return Spawner.ShipInstance;
+        }
+    }
+    public BlackholeShipHandle BlackholeShipInstance {
+        get {
+            // Returns null when there is no black hole spawner; Instance above has no such guard.
+            return BlackholeShipSpawner == null ? null : BlackholeShipSpawner.ShipInstance;
+        }
+    }
+}

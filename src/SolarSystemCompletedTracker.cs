@@ -1,0 +1,15 @@
+using Hub.Game;
+
+/// <summary>
+/// Adds one for each finished solar system game.
+/// </summary>
+public class SolarSystemCompletedTracker : BaseTracker {
+	
+	public override void StartTracking() {
+		GameManager.GameFinished += Completed;
+	}
+
+	void Completed() {
+		AddValue(1);
+	}
+}

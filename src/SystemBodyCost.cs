@@ -1,0 +1,14 @@
+using JSON;
+
+/// <summary>
+/// One resource type and amount, keyed by JSON names.
+/// </summary>
+[System.Serializable]
+public class SystemBodyCost
+{
+	[JsonName("resource")]
+	public ResourceType Resource;
+	
+	[JsonName("resource_count")]
+	public int ResourceCount;
+}
