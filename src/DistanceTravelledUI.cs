@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Globalization;
+using Units = Localization.MeasurementHelper;
 
 public class DistanceTravelledUI : MonoBehaviour
 {
@@ -14,10 +15,10 @@ public class DistanceTravelledUI : MonoBehaviour
 
     protected void Update()
     {
-        InterstellarUnits.UnitSystem unitSystem = InterstellarUnits.CurrentUnitSystem;
+        Units.SystemType unitSystem = InterstellarUnits.CurrentUnitSystem;
 
         // Anything other than Metric is shown in miles.
-        Units.UnitType unitType = unitSystem == InterstellarUnits.UnitSystem.Metric ? Units.UnitType.Kilometers : Units.UnitType.Miles;
+        Units.UnitType unitType = unitSystem == Units.SystemType.Metric ? Units.UnitType.Kilometers : Units.UnitType.Miles;
 
         // Distance is in game units and is converted before formatting.
         float distance = InterstellarUnits.DistanceFromGameUnits(Distance, unitType);

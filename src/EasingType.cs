@@ -1,4 +1,4 @@
 /// <summary>
 /// The none member is zero, so a default value means no easing.
 /// </summary>
-public enum EasingType { none = 0, easeIn, easeOut, easeInOut, easeInOutMild };
+public enum EasingFunction { none = 0, easeIn, easeOut, easeInOut, easeInOutMild };

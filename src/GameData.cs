@@ -39,7 +39,7 @@ public class GameData
     /// </summary>
     public PatchData GetPatch(string id)
     {
-        PatchData data = InterstellarProfileManager.CurrentSaveGame.GameData.Patches.Where(p => p.Id == id).First();
+        PatchData data = InterstellarProfileManager.CurrentSaveGame.GameData.Patches.Where(p => p.Id == id).FirstOrDefault();
         if(data == null)
         {
             data = new PatchData { Id = id };

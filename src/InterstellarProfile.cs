@@ -1,4 +1,4 @@
-using JSON;
+using static JSON;
 using System.Linq;
 
 /// <summary>

@@ -6,7 +6,7 @@ using SLinq;
 using SLinq.Parallel;
 using Primer;
 using SpaghettiMachine.GUINodes;
-using Localization;
+using static Localization;
 using System.Collections.Generic;
 #pragma warning disable 618
 

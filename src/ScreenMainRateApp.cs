@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using SpaghettiMachine.GUINodes;
 using WebService;
-using Localization;
+using static Localization;
 using Object = UnityEngine.Object;
 
 /// <summary>

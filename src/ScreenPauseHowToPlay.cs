@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using SLinq;
 using SLinq.Parallel;
-using Localization;
+using static Localization;
 using Object = UnityEngine.Object;
 using SpaghettiMachine.GUINodes;
 

@@ -1,4 +1,4 @@
-using Localization;
+using static Localization;
 using GUINodes;
 using UnityEngine;
 using Fan;

@@ -1,4 +1,4 @@
-using JSON;
+using static JSON;
 
 /// <summary>
 /// response class: SolarSystemDataResponse

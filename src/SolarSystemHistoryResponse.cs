@@ -1,4 +1,4 @@
-using JSON;
+using static JSON;
 
 public struct SolarSystemHistoryResponse {
 	/// <summary>

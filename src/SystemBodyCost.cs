@@ -1,4 +1,4 @@
-using JSON;
+using static JSON;
 
 /// <summary>
 /// One resource type and amount, keyed by JSON names.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Units = Localization.MeasurementHelper;
 
 /// <summary>
 /// Leaderboard entry that displays the score, stored in game units, in kilometres or miles.
@@ -7,9 +8,9 @@ public class UIInterstellarLeaderboardEntry : UILeaderboardEntry
 {
     public override void SetProperties(int rank, string name, int score, Texture2D picture)
     {
-        Units.UnitType unit = (InterstellarUnits.CurrentUnitSystem == UnitSystems.UnitSystem.METRIC)
-            ? Units.UnitType.KILOMETERS
-            : Units.UnitType.MILES;
+        Units.UnitType unit = (InterstellarUnits.CurrentUnitSystem == Units.SystemType.Metric)
+            ? Units.UnitType.Kilometers
+            : Units.UnitType.Miles;
 
         float kmScore = InterstellarUnits.DistanceFromGameUnits(score, unit);
         // The converted distance is rounded down to a whole unit before display.

@@ -22,7 +22,7 @@ namespace Sticky.GameServices
         public static void SetProgress(double progression, string achievementId)
         {
             // Clamps the value into 0..100, so 150 becomes 100 and -5 becomes 0.
-            progression = Math.Max(0, Math.Min(100.0, progression));
+            progression = System.Math.Max(0, System.Math.Min(100.0, progression));
             AchievementGroup group = AchievementConfiguration.GetGroup(achievementId);
             // Unknown ids are ignored without an error.
             if (group == null)

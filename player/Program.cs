@@ -1,0 +1,92 @@
+// The host's part: builds the first scene, then runs the stand-in engine's frame loop, fed by
+// device input read from standard input, one event a line.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Program
+	{
+		private const string Help = "commands: tap X Y | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | wait SECONDS | quit";
+
+		public static int Main(string[] args)
+		{
+			GameScene.Build();
+			EngineLoop.RunFor(1f);
+			Console.WriteLine(Help);
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0)
+				{
+					continue;
+				}
+				if (words[0] == "quit")
+				{
+					break;
+				}
+				try
+				{
+					if (!Device.Apply(words))
+					{
+						Console.WriteLine(Help);
+					}
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine(e.Message);
+				}
+			}
+			Application.Quit();
+			return 0;
+		}
+	}
+
+	/// <summary>
+	/// The device stand-in: turns one typed event into engine input and runs the frames it lasts.
+	/// </summary>
+	public static class Device
+	{
+		public static bool Apply(string[] words)
+		{
+			switch (words[0])
+			{
+				case "wait":
+					EngineLoop.RunFor(Number(words, 1, 1f));
+					return true;
+				case "tap":
+					Press(new Vector3(Number(words, 1, 0f), Number(words, 2, 0f)), 0.1f);
+					return true;
+				case "hold":
+					Press(new Vector3(Number(words, 1, 0f), Number(words, 2, 0f)), Number(words, 3, 1f));
+					return true;
+				case "key":
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+					Input.SetKey(key, true);
+					EngineLoop.RunFor(Number(words, 2, 0.1f));
+					Input.SetKey(key, false);
+					EngineLoop.RunFor(0.1f);
+					return true;
+				case "click":
+					return GameScene.Click(words[1]);
+			}
+			return false;
+		}
+
+		private static void Press(Vector3 position, float seconds)
+		{
+			Input.SetMousePosition(position);
+			Input.SetMouseButton(0, true);
+			EngineLoop.RunFor(seconds);
+			Input.SetMouseButton(0, false);
+			EngineLoop.RunFor(0.1f);
+		}
+
+		private static float Number(string[] words, int index, float fallback)
+		{
+			return words.Length > index ? float.Parse(words[index], CultureInfo.InvariantCulture) : fallback;
+		}
+	}
+}

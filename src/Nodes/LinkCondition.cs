@@ -1,0 +1,48 @@
+using UnityEngine;
+
+namespace Nodes
+{
+	/// <summary>
+	/// Decides whether a machine may follow a link from its active state.
+	/// </summary>
+	public abstract class LinkCondition : MonoBehaviour
+	{
+		protected abstract bool IsValid { get; }
+
+		public bool Passes { get { return IsValid; } }
+
+		/// <summary>
+		/// Receives the events sent to the machine while the link's state is active.
+		/// </summary>
+		public virtual void OnEvent(object evt)
+		{
+		}
+
+		/// <summary>
+		/// Called whenever the link's state is entered.
+		/// </summary>
+		public virtual void ResetCondition()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Passes once an event of the given type has been sent while the link's state was active.
+	/// </summary>
+	public class ActiveEventTriggeredCondition<TEvent> : LinkCondition
+	{
+		private bool triggered;
+
+		protected override bool IsValid { get { return triggered; } }
+
+		public override void OnEvent(object evt)
+		{
+			triggered |= evt is TEvent;
+		}
+
+		public override void ResetCondition()
+		{
+			triggered = false;
+		}
+	}
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Nodes
+{
+	/// <summary>
+	/// Holds states and the links between them and keeps one state active. A link is followed when
+	/// its condition passes, or, when it has none, when its state reports finished.
+	/// </summary>
+	public class Machine : MonoBehaviour
+	{
+		private class Link
+		{
+			public State From;
+			public State To;
+			public LinkCondition Condition;
+		}
+
+		[SerializeField]
+		private State startState;
+
+		private readonly List<Link> links = new List<Link>();
+
+		public State Current { get; private set; }
+
+		public State StartState { get { return startState; } set { startState = value; } }
+
+		public void AddLink(State from, State to, LinkCondition condition)
+		{
+			from.Machine = this;
+			to.Machine = this;
+			links.Add(new Link { From = from, To = to, Condition = condition });
+		}
+
+		/// <summary>
+		/// Hands the event to the conditions of the active state's links, then follows the first
+		/// link that passes.
+		/// </summary>
+		public void SendEvent(object evt)
+		{
+			foreach (Link link in links)
+			{
+				if (link.From == Current && link.Condition != null)
+				{
+					link.Condition.OnEvent(evt);
+				}
+			}
+			FollowLinks();
+		}
+
+		private void Start()
+		{
+			if (Current == null && startState != null)
+			{
+				Enter(startState);
+			}
+		}
+
+		private void Update()
+		{
+			FollowLinks();
+		}
+
+		private void FollowLinks()
+		{
+			foreach (Link link in links)
+			{
+				if (link.From == Current && (link.Condition == null ? Current.IsFinished : link.Condition.Passes))
+				{
+					Current.Deactivate();
+					Enter(link.To);
+					return;
+				}
+			}
+		}
+
+		private void Enter(State state)
+		{
+			Current = state;
+			foreach (Link link in links)
+			{
+				if (link.From == state && link.Condition != null)
+				{
+					link.Condition.ResetCondition();
+				}
+			}
+			state.Machine = this;
+			state.Activate();
+		}
+	}
+}

@@ -1,0 +1,183 @@
+// Stand-in for the Unity engine's rendering, particles, lights, animation, immediate-mode GUI and Android bridge: objects keep their values and draw nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public enum HideFlags { None = 0, HideAndDontSave = 61 }
+	public enum TextureFormat { ARGB32 = 5 }
+	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3 }
+	public enum LightType { Spot, Directional, Point }
+
+	[Serializable]
+	public struct Color32 {
+		public byte r, g, b, a;
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static implicit operator Color32(Color c) { return new Color32((byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255f)); }
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+	}
+
+	public class Texture : Object {
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	// Keeps its pixels; an image loaded from bytes keeps those bytes and its PNG size (its pixels are not decoded).
+	public class Texture2D : Texture {
+		Color[] pixels;
+		byte[] image;
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
+		void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
+		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; image = null; }
+		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); image = null; }
+		public Color32[] GetPixels32() { return Array.ConvertAll(pixels, c => (Color32)c); }
+		public void SetPixels32(Color32[] colors) { SetPixels(Array.ConvertAll(colors, c => (Color)c)); }
+		public void Apply() { }
+		public bool LoadImage(byte[] data) {
+			bool png = data.Length > 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
+			if (!png && !(data.Length > 2 && data[0] == 0xFF && data[1] == 0xD8)) return false;
+			if (png) Resize(data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19], data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23]);
+			image = data;
+			return true;
+		}
+		public byte[] EncodeToPNG() {
+			if (image == null || image[0] != 0x89) throw new NotSupportedException("Texture2D stand-in: only a texture loaded from a PNG can be encoded");
+			return image;
+		}
+	}
+
+	public class RenderTexture : Texture { }
+
+	public class Shader : Object {
+		internal static readonly Dictionary<string, Vector4> globals = new Dictionary<string, Vector4>();
+		// Nothing is rendered, so no shader runs.
+		public bool isSupported { get { return false; } }
+		public static void SetGlobalVector(string propertyName, Vector4 vector) { globals[propertyName] = vector; }
+	}
+
+	public class Material : Object {
+		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+		public Shader shader { get; set; }
+		public Material(string contents) { shader = new Shader(); }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; properties = new Dictionary<string, object>(source.properties); }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Color GetColor(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Color)v : Color.white; }
+		public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
+		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
+		public void SetVector(string propertyName, Vector4 vector) { properties[propertyName] = vector; }
+		public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
+		public void SetTextureScale(string propertyName, Vector2 scale) { properties[propertyName + "_ST"] = scale; }
+		public bool SetPass(int pass) { return true; }
+	}
+
+	public class Mesh : Object {
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public Color[] colors { get; set; } = new Color[0];
+		public Vector2[] uv { get; set; } = new Vector2[0];
+		public Bounds bounds { get; set; }
+		internal int[] indices = new int[0];
+		internal MeshTopology topology;
+		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { this.indices = indices; this.topology = topology; }
+	}
+
+	public class MeshFilter : Component {
+		public Mesh mesh;
+	}
+
+	public class Renderer : Component {
+		public bool enabled = true;
+		[SerializeField] Material[] m_Materials = new Material[0];
+		// A renderer without a material (missing art) gets a blank one.
+		public Material material {
+			get { if (m_Materials.Length == 0) m_Materials = new Material[] { new Material((Shader)null) }; return m_Materials[0]; }
+			set { m_Materials = new Material[] { value }; }
+		}
+		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer {
+		public bool useWorldSpace = true;
+		internal Vector3[] positions = new Vector3[0];
+		internal float startWidth = 1f, endWidth = 1f;
+		internal Color startColor = Color.white, endColor = Color.white;
+		public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
+		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+	}
+
+	public class Light : Behaviour {
+		public LightType type = LightType.Point;
+		public Color color = Color.white;
+		public float intensity = 1f;
+	}
+
+	// No particles are simulated, so none are alive.
+	public class ParticleSystem : Component {
+		public bool enableEmission = true;
+		public Color startColor = Color.white;
+		public float startSize = 1f;
+		public int particleCount { get { return 0; } }
+		public void Emit(int count) { }
+	}
+
+	public class ParticleEmitter : Component {
+		public bool emit = true;
+		public float minSize, maxSize;
+		public int particleCount { get { return 0; } }
+	}
+
+	public class ParticleRenderer : Renderer { }
+
+	public class Animator : Behaviour {
+		internal readonly List<string> triggers = new List<string>();
+		public void SetTrigger(string name) { triggers.Add(name); }
+	}
+
+	// The Android bridge: not on this platform, so calls only log.
+	public class AndroidJavaObject { }
+	public class AndroidJavaClass : AndroidJavaObject {
+		readonly string className;
+		public AndroidJavaClass(string className) { this.className = className; }
+		public void CallStatic(string methodName, params object[] args) { Debug.Log("AndroidJavaClass " + className + "." + methodName + ": not on Android"); }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+	}
+
+	public static class GL {
+		public const int LINES = 1, TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7;
+		public static void Begin(int mode) { }
+		public static void End() { }
+		public static void Vertex(Vector3 v) { }
+		public static void Vertex3(float x, float y, float z) { }
+		public static void TexCoord2(float x, float y) { }
+		public static void TexCoord3(float x, float y, float z) { }
+		public static void Color(Color c) { }
+		public static void PushMatrix() { }
+		public static void PopMatrix() { }
+		public static void MultMatrix(Matrix4x4 m) { }
+		public static void LoadOrtho() { }
+	}
+
+	public static class Graphics {
+		public static void DrawMeshNow(Mesh mesh, Matrix4x4 matrix) { }
+		public static void Blit(RenderTexture source, RenderTexture dest, Material mat) { }
+	}
+
+	public static class Gizmos {
+		public static Color color { get; set; } = Color.white;
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawRay(Vector3 from, Vector3 direction) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+	}
+
+	public static class SystemInfo {
+		public static bool supportsImageEffects { get { return false; } }
+	}
+}

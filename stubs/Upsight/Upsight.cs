@@ -1,0 +1,36 @@
+// Stand-in for the Upsight SDK: it records the requests it gets and has no content to show, so every content request fails.
+using System;
+using System.Collections.Generic;
+
+public static class Upsight
+{
+	public static readonly List<string> requests = new List<string>();
+
+	public static void init(string androidAppToken, string androidAppSecret, string gcmProjectNumber)
+	{
+		requests.Add("init");
+	}
+
+	public static void requestAppOpen()
+	{
+		requests.Add("app open");
+	}
+
+	public static void preloadContentRequest(string placementId, Dictionary<string, object> customDimensions)
+	{
+		requests.Add("preload " + placementId);
+	}
+
+	public static void sendContentRequest(string placementId, bool showsOverlayImmediately, bool shouldAnimate, Dictionary<string, object> customDimensions)
+	{
+		requests.Add("content " + placementId);
+		if (UpsightManager.contentRequestFailedEvent != null) UpsightManager.contentRequestFailedEvent(placementId, "No content available");
+	}
+}
+
+public static class UpsightManager
+{
+	public static Action<string, string> contentDismissedEvent;
+	public static Action<string, string> contentRequestFailedEvent;
+	public static Action<string> contentWillDisplayEvent;
+}
