@@ -1,4 +1,6 @@
 // The host's part of the first scene: the objects a Unity scene would hold.
+using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -11,10 +13,16 @@ namespace Player
 		public static void Build()
 		{
 			EngineLoop.Reset();
+			// As in a new process, the game's hubs find the new scene's objects.
+			foreach (FieldInfo hub in typeof(Hub).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				hub.SetValue(null, typeof(Component).IsAssignableFrom(hub.FieldType) ? null : Activator.CreateInstance(hub.FieldType));
+			}
 			BuildInterface();
 			BuildAccounts();
 			BuildCameras();
 			BuildFlight();
+			BuildTrackers();
 			Debug.Log("scene built");
 		}
 
@@ -23,6 +31,7 @@ namespace Player
 		static partial void BuildAccounts();
 		static partial void BuildCameras();
 		static partial void BuildFlight();
+		static partial void BuildTrackers();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

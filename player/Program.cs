@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | wait SECONDS | quit";
+		private const string Help = "commands: tap X Y | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | quit";
 
 		public static int Main(string[] args)
 		{
@@ -71,6 +71,11 @@ namespace Player
 					return true;
 				case "click":
 					return GameScene.Click(words[1]);
+				case "type":
+					UICamera.selectedObject = GameObject.Find(words[1]);
+					UICamera.Type(string.Join(" ", words, 2, words.Length - 2));
+					EngineLoop.RunFor(0.1f);
+					return UICamera.selectedObject != null;
 			}
 			return false;
 		}

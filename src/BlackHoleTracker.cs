@@ -1,4 +1,3 @@
-using Hub.Game;
 
 /// <summary>
 /// Adds one for each finished black hole minigame.
@@ -6,7 +5,7 @@ using Hub.Game;
 public class BlackHoleTracker : BaseTracker {
 	
 	public override void StartTracking() {
-		BlackholeGameManager.BlackholeMinigameFinished += Completed;
+		Hub.Game.BlackholeGameManager.BlackholeMinigameFinished += Completed;
 	}
 
 	void Completed() {

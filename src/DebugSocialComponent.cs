@@ -9,7 +9,7 @@ public class DebugSocialComponent : DebugMenuComponent
 	#region INNER: STATE
 
 	// platform selection
-	UserData.SocialPlatformId currentSocialPlatformId = UserData.SocialPlatformId.Facebook;
+	UserData.SocialPlatformId currentSocialPlatformId = UserData.SocialPlatformId.facebook;
 
 	#endregion
 	#region INNER: IMPLEMENTATION
@@ -83,7 +83,7 @@ public class DebugSocialComponent : DebugMenuComponent
 		GUILayout.BeginVertical();
 
 		// fetch platform
-		UserData.SocialPlatform activePlatform = UserData.SocialPlatformManager.GetPlatform(platformId, logPlatformWarning : true);
+		UserData.SocialPlatform activePlatform = UserData.SocialPlatformManager.GetPlatform(platformId, includeDisabled : true);
 
 		// mention warning
 		if (activePlatform == null)

@@ -1,5 +1,4 @@
 using System.Collections;
-using Hub.Ship;
 
 /// <summary>
 /// Reports the total distance once per second as an absolute value.

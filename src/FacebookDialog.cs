@@ -9,7 +9,6 @@ public class FacebookDialog
 	protected string type;
 	protected Dictionary<string, string> parameters;
 	protected System.Action<WebError> closeCallback;
-	protected RawJSRequest javascriptRequest;
 
 	public FacebookDialog( string type, Dictionary<string, string> parameters )
 	{

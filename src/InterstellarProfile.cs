@@ -32,6 +32,8 @@ public class InterstellarProfile
     /// </summary>
     public bool IsRegistered { get { return Id != UNREGISTERED_USER_ID; } }
 
+    public bool HasConnections { get { return ConnectionIds.Length > 0; } }
+
     /// <summary>
     /// The GameData attached to the profile downloaded fromm the server
     /// </summary>

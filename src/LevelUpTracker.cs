@@ -1,5 +1,4 @@
 using System.Collections;
-using Hub.Ship;
 
 /// <summary>
 /// Every five seconds, reports the profile level plus one.

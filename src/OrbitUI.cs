@@ -80,13 +80,13 @@ public class OrbitUI : MonoBehaviour {
         float r2 = radius + width;
 
         GLMat.vertexColorMat.SetPass(0);
-        GLUtils.DrawBand(center, radius, width, alpha: new Color(backgroundColor.r, backgroundColor.g, backgroundColor.b, 0.2f * alpha));
+        GLUtils.DrawBand(center, radius, width, color: new Color(backgroundColor.r, backgroundColor.g, backgroundColor.b, 0.2f * alpha));
         fillMaterial.SetPass(0);
         // The fill is a slice that grows with fillFrac; its start direction rotates by
         // -180*fillFrac, so it grows symmetrically from the top.
-        GLUtils.DrawPieSlice(center, Math2D.Rotate(Vector2.up, fillFrac * -180), r1, r2, fillFrac, alpha: new Color(color.r, color.g, color.b, 0.2f * alpha));
+        GLUtils.DrawPieSlice(center, Math2D.Rotate(Vector2.up, fillFrac * -180), r1, r2, fillFrac, color: new Color(color.r, color.g, color.b, 0.2f * alpha));
         lineColor.SetPass(0);
-        GLUtils.DrawDottedEllipse(new Math2D.Ellipse(center, r2, r2,0f), 0.15f, 0.7f, 3.0f, alpha: new Color(color.r, color.g, color.b, alpha));
-        GLUtils.DrawDottedEllipse(new Math2D.Ellipse(center, r1, r1, 0f), 0.15f, 0.7f, 3.0f, alpha: new Color(color.r, color.g, color.b, alpha));
+        GLUtils.DrawDottedEllipse(new Math2D.Ellipse(center, r2, r2,0f), 0.15f, 0.7f, 3.0f, color: new Color(color.r, color.g, color.b, alpha));
+        GLUtils.DrawDottedEllipse(new Math2D.Ellipse(center, r1, r1, 0f), 0.15f, 0.7f, 3.0f, color: new Color(color.r, color.g, color.b, alpha));
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections;
-using Hub.Ship;
 
 /// <summary>
 /// Reports the Experience resource once per second as an absolute value.

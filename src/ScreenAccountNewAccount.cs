@@ -169,7 +169,7 @@ public class ScreenAccountNewAccount : ScreenInterstellar
 
 	private void SuccessPopupResonseHandler()
 	{
-		GameEvents.Invoke(new LoginEndedEvent(survivedConflict: true));
+		GameEvents.Invoke(new LoginEndedEvent(loggedIn: true));
 		SendUIEvent(GUINodesMachineType.ACCOUNT, new ToWaitConditionEvent());
 	}
 }

@@ -1,6 +1,5 @@
 using GUINodes;
 using System.Collections;
-using Hub;
 using P31RestKit;
 using UnityEngine;
 using UnityEngine.Serialization;

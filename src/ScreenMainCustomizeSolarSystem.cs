@@ -1,4 +1,3 @@
-using Hub;
 using UnityEngine;
 
 /// <summary>

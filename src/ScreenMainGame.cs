@@ -1,6 +1,5 @@
 using Core;
 using UnityEngine;
-using Hub;
 using GUINodes;
 
 /// <summary>

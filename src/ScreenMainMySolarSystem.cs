@@ -1,5 +1,5 @@
 using UnityEngine;
-using SpaghettiMachine.GUINodes;
+using GUINodes;
 
 /// <summary>
 /// Main-menu screen for the player's solar system; its only wiring is the customize button.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using SpaghettiMachine.GUINodes;
+using GUINodes;
 using WebService;
 using static Localization;
 using Object = UnityEngine.Object;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using SpaghettiMachine.GUINodes;
+using GUINodes;
 
 /// <summary>
 /// Ship menu hub: pans the 3D viewer between its main, upgrades and stylize views and handles going

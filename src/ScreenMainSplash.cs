@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using SpaghettiMachine.GUINodes;
+using GUINodes;
 using Object = UnityEngine.Object;
 /// <summary>
 /// Login splash screen: switches between logged-in and logged-out objects and moves on once login

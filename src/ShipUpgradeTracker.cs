@@ -1,5 +1,4 @@
 using System.Collections;
-using Hub.Ship;
 
 /// <summary>
 /// Reports the current upgrade amount once per second.

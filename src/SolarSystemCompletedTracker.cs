@@ -1,4 +1,3 @@
-using Hub.Game;
 
 /// <summary>
 /// Adds one for each finished solar system game.
@@ -6,7 +5,7 @@ using Hub.Game;
 public class SolarSystemCompletedTracker : BaseTracker {
 	
 	public override void StartTracking() {
-		GameManager.GameFinished += Completed;
+		Hub.Game.GameManager.GameFinished += Completed;
 	}
 
 	void Completed() {

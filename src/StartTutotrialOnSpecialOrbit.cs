@@ -13,7 +13,7 @@ public class StartTutotrialOnSpecialOrbit : TutorialStarter
         {
             if ( Hub.SolarSystem.Instance != null )
             {
-                List<SystemRingData> rings = Hub.SolarSystem.Instance.data.GetAllRings();
+                List<SystemRingData> rings = new List<SystemRingData>(Hub.SolarSystem.Instance.data.GetAllRings());
                 for ( int i = 0; i < rings.Count; ++i )
                 {
                     // True as soon as any ring does not restrict orbits.
@@ -34,7 +34,7 @@ public class StartTutotrialOnSpecialOrbit : TutorialStarter
         {
             if ( Hub.SolarSystem.Instance != null )
             {
-                SystemBody[] bodies = Hub.SolarSystem.Instance.bodies;
+                SystemBody[] bodies = Hub.SolarSystem.Instance._bodies;
                 for ( int i = 0; i < bodies.Length; ++i )
                 {
                     if ( bodies[i].data.metaInfo.type == SystemBodyLibrary.Type.Planet && bodies[i].data.metaInfo.archType == SystemBodyLibrary.ArchType.Comet )

@@ -275,6 +275,19 @@ public class SystemBodyLibrary : ScriptableObject {
 		return instance.bodies.Where(i => (!i.hideInDesigner && i.type == type && i.archType == archType)).ToArray();
 	}
 	
+	/// <summary>
+	/// The arch types that bodies of the type come in, each once
+	/// </summary>
+	public static ArchType[] GetArchTypes(Type type)
+	{
+		var archTypes = new System.Collections.Generic.List<ArchType>();
+		foreach (Info info in GetBodiesOfType(type))
+		{
+			if (!archTypes.Contains(info.archType)) archTypes.Add(info.archType);
+		}
+		return archTypes.ToArray();
+	}
+
 	[ContextMenu("Sort")]
 	void Sort() {
 		// Sorts by id in the editor; this changes which body the FirstOrDefault lookups return.

@@ -156,6 +156,14 @@ public class SystemRingData
         get { return _bodies.Length; }
     }
 
+    /// <summary>
+    /// True when none of the ring's bodies can be orbited.
+    /// </summary>
+    public bool RestrictOrbit
+    {
+        get { return !_bodies.Any(b => b.metaInfo.allowOrbit); }
+    }
+
     public void DeleteBody(SystemBodyData body)
     {
         _bodies = _bodies.Where(b => b != body).ToArray();

@@ -97,7 +97,7 @@ public class TutorialGameplayFlyThroughExit : TutorialChapterBase
         base.Cleanup();
 
         if (spriteMarker != null)
-            DestroyImmediate(spriteMarker.gameObject);
+            GameObject.DestroyImmediate(spriteMarker.gameObject);
     }
 }
 
@@ -188,7 +188,7 @@ public class TutorialGameplayFlyToExit : TutorialChapterBase
         base.Cleanup();
         
         if (spriteMarker != null)
-            DestroyImmediate(spriteMarker.gameObject);
+            GameObject.DestroyImmediate(spriteMarker.gameObject);
     }
 }
 
@@ -279,7 +279,7 @@ public class TutorialGameplayFlyToPlanetFromOrbit : TutorialChapterBase
         // Loses meaning if the scene has fewer than two bodies.
         targetBody = Hub.SolarSystem.Instance.bodies.Skip(1).First();
         // Turns off auto orbit around the first body, so the player has to steer away by hand.
-        Hub.Ship.Instance.shipOrbitting.OverrideOrbitSettings(Hub.SolarSystem.Instance.bodies.First(), autoOrbit: false);
+        Hub.Ship.Instance.shipOrbitting.OverrideOrbitSettings(Hub.SolarSystem.Instance.bodies.First(), allowAutoOrbit: false);
 
         Coroutines.Run(ManageMarker());
         Coroutines.Run(RunTutorial());
@@ -366,7 +366,7 @@ public class TutorialGameplayFlyToPlanetFromOrbit : TutorialChapterBase
             Hub.Ship.Instance.shipOrbitting.RemoveOverrideOrbitSettings(targetBody);
 
         if (spriteMarker != null)
-            DestroyImmediate(spriteMarker.gameObject);
+            GameObject.DestroyImmediate(spriteMarker.gameObject);
     }
 }
 
@@ -471,6 +471,6 @@ public class TutorialGameplayGetIntoAutoOrbit : TutorialChapterBase
         base.Cleanup();
 
         if (spriteMarker != null)
-            DestroyImmediate(spriteMarker.gameObject);
+            GameObject.DestroyImmediate(spriteMarker.gameObject);
     }
 }

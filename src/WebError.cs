@@ -11,6 +11,16 @@ public class WebError {
 	public string translationKey;
 	public string translationSheet;
 
+	// The names the callers give the lookup's codes; no error is null.
+	public static readonly WebError None = null;
+	public const int NETWORK_ERROR = WebErrorLookup.CODE_UNABLE_TO_CONNECT_TO_SERVER;
+	public const int INTERNAL_ERROR = WebErrorLookup.CODE_INTERNAL_ERROR;
+
+	public static class ErrorCode {
+		public const int GenericError = WebErrorLookup.CODE_INTERNAL_ERROR;
+		public const int InsufficientPermissions = WebErrorLookup.CODE_NOT_AUTHORIZED;
+	}
+
 	/// <summary>
 	/// A parameterless instance stands for the generic internal error.
 	/// </summary>
@@ -132,6 +142,14 @@ public static class WebErrorLookup {
 		return result;
 	}
 
+	public static WebError ErrorFromCode(WebErrorCode code) {
+		return ErrorFromCode(code.ToInt());
+	}
+
+	public static int ToInt(this WebErrorCode code) {
+		return (int)code;
+	}
+
 	/// <summary>
 	/// registers a new WebError
 	/// Is very useful to give contextual information about http errors. 
@@ -149,4 +167,9 @@ public static class WebErrorLookup {
 		// too.
 		return errorSet.Remove(error.code);
 	}
+}
+
+public enum WebErrorCode {
+	NO_INTERNAL_CONNECTION = WebErrorLookup.CODE_UNABLE_TO_CONNECT_TO_SERVER,
+	PROFILE_RESPONSE_ERROR = WebErrorLookup.CODE_INTERNAL_ERROR
 }

@@ -3,9 +3,10 @@ using SLinq;
 namespace Nodes
 {
 	/// <summary>
-	/// Runs the Initializer components below it on entry and is finished when all of them are.
+	/// Shows its screen (the loading screen) and runs the Initializer components below it on entry; it
+	/// is finished when all of them are.
 	/// </summary>
-	public class InitializerState : State
+	public class InitializerState : SceneState
 	{
 		private Initializer[] initializers = new Initializer[0];
 

@@ -12,9 +12,10 @@ namespace Nodes
 		public bool IsActive { get; private set; }
 
 		/// <summary>
-		/// A state that reports finished lets its machine follow a link that has no condition.
+		/// A link with no condition is followed once its state is finished; a state that does no
+		/// work of its own is finished at once.
 		/// </summary>
-		public virtual bool IsFinished { get { return false; } }
+		public virtual bool IsFinished { get { return true; } }
 
 		public void Activate()
 		{

@@ -186,7 +186,7 @@ namespace WebService {
 		public static void LoadSystemData(string id, Action<WebError, SolarSystemData> callback) {
 			Action<WebError, SolarSystemDataResponse> callbackWrapper = delegate(WebError error, SolarSystemDataResponse data) {
 				// A null response gives the callback the default SolarSystemData.
-				if (callback != null) { callback(error, data != null ? data.Configuration : default(SolarSystemData)); }
+				if (callback != null) { callback(error, data.Configuration); }
 			};
 			singleIdContainer[0] = id;
 			LoadGenericBatch<SolarSystemDataResponse>("solar-system-configuration", "solar_system_id", singleIdContainer, delegate(WebError error, SolarSystemDataResponse[] data) {

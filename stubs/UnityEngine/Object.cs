@@ -54,6 +54,7 @@ namespace UnityEngine {
 		public Collider collider { get { return go.GetComponent<Collider>(); } }
 		public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
 		public Light light { get { return go.GetComponent<Light>(); } }
+		public Camera camera { get { return go.GetComponent<Camera>(); } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }

@@ -1,0 +1,37 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// A cutscene: the cutscene camera layer shows its camera behaviour, and it plays for its duration.
+/// With camFadeFirst the camera cross-fades to the cutscene's view before the cutscene starts;
+/// otherwise it cuts there. The camera stays there until the cutscene layer is given up.
+/// </summary>
+public class GenericCutscene : MonoBehaviour {
+
+	[SerializeField]
+	private CameraBehaviour cameraBehaviour;
+	[SerializeField]
+	private float camFadeTime = 1f;
+	[SerializeField]
+	private float duration = 5f;
+
+	public bool IsPlaying { get; private set; }
+
+	public void Play(bool camFadeFirst) {
+		StopCoroutine("Run");
+		IsPlaying = true;
+		StartCoroutine("Run", camFadeFirst);
+	}
+
+	public void Stop() {
+		StopCoroutine("Run");
+		IsPlaying = false;
+	}
+
+	private IEnumerator Run(bool camFadeFirst) {
+		float fadeTime = camFadeFirst ? camFadeTime : 0f;
+		Hierarchy.GetComponentWithTag<CutsceneCameraLayer>("CameraSystem").CrossFade(cameraBehaviour, fadeTime);
+		yield return new WaitForSeconds(fadeTime + duration);
+		IsPlaying = false;
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Selection rings kept around the selected target on the screen; the rings are its children.
+/// </summary>
+public class SimpleSelectionRingsUI : TargetIndicationUI {
+}
