@@ -136,6 +136,11 @@ public class ScreenInterstellar : MonoBehaviour
 			() => UnitySingleton<GUINodesMachineEventSystem>.Instance.InvokeUIEvent(GUINodesMachineType.ACCOUNT, new NextScreenEvent()), null);
 	}
 
+	public static void Redirect()
+	{
+		Redirect(null);
+	}
+
 	/// <summary>
 	/// Sends the browser to the url, or back to the game's page when there is none.
 	/// </summary>

@@ -27,7 +27,8 @@ namespace Nodes
 	}
 
 	/// <summary>
-	/// Passes once an event of the given type has been sent while the link's state was active.
+	/// Passes once an event of the given type has been sent to the machine, or raised through
+	/// GameEvents, while the link's state was active.
 	/// </summary>
 	public class ActiveEventTriggeredCondition<TEvent> : LinkCondition
 	{
@@ -38,6 +39,21 @@ namespace Nodes
 		public override void OnEvent(object evt)
 		{
 			triggered |= evt is TEvent;
+		}
+
+		private void OnEnable()
+		{
+			GameEvents.Subscribe<TEvent>(OnGameEvent);
+		}
+
+		private void OnDisable()
+		{
+			GameEvents.Unsubscribe<TEvent>(OnGameEvent);
+		}
+
+		private void OnGameEvent(TEvent evt)
+		{
+			triggered = true;
 		}
 
 		public override void ResetCondition()

@@ -15,6 +15,7 @@ namespace Game.Tests
 		public void FlightCameraFollowsTheShipAndOverviewShowsTheSystem()
 		{
 			GameScene.Build();
+			Hub.SolarSystem.Spawner.SpawnSolarSystem(new SolarSystemData(), string.Empty);
 			Hub.Ship.Spawner.SpawnShip(GameManager.Mode.Normal, 10f);
 			EngineLoop.RunFor(1f);
 			Vector2 ship = Hub.Ship.Instance.shipPhysics.interpolatedPosition;
