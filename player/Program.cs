@@ -15,6 +15,7 @@ namespace Player
 			GameScene.Build();
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
+			string screens = PrintScreens(null);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -33,6 +34,7 @@ namespace Player
 					{
 						Console.WriteLine(Help);
 					}
+					screens = PrintScreens(screens);
 				}
 				catch (Exception e)
 				{
@@ -41,6 +43,24 @@ namespace Player
 			}
 			Application.Quit();
 			return 0;
+		}
+
+		/// <summary>
+		/// Prints the machines' active states when they changed, as the screen would show them.
+		/// </summary>
+		private static string PrintScreens(string before)
+		{
+			string now = string.Format("[MAIN {0}] [ACCOUNT {1}] [POPUP {2}] [PAUSE {3}]", Name(GameScene.Main), Name(GameScene.Account), Name(GameScene.Popup), Name(GameScene.Pause));
+			if (now != before)
+			{
+				Console.WriteLine(now);
+			}
+			return now;
+		}
+
+		private static string Name(Nodes.Machine machine)
+		{
+			return machine.Current == null ? "-" : machine.Current.GetType().Name;
 		}
 	}
 

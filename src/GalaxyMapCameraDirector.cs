@@ -3,17 +3,27 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The galaxy map's camera. It takes the game's camera layer while the map is shown, and before the
-/// map hands over to another screen it moves in on an icon, or zooms in, and then calls back.
+/// The galaxy map's camera. It takes the game's camera layer while the map is shown and hands it
+/// back to the behaviour it took it from. Before the map hands over to another screen it moves in on
+/// an icon, or zooms in, and then calls back.
 /// </summary>
 public class GalaxyMapCameraDirector : PanZoomCameraBehaviour {
 
 	[SerializeField]
 	private float crossFadeTime = 1f;
 
+	private CameraBehaviour previousBehaviour;
+
 	protected new void OnEnable() {
 		base.OnEnable();
+		previousBehaviour = Hub.Camera.GameLayer.currentBehaviour;
 		Hub.Camera.GameLayer.CrossFade(this, crossFadeTime);
+	}
+
+	protected void OnDisable() {
+		if (Hub.Camera.GameLayer != null && Hub.Camera.GameLayer.currentBehaviour == this) {
+			Hub.Camera.GameLayer.CrossFade(previousBehaviour, crossFadeTime);
+		}
 	}
 
 	/// <summary>

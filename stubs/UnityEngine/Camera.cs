@@ -6,6 +6,9 @@ namespace UnityEngine {
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public int cullingMask = -1;
+		public RenderTexture targetTexture;
+		// Nothing is drawn.
+		public void Render() { }
 
 		public static Camera main {
 			get {

@@ -30,6 +30,12 @@ namespace UnityEngine {
 		void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; image = null; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		// Reads from the active render target, which holds no drawing: the pixels read are clear.
+		public void ReadPixels(Rect source, int destX, int destY) {
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++)
+					if (destX + x < width && destY + y < height) SetPixel(destX + x, destY + y, Color.clear);
+		}
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); image = null; }
 		public Color32[] GetPixels32() { return Array.ConvertAll(pixels, c => (Color32)c); }
 		public void SetPixels32(Color32[] colors) { SetPixels(Array.ConvertAll(colors, c => (Color)c)); }
@@ -47,7 +53,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public class RenderTexture : Texture { }
+	// A render target: nothing is drawn into it, so what is read from it stays clear.
+	public class RenderTexture : Texture {
+		public static RenderTexture active { get; set; }
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+	}
 
 	public class Shader : Object {
 		internal static readonly Dictionary<string, Vector4> globals = new Dictionary<string, Vector4>();
@@ -179,5 +189,6 @@ namespace UnityEngine {
 
 	public static class SystemInfo {
 		public static bool supportsImageEffects { get { return false; } }
+		public static bool supportsRenderTextures { get { return true; } }
 	}
 }

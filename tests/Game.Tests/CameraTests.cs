@@ -57,9 +57,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GalaxyMapTransitionCallsBackOnceAfterZoomingIn()
+		public void GalaxyMapTransitionCallsBackOnceAndTheMapGivesTheCameraBack()
 		{
 			GameScene.Build();
+			EngineLoop.Step();
+			Vector3 flightView = Camera.main.transform.position;
 			GalaxyMapCameraDirector director = ((GameObject)Object.Instantiate(Resources.Load("Cameras/GalaxyMapCamera"))).GetComponent<GalaxyMapCameraDirector>();
 			int calls = 0;
 			director.TransitionToScreen(() => calls++);
@@ -70,6 +72,10 @@ namespace Game.Tests
 			Assert.Equal(1, calls);
 			Assert.Equal(1f, director.ZoomLevel);
 			Near(director.transform.TransformPoint(director.NearLimit.Position), Camera.main.transform.position);
+
+			director.gameObject.SetActive(false);
+			EngineLoop.RunFor(1f);
+			Near(flightView, Camera.main.transform.position);
 		}
 	}
 }
