@@ -16,11 +16,16 @@ namespace Player
 		/// </summary>
 		public static GameServer Server;
 
+		/// <summary>
+		/// The file the web service stand-in keeps its data in between runs; none keeps it in memory.
+		/// </summary>
+		public static string ServerStore;
+
 		static partial void BuildAccounts()
 		{
 			if (Server == null)
 			{
-				Server = GameServer.Start(new Uri(Configuration.WebServiceUrl).Port);
+				Server = GameServer.Start(new Uri(Configuration.WebServiceUrl).Port, ServerStore);
 				Configuration.WebServiceUrl = Server.Url;
 			}
 			SaveOnApplicationQuit saver = new GameObject("SaveOnApplicationQuit").AddComponent<SaveOnApplicationQuit>();

@@ -12,6 +12,7 @@ namespace Player
 
 		public static int Main(string[] args)
 		{
+			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
@@ -42,6 +43,8 @@ namespace Player
 				}
 			}
 			Application.Quit();
+			// The saves sent on quitting get their answers.
+			EngineLoop.RunFor(0.5f);
 			return 0;
 		}
 

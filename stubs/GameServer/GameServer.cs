@@ -1,5 +1,6 @@
 // Stand-in for the game's web service: answers the paths of WebServiceClient and the leaderboard on 127.0.0.1,
-// keeping users, game data, solar systems and scores in memory; errors are HTTP 400 with {"error": code}.
+// keeping users, game data, solar systems and scores in memory, and in a file when given one, so that a later run
+// finds them; errors are HTTP 400 with {"error": code}.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 public class GameServer
@@ -32,10 +34,22 @@ public class GameServer
 		public long Value, Time;
 	}
 
+	// What the service keeps.
+	class Store
+	{
+		public List<User> Users = new List<User>();
+		public List<SolarSystem> Systems = new List<SolarSystem>();
+		public List<Score> Scores = new List<Score>();
+	}
+
+	static readonly JsonSerializerOptions storeFormat = new JsonSerializerOptions { IncludeFields = true };
+
 	readonly HttpListener listener = new HttpListener();
-	readonly List<User> users = new List<User>();
-	readonly List<SolarSystem> systems = new List<SolarSystem>();
-	readonly List<Score> scores = new List<Score>();
+	readonly Store store;
+	readonly string storePath;
+	readonly List<User> users;
+	readonly List<SolarSystem> systems;
+	readonly List<Score> scores;
 	readonly Random random = new Random();
 
 	/// <summary>
@@ -43,10 +57,20 @@ public class GameServer
 	/// </summary>
 	public string Url { get; private set; }
 
+	GameServer(string storePath)
+	{
+		this.storePath = storePath;
+		store = storePath != null && File.Exists(storePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(storePath), storeFormat) : new Store();
+		users = store.Users;
+		systems = store.Systems;
+		scores = store.Scores;
+	}
+
 	/// <summary>
-	/// Starts listening on the port, or on a free one when it is 0.
+	/// Starts listening on the port, or on a free one when it is 0; with a store path the data is
+	/// read from that file and written back after every request.
 	/// </summary>
-	public static GameServer Start(int port)
+	public static GameServer Start(int port, string storePath = null)
 	{
 		if (port == 0)
 		{
@@ -55,7 +79,7 @@ public class GameServer
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 		}
-		GameServer server = new GameServer();
+		GameServer server = new GameServer(storePath);
 		server.Url = "http://127.0.0.1:" + port + "/";
 		server.listener.Prefixes.Add(server.Url);
 		server.listener.Start();
@@ -87,6 +111,11 @@ public class GameServer
 				ServiceError error = e as ServiceError ?? new ServiceError(InternalError, 500);
 				status = error.Status;
 				reply = new JsonObject { ["error"] = error.Code }.ToJsonString();
+			}
+			if (storePath != null)
+			{
+				File.WriteAllText(storePath + ".new", JsonSerializer.Serialize(store, storeFormat));
+				File.Move(storePath + ".new", storePath, true);
 			}
 		}
 		byte[] bytes = Encoding.UTF8.GetBytes(reply);
