@@ -1,5 +1,6 @@
 // The host's part of the first scene: the objects a Unity scene would hold.
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -18,6 +19,8 @@ namespace Player
 			{
 				hub.SetValue(null, typeof(Component).IsAssignableFrom(hub.FieldType) ? null : Activator.CreateInstance(hub.FieldType));
 			}
+			// Time held by the objects of the scene before is let go.
+			((IDictionary)typeof(TimeManager).GetField("modifiers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			BuildInterface();
 			BuildAccounts();
 			BuildCameras();
