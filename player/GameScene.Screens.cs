@@ -36,18 +36,12 @@ namespace Player
 			GameObject screen = (GameObject)Object.Instantiate(Resources.Load("Screens/GalaxyMap"));
 			screen.name = "ScreenMainGalaxyMap";
 			ScreenMainGalaxyMap map = screen.GetComponent<ScreenMainGalaxyMap>();
-			GameObject camera = (GameObject)Object.Instantiate(Resources.Load("Cameras/GalaxyMapCamera"));
-			camera.transform.SetParent(screen.transform);
-			GalaxyMapCameraDirector director = camera.GetComponent<GalaxyMapCameraDirector>();
-			Set(map, "cameraBehaviour", director);
-			Set(screen.GetComponentInChildren<GalaxyMapSpawner>(true), "cameraBehaviour", director);
 			AddButton(screen, "GalaxyMapHome", map.GoHome);
 			AddButton(screen, "GalaxyMapCustomize", map.Customize);
 			AddButton(screen, "GalaxyMapShip", map.ViewShip);
 			AddButton(screen, "GalaxyMapRandomJourney", map.StartRandomJourney);
 			AddButton(screen, "GalaxyMapPatches", map.ViewPatches);
 			AddEventButton<MainMySolarSystemConditionEvent>(screen, "GalaxyMapMySolarSystem", GUINodesMachineType.MAIN);
-			AddEventButton<MainLeaderboardConditionEvent>(screen, "GalaxyMapLeaderboard", GUINodesMachineType.MAIN);
 			AddEventButton<PreviousScreenEvent>(screen, "GalaxyMapBack", GUINodesMachineType.MAIN);
 			return screen;
 		}

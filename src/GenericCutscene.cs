@@ -31,7 +31,11 @@ public class GenericCutscene : MonoBehaviour {
 	private IEnumerator Run(bool camFadeFirst) {
 		float fadeTime = camFadeFirst ? camFadeTime : 0f;
 		Hierarchy.GetComponentWithTag<CutsceneCameraLayer>("CameraSystem").CrossFade(cameraBehaviour, fadeTime);
-		yield return new WaitForSeconds(fadeTime + duration);
+		// Real time: the cutscene plays on while the game's time stands still.
+		Timer timer = new Timer(fadeTime + duration, true);
+		while (timer) {
+			yield return null;
+		}
 		IsPlaying = false;
 	}
 }

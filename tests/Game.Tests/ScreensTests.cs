@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ScreensTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static InterstellarProfile Profile { get { return InterstellarProfileManager.CurrentSaveGame.Profile; } }
+
+		private static void Wait(Func<bool> condition)
+		{
+			Assert.True(EngineLoop.RunUntil(condition, 1200));
+		}
+
+		private static void Click(string button)
+		{
+			Assert.True(GameScene.Click(button), "no button " + button);
+		}
+
+		private static void Register()
+		{
+			LoginResult result = null;
+			InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", "Ann", (error, login) => result = login);
+			Wait(() => result != null);
+		}
+
+		/// <summary>
+		/// A fresh scene with a newly registered player on the splash, after another player who
+		/// saved a system.
+		/// </summary>
+		private static void StartRegistered(params string[] tutorialsCompleted)
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = tutorialsCompleted;
+			EngineLoop.RunFor(0.5f);
+		}
+
+		private static void Tap(Vector3 world)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
+		}
+
+		[Fact]
+		public void TappingASystemOnTheGalaxyMapExploresIt()
+		{
+			StartRegistered("Designer", "Gameplay");
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
+			EngineLoop.RunFor(1.5f);
+
+			SystemGalaxyMapIcon icon = spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First();
+			Tap(icon.Locator.position);
+			Wait(() => GameScene.Main.Current is StateMainGame);
+
+			Assert.Equal(icon.Data.Id, Hub.Game.GameManager.CurrentSolarSystem.Id);
+			Assert.Equal(GameManager.Mode.Normal, Hub.Game.GameManager.CurrentMode);
+			Assert.NotNull(Hub.SolarSystem.Instance);
+		}
+
+		[Fact]
+		public void ANewPlayerSeesTheBigBangThenTheirOwnSystem()
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			EngineLoop.RunFor(0.5f);
+			Click("Login");
+			Click("CreateAccount");
+			Click("ClickWrapAccept");
+			foreach (string input in new[] { "NewAccountName", "NewAccountEmail", "NewAccountPassword", "NewAccountPasswordCheck" })
+			{
+				Device.Apply(new[] { "type", input, input == "NewAccountEmail" ? Guid.NewGuid().ToString("N") + "@example.com" : "secret1" });
+			}
+			Click("NewAccountSubmit");
+			Wait(() => GameObject.Find("PopupInfoClose") != null);
+			Click("PopupInfoClose");
+			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
+			EngineLoop.RunFor(0.5f);
+			Assert.NotNull(GameObject.Find("StartBigBang"));
+
+			Device.Apply(new[] { "tap", "640", "360" });
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+
+			Assert.Equal(Profile.SolarSystemId, Hub.Game.GameManager.CurrentSolarSystem.Id);
+			Assert.Equal(GameManager.Mode.MySolarSystem, Hub.Game.GameManager.CurrentMode);
+			Assert.True(Hub.SolarSystem.Instance.solarSystemObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void ACustomizedSystemIsSavedOnTheWayBack()
+		{
+			StartRegistered("Designer");
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+
+			Click("Customize");
+			Assert.IsType<StateMainCustomizeSolarSystem>(GameScene.Main.Current);
+			SystemBodyData sun = Profile.SolarSystem.CenterBody;
+			sun.DesignValues["_Hue"] = 0.25f;
+			Click("SaveSolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+
+			SolarSystemData saved = null;
+			WebService.WebServiceClient.LoadSystemData(Profile.SolarSystemId, (error, system) => saved = system);
+			Wait(() => saved != null);
+			Assert.Equal(0.25f, saved.CenterBody.DesignValues["_Hue"]);
+		}
+	}
+}
