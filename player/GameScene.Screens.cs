@@ -20,7 +20,20 @@ namespace Player
 			ShowScreen<StateMainBigBangCutscene>(UnderCanvas(canvas, BigBangScreen()));
 			ShowScreen<StateMainMySolarSystem>(UnderCanvas(canvas, MySolarSystemScreen()));
 			ShowScreen<StateMainCustomizeSolarSystem>(UnderCanvas(canvas, CustomizeScreen()));
+			ShipScreens(canvas);
+			JourneyScreens(canvas);
+			GameScreen(canvas);
 		}
+
+		// The ship menu, upgrade and stylize screens, the leaderboard, the rate-app screen and the
+		// pause menu's patch gallery and settings pages.
+		static partial void ShipScreens(Transform canvas);
+
+		// The journey overview and result screens and the black hole minigame.
+		static partial void JourneyScreens(Transform canvas);
+
+		// The flight HUD on the game screen.
+		static partial void GameScreen(Transform canvas);
 
 		private static GameObject UnderCanvas(Transform canvas, GameObject screen)
 		{
