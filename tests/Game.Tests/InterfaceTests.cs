@@ -51,6 +51,11 @@ namespace Game.Tests
 			{
 				Assert.True(GameScene.Click(page));
 				Assert.True(GameObject.Find("ScreenPause" + page).activeSelf);
+				if (page == "HowToPlay")
+				{
+					Assert.NotNull(GameObject.Find("HowToPlay" + Hub.Navigation.GameMode));
+					Assert.Null(GameObject.Find("HowToPlay" + NavigationHub.Mode.BLACKHOLE));
+				}
 				Assert.True(GameScene.Click("ScreenPause" + page + "Back"));
 				Assert.IsType<StatePauseMain>(GameScene.Pause.Current);
 			}
