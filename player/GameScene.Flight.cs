@@ -1,5 +1,5 @@
-// The first scene's flight part: input, the spawners of the system, ship and exit, and the game
-// managers.
+// The first scene's flight part, the game's dependencies: input, the spawners of the system, ship
+// and exit, and the game managers.
 using UnityEngine;
 
 namespace Player

@@ -2,6 +2,10 @@ using Nodes;
 
 namespace GUINodes
 {
+    public class StateMainShipUpgradeEvent : GUIEvent
+    {
+    }
+
     /// <summary>
     /// Adds no behaviour; everything comes from SceneState.
     /// </summary>

@@ -9,6 +9,8 @@ namespace UnityEngine {
 		public static float FrameTime = 1f / 60f;
 
 		public static void Step() {
+			// What was destroyed between frames (by the player's input) is gone before the frame runs.
+			Scene.DestroyDue();
 			Time.frameCount++;
 			Time.unscaledDelta = FrameTime;
 			Time.delta = FrameTime * Time.timeScale;

@@ -1,0 +1,130 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class GameScreenTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static void Wait(Func<bool> condition)
+		{
+			Assert.True(EngineLoop.RunUntil(condition, 1200));
+		}
+
+		private static void Click(string button)
+		{
+			Assert.True(GameScene.Click(button), "no button " + button);
+		}
+
+		private static void Tap(Vector3 world)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
+		}
+
+		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
+
+		/// <summary>
+		/// A newly registered player with these tutorials done, on the galaxy map, taps a system.
+		/// </summary>
+		private static void TapASystem(params string[] tutorialsCompleted)
+		{
+			GameScene.Build();
+			// Another player's saved system is on the map.
+			for (int i = 0; i < 2; i++)
+			{
+				InterstellarProfileManager.Logout(true);
+				LoginResult result = null;
+				InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", "Ann", (error, login) => result = login);
+				Wait(() => result != null);
+			}
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = tutorialsCompleted;
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			TapASystemOnTheMap();
+		}
+
+		private static void TapASystemOnTheMap()
+		{
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
+			EngineLoop.RunFor(1.5f);
+			Tap(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position);
+		}
+
+		/// <summary>
+		/// Drags behind the ship and lets go.
+		/// </summary>
+		private static void Launch()
+		{
+			Vector2 behind = Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f;
+			Vector3 screen = Camera.main.WorldToScreenPoint(behind.x0y());
+			Device.Apply(new[] { "hold", screen.x.ToString(), screen.y.ToString(), "0.5" });
+		}
+
+		private static bool Shown(string name)
+		{
+			return GameObject.Find(name) != null;
+		}
+
+		[Fact]
+		public void TheHudWarnsOfLowPowerAndLeavingTheBounds()
+		{
+			TapASystem("Designer", "Gameplay");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.Step();
+			Launch();
+			EngineLoop.RunFor(1f);
+			Assert.False(Shown("LowFuel"));
+			Assert.False(Shown("OutOfBoundsWarning"));
+
+			Ship.shipCargo.Solar.Withdraw(Ship.shipCargo.Solar.Amount);
+			Ship.shipCargo.Fuel.Withdraw(Ship.shipCargo.Fuel.Amount * 0.6f);
+			EngineLoop.Step();
+			Assert.True(Shown("LowFuel"));
+
+			Ship.shipPhysics.Translate(Ship.shipPhysics.position.normalized * 5000f);
+			EngineLoop.RunFor(0.2f);
+			Assert.True(Shown("OutOfBoundsWarning"));
+		}
+
+		[Fact]
+		public void SkippingTheGameplayTutorialCompletesItAndReturnsToTheMap()
+		{
+			TapASystem("Designer");
+			Wait(() => GameScene.Main.Current is StateTutorial && Ship != null);
+
+			Click("SkipTutorial");
+			Click("PopupConfirmCancelConfirm");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+
+			Assert.True(Hub.Game.IsTutorialCompleted("Gameplay"));
+			TapASystemOnTheMap();
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			Assert.Equal(GameManager.Mode.Normal, Hub.Game.GameManager.CurrentMode);
+		}
+
+		[Fact]
+		public void LaunchingTheShipEndsTheFirstChapter()
+		{
+			TapASystem("Designer");
+			Wait(() => Shown("SkipTutorial") && Ship != null);
+			UILabel title = UnityEngine.Object.FindObjectOfType<TutorialNotifier>().transform.Find("Window/Title").GetComponent<UILabel>();
+			Assert.Equal("Launch", title.text.Value);
+
+			Launch();
+			EngineLoop.RunFor(2f);
+
+			Assert.Equal("Orbit", title.text.Value);
+		}
+	}
+}
