@@ -4,12 +4,12 @@ using GUINodes;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	public class AccountTests : IDisposable
 	{
-		private const string Password = "secret1";
 
 		/// <summary>
 		/// The device is left with an unregistered player for the tests that follow.
@@ -45,35 +45,13 @@ namespace Game.Tests
 			GameScene.Build();
 		}
 
-		private static void Click(string button)
-		{
-			Assert.True(GameScene.Click(button), "no button " + button);
-		}
-
 		private static void Type(string input, string text)
 		{
 			UICamera.selectedObject = GameObject.Find(input);
 			UICamera.Type(text);
 		}
 
-		private static void Wait(Func<bool> condition)
-		{
-			Assert.True(EngineLoop.RunUntil(condition, 600));
-		}
-
-		private static string Label(string name)
-		{
-			return GameObject.Find(name).GetComponent<UILabel>().text.Value;
-		}
-
 		private static InterstellarProfile Profile { get { return InterstellarProfileManager.CurrentSaveGame.Profile; } }
-
-		private static void Register(string email)
-		{
-			LoginResult result = null;
-			InterstellarProfileManager.RegisterEmail(email, Password, "Ann", (error, login) => result = login);
-			Wait(() => result != null);
-		}
 
 		private static void FillNewAccount(string name, string email, string password, string passwordCheck)
 		{

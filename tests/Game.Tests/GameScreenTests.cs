@@ -4,6 +4,7 @@ using GUINodes;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -12,16 +13,6 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			InterstellarProfileManager.Logout(true);
-		}
-
-		private static void Wait(Func<bool> condition)
-		{
-			Assert.True(EngineLoop.RunUntil(condition, 1200));
-		}
-
-		private static void Click(string button)
-		{
-			Assert.True(GameScene.Click(button), "no button " + button);
 		}
 
 		private static void Tap(Vector3 world)

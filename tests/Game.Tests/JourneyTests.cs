@@ -5,6 +5,7 @@ using GUINodes;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -18,23 +19,6 @@ namespace Game.Tests
 		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
 
 		private static BlackholeGameManager Blackhole { get { return Hub.Game.BlackholeGameManager; } }
-
-		private static void Wait(Func<bool> condition)
-		{
-			Assert.True(EngineLoop.RunUntil(condition, 3000));
-		}
-
-		private static void Click(string button)
-		{
-			Assert.True(GameScene.Click(button), "no button " + button);
-		}
-
-		private static void Register()
-		{
-			LoginResult result = null;
-			InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", "Ann", (error, login) => result = login);
-			Wait(() => result != null);
-		}
 
 		/// <summary>
 		/// Drags behind the ship while the slingshot holds time, then lets go.

@@ -4,6 +4,7 @@ using GUINodes;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -15,23 +16,6 @@ namespace Game.Tests
 		}
 
 		private static InterstellarProfile Profile { get { return InterstellarProfileManager.CurrentSaveGame.Profile; } }
-
-		private static void Wait(Func<bool> condition)
-		{
-			Assert.True(EngineLoop.RunUntil(condition, 1200));
-		}
-
-		private static void Click(string button)
-		{
-			Assert.True(GameScene.Click(button), "no button " + button);
-		}
-
-		private static void Register()
-		{
-			LoginResult result = null;
-			InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", "Ann", (error, login) => result = login);
-			Wait(() => result != null);
-		}
 
 		/// <summary>
 		/// A fresh scene with a newly registered player on the splash, after another player who

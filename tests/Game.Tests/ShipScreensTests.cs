@@ -5,6 +5,7 @@ using Player;
 using Sticky.GameServices;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -17,27 +18,10 @@ namespace Game.Tests
 
 		private static GameData Save { get { return InterstellarProfileManager.CurrentSaveGame.GameData; } }
 
-		private static void Wait(Func<bool> condition)
-		{
-			Assert.True(EngineLoop.RunUntil(condition, 1200));
-		}
-
-		private static void Click(string button)
-		{
-			Assert.True(GameScene.Click(button), "no button " + button);
-		}
-
-		private static string Label(string name)
-		{
-			return GameObject.Find(name).GetComponent<UILabel>().text.Value;
-		}
-
 		private static void Register(string name)
 		{
 			InterstellarProfileManager.Logout(true);
-			LoginResult result = null;
-			InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", name, (error, login) => result = login);
-			Wait(() => result != null);
+			Play.Register(name: name);
 		}
 
 		/// <summary>
