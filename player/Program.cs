@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | quit";
 
 		public static int Main(string[] args)
 		{
@@ -80,7 +80,19 @@ namespace Player
 					EngineLoop.RunFor(Number(words, 1, 1f));
 					return true;
 				case "tap":
-					Press(new Vector3(Number(words, 1, 0f), Number(words, 2, 0f)), 0.1f);
+					float x;
+					if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
+					{
+						// A tap on where the named object is seen.
+						GameObject seen = GameObject.Find(words[1]);
+						if (seen == null)
+						{
+							return false;
+						}
+						Press(Camera.main.WorldToScreenPoint(seen.transform.position), 0.1f);
+						return true;
+					}
+					Press(new Vector3(x, Number(words, 2, 0f)), 0.1f);
 					return true;
 				case "hold":
 					Press(new Vector3(Number(words, 1, 0f), Number(words, 2, 0f)), Number(words, 3, 1f));
@@ -95,7 +107,13 @@ namespace Player
 				case "click":
 					return GameScene.Click(words[1]);
 				case "type":
+					// The field's old text is cleared first, then the text typed.
 					UICamera.selectedObject = GameObject.Find(words[1]);
+					UIInput field = UICamera.selectedObject == null ? null : UICamera.selectedObject.GetComponent<UIInput>();
+					if (field != null)
+					{
+						field.value = string.Empty;
+					}
 					UICamera.Type(string.Join(" ", words, 2, words.Length - 2));
 					EngineLoop.RunFor(0.1f);
 					return UICamera.selectedObject != null;

@@ -142,3 +142,21 @@ namespace GUINodes
         }
     }
 }
+
+namespace GUINodes
+{
+    /// <summary>
+    /// Passes on a PreviousScreenEvent while a game of the given mode is running, so that going
+    /// back leads to that game.
+    /// </summary>
+    [Nodes.Classification("GUINodes")]
+    public class PreviousScreenInModeCondition : PreviousScreenCondition
+    {
+        public GameManager.Mode Mode;
+
+        protected override bool IsValid
+        {
+            get { return base.IsValid && Hub.Game.GameManager.CurrentSolarSystem != null && Hub.Game.GameManager.CurrentMode == Mode; }
+        }
+    }
+}
