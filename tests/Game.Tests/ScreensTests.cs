@@ -83,6 +83,12 @@ namespace Game.Tests
 			Assert.Equal(Profile.SolarSystemId, Hub.Game.GameManager.CurrentSolarSystem.Id);
 			Assert.Equal(GameManager.Mode.MySolarSystem, Hub.Game.GameManager.CurrentMode);
 			Assert.True(Hub.SolarSystem.Instance.solarSystemObject.activeInHierarchy);
+
+			// Back from the map is back to the system still running.
+			Click("MySolarSystemGalaxyMap");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapBack");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
 		}
 
 		[Fact]
