@@ -57,6 +57,19 @@ namespace Player
 			if (now != before)
 			{
 				Console.WriteLine(now);
+				GUINodes.PopupState popup = GameScene.Popup.Current as GUINodes.PopupState;
+				if (popup != null)
+				{
+					// What the popup says, and its buttons.
+					foreach (UILabel label in popup.Screen.GetComponentsInChildren<UILabel>())
+					{
+						Console.WriteLine("  " + label.localizedText);
+					}
+					foreach (UIButton button in popup.Screen.GetComponentsInChildren<UIButton>())
+					{
+						Console.WriteLine("  [" + button.name + "]");
+					}
+				}
 			}
 			return now;
 		}
