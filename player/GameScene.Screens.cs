@@ -87,6 +87,8 @@ namespace Player
 			Set(mySystem, "deccelerationAnchor", AddChild<UIAnchor>(screen, "DeccelerationAnchor"));
 			AddEventButton<MainShipMenuConditionEvent>(screen, "MySolarSystemShip", GUINodesMachineType.MAIN);
 			AddEventButton<MainGalaxyMapConditionEvent>(screen, "MySolarSystemGalaxyMap", GUINodesMachineType.MAIN);
+			GameObject screenshot = AddChild<UIButton>(screen, "Screenshot").gameObject;
+			Set(screenshot.AddComponent<ScreenshotButton>(), "sharePlatform", UserData.SocialPlatformId.facebook);
 			return screen;
 		}
 

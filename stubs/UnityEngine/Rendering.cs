@@ -47,9 +47,45 @@ namespace UnityEngine {
 			image = data;
 			return true;
 		}
+		// A loaded PNG gives its bytes back; pixels are written as an RGBA PNG, rows from the top.
 		public byte[] EncodeToPNG() {
-			if (image == null || image[0] != 0x89) throw new NotSupportedException("Texture2D stand-in: only a texture loaded from a PNG can be encoded");
-			return image;
+			if (image != null && image[0] == 0x89) return image;
+			var raw = new System.IO.MemoryStream();
+			using (var zlib = new System.IO.Compression.ZLibStream(raw, System.IO.Compression.CompressionLevel.Optimal, true))
+				for (int y = height - 1; y >= 0; y--) {
+					zlib.WriteByte(0);
+					for (int x = 0; x < width; x++) {
+						Color32 c = pixels[y * width + x];
+						zlib.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+					}
+				}
+			var png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, 0, 8);
+			byte[] header = new byte[13];
+			BigEndian(header, 0, (uint)width);
+			BigEndian(header, 4, (uint)height);
+			header[8] = 8;
+			header[9] = 6;
+			Chunk(png, "IHDR", header);
+			Chunk(png, "IDAT", raw.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+		static void BigEndian(byte[] b, int at, uint v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+		static void Chunk(System.IO.Stream png, string type, byte[] data) {
+			byte[] head = new byte[8];
+			BigEndian(head, 0, (uint)data.Length);
+			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+			png.Write(head, 0, 8);
+			png.Write(data, 0, data.Length);
+			uint crc = 0xFFFFFFFF;
+			for (int i = 4; i < 8 + data.Length; i++) {
+				crc ^= i < 8 ? head[i] : data[i - 8];
+				for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
+			}
+			byte[] end = new byte[4];
+			BigEndian(end, 0, ~crc);
+			png.Write(end, 0, 4);
 		}
 	}
 

@@ -92,6 +92,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AScreenshotOfTheOwnSystemIsSavedToTheGallery()
+		{
+			StartRegistered("Designer");
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			int saved = System.IO.Directory.Exists(Gallery) ? System.IO.Directory.GetFiles(Gallery).Length : 0;
+
+			Click("Screenshot");
+			Wait(() => GameScene.Popup.Current is StatePopupShareSolarSystemPopup);
+			Click("PopupShareSave");
+			Assert.Equal(saved + 1, System.IO.Directory.GetFiles(Gallery).Length);
+
+			// The saved notice waits for the share popup to close.
+			Click("PopupShareClose");
+			Wait(() => GameScene.Popup.Current is StatePopupInfo);
+			Assert.Equal("image_save_success", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
+		}
+
+		private static string Gallery { get { return Application.persistentDataPath + "/Gallery"; } }
+
+		[Fact]
 		public void ACustomizedSystemIsSavedOnTheWayBack()
 		{
 			StartRegistered("Designer");
