@@ -12,6 +12,7 @@ namespace Player
 
 		public static int Main(string[] args)
 		{
+			ParameterGetter.Parameters = args;
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
 			EngineLoop.RunFor(1f);

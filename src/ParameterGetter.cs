@@ -1,17 +1,18 @@
-using System;
-
 /// <summary>
-/// Reads the parameters the game was started with, given as name=value.
+/// Reads the parameters the host started the game with, given as name=value (in a browser, those
+/// of the page's address).
 /// </summary>
 public static class ParameterGetter
 {
+    public static string[] Parameters = new string[0];
+
     public static string GetParameter(string name, string defaultValue)
     {
-        foreach (string argument in Environment.GetCommandLineArgs())
+        foreach (string parameter in Parameters)
         {
-            if (argument.StartsWith(name + "="))
+            if (parameter.StartsWith(name + "="))
             {
-                return argument.Substring(name.Length + 1);
+                return parameter.Substring(name.Length + 1);
             }
         }
         return defaultValue;

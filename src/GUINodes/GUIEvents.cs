@@ -160,3 +160,21 @@ namespace GUINodes
         }
     }
 }
+
+namespace GUINodes
+{
+    /// <summary>
+    /// Passes once its state is finished if the game was started with a solar system's token, the
+    /// link a shared system is opened with.
+    /// </summary>
+    [Nodes.Classification("GUINodes")]
+    public class SolarSystemTokenCondition : Nodes.LinkCondition
+    {
+        public Nodes.State From;
+
+        protected override bool IsValid
+        {
+            get { return From.IsFinished && SolarSystemDataManager.GetSolarSystemToken() != null; }
+        }
+    }
+}

@@ -115,6 +115,24 @@ namespace Game.Tests
 		private static string Gallery { get { return Application.persistentDataPath + "/Gallery"; } }
 
 		[Fact]
+		public void AGameStartedFromASharedLinkExploresThatSystem()
+		{
+			StartRegistered("Designer", "Gameplay");
+			BasicSolarSystemData shared = Profile.BasicSolarSystem;
+			ParameterGetter.Parameters = new[] { shared.Link.Substring(shared.Link.IndexOf('?') + 1) };
+			try
+			{
+				GameScene.Build();
+				Wait(() => GameScene.Main.Current is StateMainGame);
+				Assert.Equal(shared.Id, Hub.Game.GameManager.CurrentSolarSystem.Id);
+			}
+			finally
+			{
+				ParameterGetter.Parameters = new string[0];
+			}
+		}
+
+		[Fact]
 		public void ACustomizedSystemIsSavedOnTheWayBack()
 		{
 			StartRegistered("Designer");
