@@ -2,13 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// Measures time from its creation, in game time or, when asked for, in real time that goes on
-/// while the game is paused. Reads true while it runs.
+/// while the game is paused. Reads true while it runs. A value: a timer never started has no
+/// duration and reads as expired.
 /// </summary>
-public class Timer
+public struct Timer
 {
 	private readonly bool realTime;
-	private readonly bool resetOnConsecutiveStart;
-	private float start;
+	private readonly float start;
 
 	public float duration { get; private set; }
 
@@ -20,25 +20,24 @@ public class Timer
 	}
 
 	/// <summary>
-	/// With resetOnConsecutiveStart, a timer read as expired starts again from zero, so the next
-	/// loop over it waits the whole duration again.
+	/// resetOnConsecutiveStart is taken from the callers; a timer, being a value, starts anew
+	/// whenever it is created again.
 	/// </summary>
 	public Timer(float duration, bool realTime = false, bool resetOnConsecutiveStart = false)
 	{
 		this.duration = duration;
 		this.realTime = realTime;
-		this.resetOnConsecutiveStart = resetOnConsecutiveStart;
-		start = Now;
+		start = Now(realTime);
 	}
 
-	private float Now
+	private static float Now(bool realTime)
 	{
-		get { return realTime ? Time.realtimeSinceStartup : Time.time; }
+		return realTime ? Time.realtimeSinceStartup : Time.time;
 	}
 
 	public float time
 	{
-		get { return Now - start; }
+		get { return Now(realTime) - start; }
 	}
 
 	public float remaining
@@ -61,14 +60,6 @@ public class Timer
 
 	public static implicit operator bool(Timer timer)
 	{
-		if (!timer.expired)
-		{
-			return true;
-		}
-		if (timer.resetOnConsecutiveStart)
-		{
-			timer.start = timer.Now;
-		}
-		return false;
+		return !timer.expired;
 	}
 }
