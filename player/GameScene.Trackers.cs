@@ -23,6 +23,13 @@ namespace Player
 			Set(tutorials.AddComponent<TutorialManager>(), "tutorialUIPrefab", Resources.Load("TutorialUI"));
 			tutorials.SetActive(true);
 			new GameObject("FlightTutorialSceneManager").AddComponent<FlightTutorialSceneManager>().tag = "FlightTutorialSceneManager";
+
+			// Analytics and push registration follow the game from its start.
+			GameObject analytics = new GameObject("Analytics");
+			foreach (System.Type tracker in new[] { typeof(FlurryBlackHoleTracker), typeof(FlurryDesignerTracker), typeof(FlurryExploreTracker), typeof(FlurryJourneyTracker), typeof(FlurryPauseApplicationTracker), typeof(FlurryProfileTracker), typeof(FlurryQuitApplicationTracker), typeof(FlurryStatTracker), typeof(FlurryStylizeTracker), typeof(FlurryUpgradeTracker), typeof(NotificationRegistrar) })
+			{
+				analytics.AddComponent(tracker);
+			}
 		}
 	}
 }
