@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | quit";
 
 		public static int Main(string[] args)
 		{
@@ -120,6 +120,9 @@ namespace Player
 					return true;
 				case "click":
 					return GameScene.Click(words[1]);
+				case "status":
+					PrintShip();
+					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.
 					UICamera.selectedObject = GameObject.Find(words[1]);
@@ -133,6 +136,22 @@ namespace Player
 					return UICamera.selectedObject != null;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// What the flight HUD would show: where the ship is, how fast, its power and health.
+		/// </summary>
+		private static void PrintShip()
+		{
+			ShipHandle ship = Hub.Ship.Spawner == null ? null : Hub.Ship.Instance;
+			if (ship == null || ship.shipObject == null || !ship.shipObject.activeInHierarchy)
+			{
+				Console.WriteLine("no ship");
+				return;
+			}
+			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}",
+				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress));
 		}
 
 		private static void Press(Vector3 position, float seconds)
