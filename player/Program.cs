@@ -13,6 +13,9 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			ParameterGetter.Parameters = args;
+			// The Facebook account signed in on the device, if one is given.
+			FacebookCombo.userId = ParameterGetter.GetParameter("facebook_user", null);
+			FacebookCombo.userName = FacebookCombo.userId;
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
 			EngineLoop.RunFor(1f);
