@@ -36,21 +36,35 @@ public static class ShipUtils
 
     /// <summary>
     /// Where to head to enter an orbit around the body: the point where a line from the ship
-    /// touches the orbit circle, on the side the ship already passes the body. The orbit radius is
+    /// touches a circle round the body, on the side the ship already passes it. The circle is the
+    /// one whose line the body's gravity bends down to the orbit, so the ship arrives moving along
+    /// the orbit; the body is taken where it will be when the ship gets there. The orbit radius is
     /// in body radii above the surface.
     /// </summary>
     public static Vector2 GetPositionForOrbitting(SystemBody body, Vector2 position, Vector2 velocity, float radius)
     {
         float orbitDistance = body.radius * (1f + radius);
-        Vector2 offset = position - body.position;
+        float speed = velocity.magnitude;
+        Vector2 bodyPosition = body.GetPosition(speed > 0f ? Vector2.Distance(body.position, position) / speed : 0f);
+        Vector2 offset = position - bodyPosition;
         float distance = offset.magnitude;
         Vector2 direction = distance > 0f ? offset / distance : Vector2.right;
         if (distance <= orbitDistance)
         {
-            return body.position + direction * orbitDistance;
+            return bodyPosition + direction * orbitDistance;
         }
-        float side = Mathf.Sign(direction.x * velocity.y - direction.y * velocity.x);
-        float tangentAngle = Mathf.Acos(orbitDistance / distance) * Mathf.Rad2Deg;
-        return body.position + Math2D.Rotate(direction, side * tangentAngle) * orbitDistance;
+        Vector2 relativeVelocity = velocity - body.GetBodyVelocity();
+        // Speed gained falling from here to the orbit, as squares; gravity is full within 2 radii
+        // and fades out beyond, so the line is kept within them.
+        float orbitSpeed = body.CaluculateSpeedForOrbit(radius * body.radius);
+        float fallSpeed = body.CaluculateSpeedForOrbit(Mathf.Min(distance, body.radius * 2f) - body.radius);
+        float aim = Mathf.Min(orbitDistance * Mathf.Sqrt(1f + 2f * (orbitSpeed * orbitSpeed - fallSpeed * fallSpeed) / Mathf.Max(relativeVelocity.sqrMagnitude, 1f)), body.radius * 2f);
+        if (aim >= distance)
+        {
+            aim = orbitDistance;
+        }
+        float side = Mathf.Sign(direction.x * relativeVelocity.y - direction.y * relativeVelocity.x);
+        float tangentAngle = Mathf.Acos(aim / distance) * Mathf.Rad2Deg;
+        return bodyPosition + Math2D.Rotate(direction, side * tangentAngle) * aim;
     }
 }

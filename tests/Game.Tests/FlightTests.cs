@@ -150,7 +150,7 @@ namespace Game.Tests
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
 			Launch();
-			SystemBody planet = Hub.SolarSystem.Instance.bodies.Where(b => b.orbitParent != null).OrderBy(b => Vector2.Distance(b.position, Ship.shipPhysics.position)).First();
+			SystemBody planet = Body("GasPlanet_V1");
 			Vector2 tap = planet.position;
 
 			Device.Apply(new[] { "tap", ScreenOf(tap).x.ToString(), ScreenOf(tap).y.ToString() });
@@ -158,6 +158,17 @@ namespace Game.Tests
 			Assert.Equal(ShipController.ShipPhase.Travelling, Ship.shipController.Phase);
 			Assert.Same(planet, Ship.shipController.TravelTargetBody);
 			Assert.True(EngineLoop.RunUntil(() => Ship.shipOrbitting.AutoOrbitting && Ship.shipOrbitting.TargetBody == planet, 60 * 60));
+			// Once the speed of the arrival is taken up, the orbit holds inside the band without power.
+			ShipHandle ship = Ship;
+			EngineLoop.RunFor(5f);
+			float power = ship.shipPower.Power;
+			for (int second = 0; second < 20; second++)
+			{
+				EngineLoop.RunFor(1f);
+				Assert.True(ship.shipObject != null && ship.shipOrbitting.AutoOrbitting);
+				Assert.True(ship.shipOrbitting.IsInOrbitRange(planet, ship.shipPhysics.position));
+			}
+			Assert.True(ship.shipPower.Power >= power);
 		}
 
 		[Fact]
