@@ -66,8 +66,7 @@ namespace Player
 
 		private static GameObject LoginCreateScreen()
 		{
-			GameObject screen = new GameObject("ScreenAccountLoginCreate");
-			screen.SetActive(false);
+			GameObject screen = NewScreen("ScreenAccountLoginCreate");
 			AddEventButton<StateAccountLoginEmailEvent>(screen, "LoginEmail", GUINodesMachineType.ACCOUNT);
 			AddEventButton<StateAccountNewAccountEvent>(screen, "CreateAccount", GUINodesMachineType.ACCOUNT);
 			AddEventButton<StateAccountLoginSocialEvent>(screen, "LoginFacebook", GUINodesMachineType.ACCOUNT);
@@ -106,8 +105,7 @@ namespace Player
 		/// </summary>
 		private static GameObject ClickWrapScreen()
 		{
-			GameObject screen = new GameObject("ScreenAccountClickWrap");
-			screen.SetActive(false);
+			GameObject screen = NewScreen("ScreenAccountClickWrap");
 			AddChild<UILabel>(screen, "ClickWrapTerms").text = AccountText("clickwrap_terms");
 			AddEventButton<NextScreenEvent>(screen, "ClickWrapAccept", GUINodesMachineType.ACCOUNT);
 			AddEventButton<PreviousScreenEvent>(screen, "ClickWrapDecline", GUINodesMachineType.ACCOUNT);

@@ -121,8 +121,7 @@ namespace Player
 		/// </summary>
 		private static GameObject SettingsScreen()
 		{
-			GameObject screen = new GameObject("ScreenPauseSettings");
-			screen.SetActive(false);
+			GameObject screen = NewScreen("ScreenPauseSettings");
 			Options.HandedOptions hand = Options.Manager.Get<Options.HandedOptions>();
 			AddButton(screen, "SettingsRightHanded", () => hand.Value = Options.HandedOptions.Hand.RIGHT);
 			AddButton(screen, "SettingsLeftHanded", () => hand.Value = Options.HandedOptions.Hand.LEFT);
