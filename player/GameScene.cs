@@ -13,6 +13,8 @@ namespace Player
 		/// </summary>
 		public static void Build()
 		{
+			// The objectives of the game before end, so none goes on listening to the new scene's events.
+			Hub.Ship.Objectives.Stop();
 			EngineLoop.Reset();
 			// As in a new process, the game's hubs find the new scene's objects.
 			foreach (FieldInfo hub in typeof(Hub).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -26,6 +28,7 @@ namespace Player
 			BuildCameras();
 			BuildFlight();
 			BuildTrackers();
+			BuildObjectives();
 			Debug.Log("scene built");
 		}
 
@@ -35,6 +38,7 @@ namespace Player
 		static partial void BuildCameras();
 		static partial void BuildFlight();
 		static partial void BuildTrackers();
+		static partial void BuildObjectives();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

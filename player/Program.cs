@@ -18,6 +18,7 @@ namespace Player
 			FacebookCombo.userName = FacebookCombo.userId;
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
+			GameScene.PrintObjectives();
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
@@ -125,6 +126,7 @@ namespace Player
 					return GameScene.Click(words[1]);
 				case "status":
 					PrintShip();
+					GameScene.PrintLevel();
 					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.

@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Runs one game in a solar system: spawns the system, the ship and, when exploring, the exit and
-/// the pickups. Reaching the exit finishes the game; a ship that dies or stays out of bounds too
-/// long is lost and, when exploring, a new one is launched from the edge.
+/// Runs one game in a solar system: spawns the system, the ship and, when exploring, the exit,
+/// the pickups and the objectives. Reaching the exit finishes the game; a ship that dies or stays
+/// out of bounds too long is lost and, when exploring, a new one is launched from the edge.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -51,6 +51,7 @@ public class GameManager : MonoBehaviour
         CurrentMode = mode;
         OutOfBounds = false;
         CancelInvoke("Respawn");
+        Hub.Ship.Objectives.Stop();
 
         Hub.SolarSystem.ExitSpawner.DestroyExit();
         Hub.SolarSystem.Spawner.SpawnSolarSystem(solarSystem.SystemData, solarSystem.OwnerId);
@@ -61,6 +62,7 @@ public class GameManager : MonoBehaviour
             Hub.SolarSystem.ExitSpawner.SpawnExit();
             Hub.SolarSystem.ExitSpawner.SystemExitInstance.onExitActivated += OnExitActivated;
             pickupSpawner.SpawnPickups();
+            Hub.Ship.Objectives.Run();
         }
         MissionTimeTracker missionTime = Hierarchy.GetComponentWithTag<MissionTimeTracker>("FlightTimeTracker");
         if (missionTime != null)
@@ -78,6 +80,7 @@ public class GameManager : MonoBehaviour
 
     private void OnExitActivated()
     {
+        Hub.Ship.Objectives.Stop();
         Hub.SolarSystem.ExitSpawner.DestroyExit();
         Hub.Ship.Spawner.DestroyShip();
         GameFinished();

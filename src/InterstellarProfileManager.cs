@@ -256,9 +256,13 @@ public static class InterstellarProfileManager
 
 	private static void Use(SaveGame saveGame)
 	{
+		InterstellarProfile replaced = CurrentSaveGame.Profile;
 		currentSaveGame = Attach(saveGame);
 		Store();
 		onUserProfileChanged(saveGame.Profile);
+		// The profile replaced stops following the progress it may share with the new one, so a
+		// level is reached once.
+		replaced.GameData = null;
 	}
 
 	private static void Store()

@@ -134,7 +134,7 @@ public class Objectives
                 InterstellarProfileManager.CurrentSaveGame.GameData.Resources.AddResource(ResourceType.ResearchPoints, GameSettings.ObjectiveRewardPerUserLevel);
 
                 //Checks to see if enough objectives have been compleded in the current system
-                if (currentObjectiveNum++ >= GameSettings.RequiredObjectivesCompletionCount)
+                if (++currentObjectiveNum >= GameSettings.RequiredObjectivesCompletionCount)
                 {
                     GameEvents.Invoke(new ObjectivesCompletedEvent());
                 }

@@ -8,10 +8,12 @@ public class ShipHub {
 
     public ShipUpgradesHub Upgrades;
     public ShipStyleHub Style;
+    public Objectives Objectives;
 
     public ShipHub() {
         Upgrades = new ShipUpgradesHub();
         Style = new ShipStyleHub();
+        Objectives = new Objectives();
     }
 
     public ShipSpawner Spawner {

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class ObjectiveTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static ObjectiveBase[] Active { get { return Hub.Ship.Objectives.ActiveObjectives; } }
+
+		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
+
+		/// <summary>
+		/// A new player in a fresh scene explores a system of these bodies.
+		/// </summary>
+		private static void Explore(string bodies)
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			BasicSolarSystemData system = new BasicSolarSystemData { Id = "objectives", OwnerId = "owner" };
+			SolarSystemDataManager.LoadFromSaveGame(new SaveGame { BasicSystemData = system, SystemData = JSON.ToObject<SolarSystemData>(bodies) });
+			Hub.Game.InstantiateGame(system, GameManager.Mode.Normal);
+		}
+
+		private static void Press(string gesture, Vector2 world, params string[] more)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world.x0y());
+			Device.Apply(new[] { gesture, screen.x.ToString(), screen.y.ToString() }.Concat(more).ToArray());
+		}
+
+		/// <summary>
+		/// Drags behind the ship and lets go.
+		/// </summary>
+		private static void Launch()
+		{
+			EngineLoop.Step();
+			Press("hold", Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f, "0.5");
+		}
+
+		/// <summary>
+		/// A newly registered player, with the tutorials done, explores the other player's system
+		/// tapped on the galaxy map.
+		/// </summary>
+		private static void ExploreFromTheMap()
+		{
+			GameScene.Build();
+			for (int i = 0; i < 2; i++)
+			{
+				InterstellarProfileManager.Logout(true);
+				Register();
+			}
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
+			EngineLoop.RunFor(1.5f);
+			// Drawn so that no other body lies on the ship's way to the marked one.
+			UnityEngine.Random.seed = 2;
+			Press("tap", spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position.xz());
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			// The camera comes to the ship.
+			EngineLoop.RunFor(2f);
+		}
+
+		[Fact]
+		public void ExploringOffersTheObjectivesOfThePlayersLevelOnFreeBodies()
+		{
+			Explore(Resources.Load<TextAsset>("system_templates/three_planets").text);
+
+			Assert.Equal(new[] { typeof(OrbitObjective), typeof(ResearchPointsObjective) }, Active.Select(o => o.GetType()).OrderBy(t => t.Name));
+			SystemBody marked = Active.OfType<OrbitObjective>().Single().Dependencies.Single();
+			Assert.Contains(marked, Hub.SolarSystem.Instance.bodies);
+			Assert.True(marked.allowOrbit);
+			Assert.NotNull(marked.transform.Find("Reticle(Clone)"));
+			Assert.Empty(Active.OfType<ResearchPointsObjective>().Single().Dependencies);
+		}
+
+		[Fact]
+		public void DoneObjectivesPayUntilTheRequiredCountAndTheLevelBarShowsTheLevelReached()
+		{
+			ExploreFromTheMap();
+			Assert.StartsWith("objective_", GameObject.Find("ObjectiveNotifier").transform.Find("Panel/Description").GetComponent<UILabel>().localizedText);
+			ResourceData resources = InterstellarProfileManager.CurrentSaveGame.GameData.Resources;
+			int received = 0, completed = 0, levelUps = 0, pickedUp = 0;
+			GameEvents.Subscribe<ObjectiveReceivedEvent>(e => received++);
+			GameEvents.Subscribe<ObjectivesCompletedEvent>(e => completed++);
+			GameEvents.Subscribe<LevelUpEvent>(e => levelUps++);
+			GameEvents.Subscribe<ResourcesCollectedEvent>(e => pickedUp += e.resourceType == ResourceType.ResearchPoints ? 1 : 0);
+			Launch();
+
+			// The player flies to the marked body and orbits it, picking up the research points around it.
+			Press("tap", Active.OfType<OrbitObjective>().Single().Dependencies.Single().position);
+			Wait(() => completed > 0);
+
+			// One objective started after the first was done, none after the second.
+			Assert.Equal(1, received);
+			Assert.Single(Active);
+			Assert.Equal(2 * 50 + pickedUp, resources.ResearchPoints);
+			Assert.NotNull(GameObject.Find("ObjectivesCompletedMessage"));
+			Assert.Equal(1, levelUps);
+			EngineLoop.Step();
+			UserLevelBar bar = Object.FindObjectOfType<UserLevelBar>();
+			Assert.Equal(2, bar.Level);
+			Assert.Equal((resources.Experience - 100) / 200f, bar.Progress, 3);
+		}
+
+		[Fact]
+		public void AnObjectiveNeedingMoreBodiesThanAreFreeIsNotChosen()
+		{
+			Explore("{}");
+
+			Assert.IsType<ResearchPointsObjective>(Active.Single());
+		}
+
+		[Fact]
+		public void AnObjectiveNotDoneInTimeFailsAndOneOfItsTypeTakesItsPlace()
+		{
+			Explore("{}");
+			ObjectiveBase first = Active.Single();
+			bool? success = null;
+			first.FinishedCallback += (objective, done) => success = done;
+			Launch();
+
+			EngineLoop.RunFor(GameSettings.GetObjectiveOfType(typeof(ResearchPointsObjective)).Seconds + 1f);
+
+			Assert.False(success);
+			Assert.IsType<ResearchPointsObjective>(Active.Single());
+			Assert.NotSame(first, Active.Single());
+		}
+	}
+}
