@@ -179,6 +179,16 @@ public static class InterstellarProfileManager
 	}
 
 	/// <summary>
+	/// Settles a login conflict for the device: the account takes the progress the device held.
+	/// </summary>
+	public static void KeepDeviceProgress(LoginResult result)
+	{
+		CurrentSaveGame.GameData = result.DeviceGameData;
+		Attach(CurrentSaveGame);
+		SaveGameData(CurrentSaveGame.Profile, null);
+	}
+
+	/// <summary>
 	/// Reads the account's game data and solar system and signs in with them.
 	/// </summary>
 	private static void OnProfileLoaded(WebError error, InterstellarProfile profile, string password, Action<WebError, LoginResult> callback)
@@ -230,7 +240,7 @@ public static class InterstellarProfileManager
 					{
 						SaveSolarSystemData(profile, null);
 					}
-					Report(callback, null, new LoginResult(conflict));
+					Report(callback, null, new LoginResult(conflict, local.GameData));
 				});
 			});
 		});
@@ -238,7 +248,10 @@ public static class InterstellarProfileManager
 
 	private static SaveGame CreateSaveGame(GameData gameData, SolarSystemData systemData)
 	{
-		return Attach(new SaveGame { Profile = new InterstellarProfile(), GameData = gameData, SystemData = systemData });
+		// An unregistered player's own system is kept on the device under the profile's system id.
+		InterstellarProfile profile = new InterstellarProfile();
+		BasicSolarSystemData basicSystemData = new BasicSolarSystemData { Id = profile.SolarSystemId, OwnerId = profile.Id };
+		return Attach(new SaveGame { Profile = profile, GameData = gameData, BasicSystemData = basicSystemData, SystemData = systemData ?? SolarSystemData.CreateDefault() });
 	}
 
 	/// <summary>

@@ -119,12 +119,15 @@ public class ScreenInterstellar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reports that the progress on this device and the account's progress differed; the account's
-	/// progress is the one kept.
+	/// The progress on this device and the account's progress differed: confirm keeps the
+	/// account's progress, cancel keeps this device's.
 	/// </summary>
 	public static void ShowLoginConflictPopup(LoginResult result, Action onResolved)
 	{
-		ShowInfoPopup(null, new Localization.LocalizedStringItem(TEXT_SHEET, "login_conflict", StringItem.Effect.NoEffect), onResolved);
+		ShowRetryCancelPopup(null, new Localization.LocalizedStringItem(TEXT_SHEET, "login_conflict", StringItem.Effect.NoEffect), onResolved, () => {
+			InterstellarProfileManager.KeepDeviceProgress(result);
+			onResolved();
+		});
 	}
 
 	/// <summary>

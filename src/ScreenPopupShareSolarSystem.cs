@@ -52,7 +52,8 @@ public class ScreenPopupShareSolarSystem : PopupScreen {
 			string message = inputField.localizedText;
 			
 			Debug.Log (string.Format ("[SHARE] Send screenshot to {0} with text '{1}'", platformType, message));
-			platform.ShareImage (shareRequest.ScreenshotData, message, shareRequest.Link, OnScreenshotShared);
+			// A guest's system has no link until the login that resumes the share gives it one.
+			platform.ShareImage (shareRequest.ScreenshotData, message, shareRequest.Link ?? InterstellarProfileManager.CurrentSaveGame.Profile.BasicSolarSystem.Link, OnScreenshotShared);
 		}
 		else {
 			UnitySingleton<GUINodesMachineEventSystem>.Instance.InvokeUIEvent<NextScreenEvent>(GUINodesMachineType.ACCOUNT, new NextScreenEvent());

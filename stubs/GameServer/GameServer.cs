@@ -212,8 +212,9 @@ public class GameServer
 				system.Configuration = p["configuration"];
 				return Basic(system);
 			case "GET galaxymap":
-				User viewer = UserById(p["user_id"]);
-				SolarSystem[] played = systems.Where(s => s.OwnerId != viewer.Id && s.Configuration != null).OrderBy(s => random.Next()).ToArray();
+				// A player without an account has no friends on the map.
+				User viewer = users.FirstOrDefault(u => u.Id == p["user_id"]) ?? new User();
+				SolarSystem[] played = systems.Where(s => s.OwnerId != p["user_id"] && s.Configuration != null).OrderBy(s => random.Next()).ToArray();
 				SolarSystem[] friends = played.Where(s => viewer.Connections.Contains(s.OwnerId)).Take(int.Parse(p["friends"])).ToArray();
 				return new JsonObject {
 					["friendSystems"] = Array(friends.Select(s => (JsonNode)s.Id)),

@@ -248,10 +248,10 @@ namespace Game.Tests
 			InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience = 20;
 
 			LoginByEmail(email, Password);
-			Wait(() => GameObject.Find("PopupInfoClose") != null);
+			Wait(() => GameObject.Find("PopupConfirmCancelConfirm") != null);
 			Assert.Equal("login_conflict", Label("Description"));
 			Assert.Equal(500, InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience);
-			Click("PopupInfoClose");
+			Click("PopupConfirmCancelConfirm");
 			Assert.IsType<StateAccountWait>(GameScene.Account.Current);
 		}
 	}

@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class GuestTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static InterstellarProfile Profile { get { return InterstellarProfileManager.CurrentSaveGame.Profile; } }
+
+		private static void Tap(Vector3 world)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
+		}
+
+		/// <summary>
+		/// The splash with no account, after another player who has a system; Play leads through the
+		/// big bang into the guest's own system.
+		/// </summary>
+		private static void PlayAsGuest(string otherEmail = null)
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register(otherEmail);
+			InterstellarProfileManager.Logout(true);
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
+			EngineLoop.RunFor(0.5f);
+			Device.Apply(new[] { "tap", "640", "360" });
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			EngineLoop.RunFor(1f);
+		}
+
+		/// <summary>
+		/// From the own system to the map, then to the other player's system past the tutorial.
+		/// </summary>
+		private static BasicSolarSystemData ExploreAnotherSystem()
+		{
+			Click("MySolarSystemGalaxyMap");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
+			EngineLoop.RunFor(1.5f);
+			SystemGalaxyMapIcon icon = spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First();
+			Tap(icon.Locator.position);
+			Wait(() => GameScene.Main.Current is StateTutorial);
+			EngineLoop.RunFor(2f);
+			Click("SkipTutorial");
+			Click("PopupConfirmCancelConfirm");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			EngineLoop.RunFor(1.5f);
+			Tap(icon.Locator.position);
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(1f);
+			return icon.Data;
+		}
+
+		[Fact]
+		public void AGuestPlaysThroughTheBigBangIntoAnOwnSystemAndExploresAnother()
+		{
+			PlayAsGuest();
+			Assert.False(Profile.IsRegistered);
+			Assert.Same(Profile.BasicSolarSystem, Hub.Game.GameManager.CurrentSolarSystem);
+			Assert.Equal(GameManager.Mode.MySolarSystem, Hub.Game.GameManager.CurrentMode);
+
+			BasicSolarSystemData other = ExploreAnotherSystem();
+			Assert.Same(other, Hub.Game.GameManager.CurrentSolarSystem);
+			Assert.Equal(GameManager.Mode.Normal, Hub.Game.GameManager.CurrentMode);
+			Assert.NotNull(Hub.Ship.Instance.shipObject);
+		}
+
+		[Fact]
+		public void AGuestSavingTheSystemIsAskedToRegisterAndTheAccountGetsTheSystem()
+		{
+			PlayAsGuest();
+			SolarSystemData system = Profile.SolarSystem;
+			Click("Customize");
+			Click("SaveSolarSystem");
+			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
+			Assert.Equal("registrationreminder_register", Label("Description"));
+			Assert.IsType<StateMainMySolarSystem>(GameScene.Main.Current);
+
+			Click("PopupConfirmCancelConfirm");
+			Assert.IsType<StateAccountLoginCreate>(GameScene.Account.Current);
+			Click("CreateAccount");
+			Click("ClickWrapAccept");
+			foreach (string input in new[] { "NewAccountName", "NewAccountEmail", "NewAccountPassword", "NewAccountPasswordCheck" })
+			{
+				Device.Apply(new[] { "type", input, input == "NewAccountEmail" ? Guid.NewGuid().ToString("N") + "@example.com" : Password });
+			}
+			Click("NewAccountSubmit");
+			Wait(() => GameObject.Find("PopupInfoClose") != null);
+			Click("PopupInfoClose");
+
+			SolarSystemData saved = null;
+			WebService.WebServiceClient.LoadSystemData(Profile.SolarSystemId, (error, data) => saved = data);
+			Wait(() => saved != null);
+			Assert.Equal(system.ToJson(), saved.ToJson());
+		}
+
+		[Fact]
+		public void AGuestSharingLogsInAndTheShareCompletes()
+		{
+			PlayAsGuest();
+			Click("Screenshot");
+			Wait(() => GameScene.Popup.Current is StatePopupShareSolarSystemPopup);
+			Click("PopupShareShare");
+			Assert.IsType<StateAccountLoginCreate>(GameScene.Account.Current);
+
+			FacebookCombo.userId = Guid.NewGuid().ToString("N");
+			FacebookCombo.userName = "Bea";
+			try
+			{
+				Click("LoginFacebook");
+				Wait(() => Profile.IsRegistered);
+				Click("PopupShareClose");
+				Wait(() => GameScene.Popup.Current is StatePopupInfo);
+				Assert.Equal("social_share_success", Label("Description"));
+			}
+			finally
+			{
+				FacebookCombo.userId = null;
+			}
+		}
+
+		[Fact]
+		public void AGuestLoggingInChoosesTheDevicesProgressInTheConflictPopup()
+		{
+			string email = Guid.NewGuid().ToString("N") + "@example.com";
+			PlayAsGuest(email);
+			ExploreAnotherSystem();
+			// The ship is launched and flies to a planet, whose pickups give experience.
+			ShipHandle ship = Hub.Ship.Instance;
+			Vector2 behind = ship.shipPhysics.position - ship.shipPhysics.velocity.normalized * 30f;
+			Vector3 screen = Camera.main.WorldToScreenPoint(behind.x0y());
+			Device.Apply(new[] { "hold", screen.x.ToString(), screen.y.ToString(), "0.5" });
+			Tap(Hub.SolarSystem.Instance.bodies.First(body => Hub.Game.GameManager.PickupSpawner.GetPickupsAroundBody(body).Any()).transform.position);
+			Wait(() => InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience > 0);
+			int experience = InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience;
+
+			// The next start offers the login on the splash.
+			GameScene.Build();
+			EngineLoop.RunFor(0.5f);
+			Click("Login");
+			Click("LoginEmail");
+			Device.Apply(new[] { "type", "LoginEmailEmail", email });
+			Device.Apply(new[] { "type", "LoginEmailPassword", Password });
+			Click("LoginEmailSubmit");
+			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
+			Assert.Equal("login_conflict", Label("Description"));
+			Click("PopupConfirmCancelCancel");
+
+			Assert.True(Profile.IsRegistered);
+			Assert.Equal(experience, Profile.GameData.Resources.Experience);
+			GameData saved = null;
+			WebService.WebServiceClient.LoadGameData(Profile.Id, (error, data) => saved = data);
+			Wait(() => saved != null);
+			Assert.Equal(experience, saved.Resources.Experience);
+		}
+	}
+}
