@@ -111,7 +111,6 @@ namespace Player
 				Set(element, "players", new UIAnimationPlayer[0]);
 				Set(panel, sequence, element);
 			}
-			Set(panel, "hideWhenActive", new[] { save, toMap.gameObject });
 			Set(panel, "hideWhenSunObjects", new GameObject[0]);
 			AddButton(panel.gameObject, "BodyApply", panel.ApplyChanges);
 			AddButton(panel.gameObject, "BodyCancel", panel.CancelChanges);

@@ -25,6 +25,7 @@ namespace Player
 			BuildAccounts();
 			BuildCameras();
 			BuildFlight();
+			BuildDesigner();
 			BuildTrackers();
 			Debug.Log("scene built");
 		}
@@ -34,6 +35,7 @@ namespace Player
 		static partial void BuildAccounts();
 		static partial void BuildCameras();
 		static partial void BuildFlight();
+		static partial void BuildDesigner();
 		static partial void BuildTrackers();
 
 		/// <summary>

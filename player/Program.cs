@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | slide SLIDER VALUE | wait SECONDS | status | quit";
 
 		public static int Main(string[] args)
 		{
@@ -21,6 +21,7 @@ namespace Player
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
+			int researchPoints = PrintResearchPoints(0);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -40,6 +41,7 @@ namespace Player
 						Console.WriteLine(Help);
 					}
 					screens = PrintScreens(screens);
+					researchPoints = PrintResearchPoints(researchPoints);
 				}
 				catch (Exception e)
 				{
@@ -74,6 +76,20 @@ namespace Player
 						Console.WriteLine("  [" + button.name + "]");
 					}
 				}
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints the player's research points when they changed, as a purchase or a pickup would
+		/// show them.
+		/// </summary>
+		private static int PrintResearchPoints(int before)
+		{
+			int now = InterstellarProfileManager.CurrentSaveGame == null ? 0 : InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints;
+			if (now != before)
+			{
+				Console.WriteLine("research points: " + now);
 			}
 			return now;
 		}
@@ -126,6 +142,16 @@ namespace Player
 				case "status":
 					PrintShip();
 					return true;
+				case "slide":
+					// The slider's thumb moved to that value, from 0 to 1.
+					GameObject slider = GameObject.Find(words[1]);
+					if (slider == null)
+					{
+						return false;
+					}
+					slider.GetComponent<UISlider>().value = Number(words, 2, 0f);
+					EngineLoop.RunFor(0.1f);
+					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.
 					UICamera.selectedObject = GameObject.Find(words[1]);
@@ -153,8 +179,9 @@ namespace Player
 				return;
 			}
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}",
-				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress));
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}, style {7}",
+				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress,
+				ship.shipObject.GetComponentInChildren<Renderer>().material.name));
 		}
 
 		private static void Press(Vector3 position, float seconds)

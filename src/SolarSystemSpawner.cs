@@ -170,13 +170,11 @@ public class SolarSystemSpawner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The returned body is also added by InstantiateGraphic when a handle exists, so it is passed
-	/// to the handle again here.
+	/// InstantiateGraphic hands the new body and its moons to the handle.
 	/// </summary>
 	public void AddBody(SystemBodyData body)
 	{
-		SystemBody systemBody = Instantiate(SolarSystemInstance.solarSystemObject.transform, body);
-		SolarSystemInstance.AddBody(systemBody);
+		Instantiate(SolarSystemInstance.solarSystemObject.transform, body);
 	}
 
 	public void ReplaceBody(SystemBodyData origBody, SystemBodyLibrary.Info newBodyInfo)

@@ -106,6 +106,8 @@ namespace UnityEngine {
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Shader shader { get; set; }
 		public Material(string contents) { shader = new Shader(); }
+		// A material asset in Resources (a placeholder) is made through this.
+		Material() { }
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; properties = new Dictionary<string, object>(source.properties); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

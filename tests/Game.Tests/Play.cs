@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using GUINodes;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -35,6 +37,54 @@ namespace Game.Tests
 			LoginResult result = null;
 			InterstellarProfileManager.RegisterEmail(email ?? Guid.NewGuid().ToString("N") + "@example.com", Password, name, (error, login) => result = login);
 			Wait(() => result != null);
+		}
+
+		/// <summary>
+		/// One line of the player's input, which must be understood.
+		/// </summary>
+		public static void Do(params string[] line)
+		{
+			Assert.True(Device.Apply(line), string.Join(" ", line));
+		}
+
+		/// <summary>
+		/// A tap where the main camera sees the point of the game plane.
+		/// </summary>
+		public static void Tap(Vector2 position)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(position.x, 0f, position.y));
+			Do("tap", screen.x.ToString(), screen.y.ToString());
+		}
+
+		/// <summary>
+		/// A newly registered player with these research points, past the tutorials, in the
+		/// designer of their own system.
+		/// </summary>
+		public static void OpenDesigner(int researchPoints)
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints = researchPoints;
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			Click("Customize");
+			EngineLoop.RunFor(0.2f);
+		}
+
+		/// <summary>
+		/// What a new process would find: only the save on the device and a splash that has not
+		/// yet tried to sign in.
+		/// </summary>
+		public static void Restart()
+		{
+			typeof(InterstellarProfileManager).GetField("currentSaveGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(ScreenMainSplash).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+			GameScene.Build();
 		}
 	}
 }

@@ -22,24 +22,23 @@ namespace Game.Tests
 		[Fact]
 		public void APatchUnlocksOnceItsTrackerReachesItsAmount()
 		{
-			GameScene.Build();
-			InterstellarProfileManager.Logout(true);
-			Hub.Game.CompletedTutorial("Gameplay");
-			EngineLoop.RunFor(0.1f);
+			Play.OpenDesigner(0);
 			List<string> unlocked = new List<string>();
 			GameEvents.Subscribe<PatchUnlockedEvent>(evt => unlocked.Add(evt.PatchId));
 			PatchUnlockable moonMaker = PatchesLibrary.GetPatch("MoonMaker");
-			SystemBodyLibrary.Info moon = SystemBodyLibrary.GetBodyOfType(SystemBodyLibrary.Type.Moon);
+			Play.Do("tap", "RockPlanet_V1");
 
+			// Each moon added to the planet, then its ring selected to add the next.
 			for (int i = 0; i < moonMaker.RequiredAmount - 1; i++)
 			{
-				GameEvents.Invoke(new AddBodyEvent(new SystemBodyData { metaInfo = moon }, false));
+				Play.Click("AddMoon");
+				Play.Click("BodyCancel");
 			}
 			Assert.True(moonMaker.IsLocked());
 			Assert.Empty(unlocked);
 
-			GameEvents.Invoke(new AddBodyEvent(new SystemBodyData { metaInfo = moon }, false));
-			GameEvents.Invoke(new AddBodyEvent(new SystemBodyData { metaInfo = moon }, false));
+			Play.Click("AddMoon");
+			Play.Click("BodyMetalMoon_V1");
 
 			Assert.False(moonMaker.IsLocked());
 			Assert.Equal(new[] { "MoonMaker" }, unlocked);

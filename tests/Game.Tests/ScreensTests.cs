@@ -143,8 +143,9 @@ namespace Game.Tests
 
 			Click("Customize");
 			Assert.IsType<StateMainCustomizeSolarSystem>(GameScene.Main.Current);
-			SystemBodyData sun = Profile.SolarSystem.CenterBody;
-			sun.DesignValues["_Hue"] = 0.25f;
+			Device.Apply(new[] { "tap", "lvl1_sun" });
+			Device.Apply(new[] { "slide", "Color_Hue", "0.25" });
+			Click("BodyApply");
 			Click("SaveSolarSystem");
 			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
 

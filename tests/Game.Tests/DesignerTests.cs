@@ -1,0 +1,249 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class DesignerTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static GameData Save { get { return InterstellarProfileManager.CurrentSaveGame.GameData; } }
+
+		private static SolarSystemData System { get { return Hub.SolarSystem.Instance.data; } }
+
+		private static SystemBodyData Selected { get { return SolarSystemBuilderSelection.selectedBody; } }
+
+		private static SystemBody Instance(SystemBodyData body)
+		{
+			return Hub.SolarSystem.DesignerManager.GetSystemBody(body);
+		}
+
+		private static SystemBodyData Rock()
+		{
+			return System.GetAllBodies().First(body => body.metaInfoId == "RockPlanet_V1");
+		}
+
+		/// <summary>
+		/// A tap on the ring's line, at the eighth of a turn farthest from its bodies.
+		/// </summary>
+		private static void TapRing(SystemRingData ring)
+		{
+			float turn = Enumerable.Range(0, 8).Select(i => i / 8f).OrderByDescending(t => ring.Bodies.Min(body => Mathf.PingPong(t - Instance(body).orbitProgress, 0.5f))).First();
+			Tap(Math2D.PointOnEllipse(ring.Ellipse.SetCenter(Instance(ring.Owner).position), turn));
+			Assert.Same(ring, SolarSystemBuilderSelection.selectedRing);
+		}
+
+		[Fact]
+		public void AddingAPlanetAMoonAndAnAsteroidPlacesThemAndCountsThemForThePatches()
+		{
+			OpenDesigner(0);
+			SystemBodyData rock = Rock();
+			int rings = System.CenterBody.ringCount;
+
+			Do("tap", "RockPlanet_V1");
+			Assert.Same(rock, Selected);
+			Click("AddMoon");
+			SystemBodyData moon = Selected;
+			Assert.Equal("MetalMoon_V1", moon.metaInfoId);
+			Assert.Same(rock, moon.parentRing.Owner);
+			Assert.Same(Instance(rock), Instance(moon).orbitParent);
+			Assert.Single(Hub.SolarSystem.Instance.bodies, body => body.data == moon);
+
+			// Cancelling leaves the moon as it was added and selects its ring.
+			Click("BodyCancel");
+			Assert.Same(moon.parentRing, SolarSystemBuilderSelection.selectedRing);
+
+			// A planet and an asteroid on a tapped ring of the sun.
+			SystemRingData ring = rock.parentRing;
+			TapRing(ring);
+			Click("AddPlanet");
+			Assert.Equal("RockPlanet_V1", Selected.metaInfoId);
+			Assert.Same(ring, Selected.parentRing);
+			Assert.Equal(rings, System.CenterBody.ringCount);
+			Click("BodyCancel");
+			TapRing(ring);
+			Click("AddAsteroid");
+			Assert.Equal(SystemBodyLibrary.ArchType.Asteroid, Selected.metaInfo.archType);
+			Assert.Same(ring, Selected.parentRing);
+			Assert.Equal(8, Instance(Selected).graphics.GetChild(0).childCount);
+			Assert.Equal(3, ring.BodyCount);
+
+			// An asteroid is a planet too.
+			Assert.Equal(new[] { 2f, 1f, 1f }, new[] { "PlanetMaker", "MoonMaker", "RockCollector" }.Select(patch => Save.GetPatch(patch).Progress));
+		}
+
+		[Fact]
+		public void ABodyBecomesAnotherOfItsTypeButNotALockedOne()
+		{
+			OpenDesigner(0);
+			SystemBodyData rock = Rock();
+			Do("tap", "RockPlanet_V1");
+
+			Click("BodyGasPlanet_V1");
+			Assert.Equal("GasPlanet_V1", rock.metaInfoId);
+			Assert.Equal("GasPlanet_V1", Instance(rock).name);
+			Assert.Same(rock, Selected);
+
+			// The water planet is of a level above the player's, a moon is of another type.
+			Click("BodyTerraPlanet_V1");
+			Click("BodyMetalMoon_V1");
+			Assert.Equal("GasPlanet_V1", rock.metaInfoId);
+			Assert.Equal(0f, Save.GetPatch("PlanetMaker").Progress);
+		}
+
+		[Fact]
+		public void DeletingABodyTakesItsMoonsButTheSunStays()
+		{
+			OpenDesigner(0);
+			SystemBodyData rock = Rock();
+			SystemRingData ring = rock.parentRing;
+			Do("tap", "RockPlanet_V1");
+			Click("AddMoon");
+			Click("BodyCancel");
+			Do("tap", "RockPlanet_V1");
+
+			Click("BodyDelete");
+			Assert.Null(Selected);
+			Assert.DoesNotContain(rock, System.GetAllBodies());
+			Assert.DoesNotContain(ring, System.CenterBody.rings);
+			Assert.Null(GameObject.Find("RockPlanet_V1"));
+			Assert.Null(GameObject.Find("MetalMoon_V1"));
+			Assert.Equal(System.GetAllBodies().Count(), Hub.SolarSystem.Instance.bodies.Count());
+
+			Do("tap", "lvl1_sun");
+			Click("BodyDelete");
+			Assert.NotNull(GameObject.Find("lvl1_sun"));
+		}
+
+		[Fact]
+		public void TheColourSlidersAndTheRingsEllipseChangeTheSystemsLook()
+		{
+			OpenDesigner(0);
+			SystemBodyData rock = Rock();
+			Do("tap", "RockPlanet_V1");
+			Assert.Equal("designer_color_hue", GameObject.Find("Color_Hue").GetComponentInChildren<UILabel>().localizedText.ToLower());
+			Do("slide", "Color_Hue", "0.25");
+			Assert.Equal(0.25f, rock.DesignValues["_Hue"]);
+			Click("BodyCancel");
+
+			// The ellipse goes no further than the ring's maximum, which the other slider shows.
+			SystemRingData ring = System.CenterBody.rings.OrderBy(r => Hub.SolarSystem.DesignerManager.MaxEllipseness(r)).First();
+			TapRing(ring);
+			float max = Hub.SolarSystem.DesignerManager.MaxEllipseness(ring);
+			Do("slide", "RingEllipse", "1");
+			Assert.Equal(max, ring.Ellipseness);
+			Assert.Equal(max, GameObject.Find("RingEllipse").GetComponent<UISlider>().value);
+			Assert.Equal(1f - max, GameObject.Find("RingMaxEllipse").GetComponent<UISlider>().value);
+		}
+
+		[Fact]
+		public void ApplyBuysTheBodyWithTooFewPointsNothingChangesAndCancelRestores()
+		{
+			OpenDesigner(10);
+			SystemBodyData rock = Rock();
+			Do("tap", "RockPlanet_V1");
+			Click("BodyGasPlanet_V1");
+			Do("slide", "Color_Hue", "0.25");
+			Click("BodyApply");
+			Assert.Equal(2, Save.Resources.ResearchPoints);
+			Assert.NotSame(rock, Selected);
+
+			// The rock planet costs 5.
+			Tap(Instance(rock).position);
+			Click("BodyRockPlanet_V1");
+			Do("slide", "Color_Hue", "0.75");
+			Click("BodyApply");
+			Assert.Equal(2, Save.Resources.ResearchPoints);
+			Assert.Same(rock, Selected);
+			Assert.Equal("RockPlanet_V1", rock.metaInfoId);
+
+			Click("BodyCancel");
+			Assert.Equal("GasPlanet_V1", rock.metaInfoId);
+			Assert.Equal("GasPlanet_V1", Instance(rock).name);
+			Assert.Equal(0.25f, rock.DesignValues["_Hue"]);
+			Assert.Equal(2, Save.Resources.ResearchPoints);
+		}
+
+		[Fact]
+		public void AfterTheDesignerTheNextStartGoesPastTheBigBangToTheSavedSystem()
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
+			EngineLoop.RunFor(0.5f);
+			Do("tap", "640", "360");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			EngineLoop.RunFor(0.2f);
+
+			// The designer's tutorial: a tap ends it.
+			Click("Customize");
+			EngineLoop.RunFor(1f);
+			Do("tap", "lvl1_sun");
+			Wait(() => Hub.Game.IsTutorialCompleted("Designer"));
+			Click("BodyCancel");
+			int bodies = System.GetAllBodies().Count() + 1;
+			Do("tap", "RockPlanet_V1");
+			Click("AddMoon");
+			Click("BodyCancel");
+			Do("type", "SystemName", "Ann's world");
+			Do("key", "Return");
+			Assert.Equal("ANN'S WORLD", GameObject.Find("SystemName").GetComponent<UIInput>().value);
+			Click("SaveSolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+
+			Restart();
+			Wait(() => GameObject.Find("Play") != null);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			Assert.Equal("ANN'S WORLD", System.Name);
+			Assert.Equal(bodies, System.GetAllBodies().Count());
+			Assert.Equal(bodies, Hub.SolarSystem.Instance.bodies.Count());
+		}
+
+		[Fact]
+		public void TheChosenStyleAndUpgradesShowOnTheShipInTheMenuAndInFlight()
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			Save.Resources.ResearchPoints = 50;
+			Save.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapShip");
+			Wait(() => GameScene.Main.Current is StateMainShipMenu);
+			GameObject viewer = GameObject.Find("ViewGraphics");
+			Assert.Null(GameObject.Find("FuelTank"));
+
+			Click("ShipMenuUpgrades");
+			Click("ShipUpgradeFuelBuy");
+			Assert.True(viewer.transform.Find("FuelTank").gameObject.activeSelf);
+			Click("ShipUpgradeBack");
+			Click("ShipMenuStylize");
+			Click("ShipStylizeStyle3");
+			Click("ShipStylizeBack");
+			Wait(() => viewer.activeSelf);
+			Assert.Equal("ShipStyle3", viewer.GetComponent<Renderer>().material.name);
+
+			Click("ShipMenuBack");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			GameObject ship = Hub.Ship.Instance.shipObject;
+			Assert.Equal("ShipStyle3", ship.GetComponentInChildren<Renderer>().material.name);
+			Assert.True(ship.transform.Find("Gfx/FuelTank").gameObject.activeSelf);
+		}
+	}
+}
