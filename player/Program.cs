@@ -8,7 +8,12 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | read OBJECT | background | quit";
+
+		/// <summary>
+		/// The request of the popup printed last.
+		/// </summary>
+		private static PopupRequest printedPopup;
 
 		public static int Main(string[] args)
 		{
@@ -16,6 +21,9 @@ namespace Player
 			// The Facebook account signed in on the device, if one is given.
 			FacebookCombo.userId = ParameterGetter.GetParameter("facebook_user", null);
 			FacebookCombo.userName = FacebookCombo.userId;
+			// Its friends, named by their Facebook accounts; its session lasts across starts.
+			FacebookCombo.userFriends = ParameterGetter.GetParameter("facebook_friends", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			FacebookCombo.sessionFile = "facebooksession.txt";
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
 			EngineLoop.RunFor(1f);
@@ -53,15 +61,18 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Prints the machines' active states when they changed, as the screen would show them.
+		/// Prints the machines' active states when they changed, or a popup was shown, as the screen
+		/// would show them.
 		/// </summary>
 		private static string PrintScreens(string before)
 		{
 			string now = string.Format("[MAIN {0}] [ACCOUNT {1}] [POPUP {2}] [PAUSE {3}]", Name(GameScene.Main), Name(GameScene.Account), Name(GameScene.Popup), Name(GameScene.Pause));
-			if (now != before)
+			GUINodes.PopupState popup = GameScene.Popup.Current as GUINodes.PopupState;
+			PopupRequest shown = popup == null ? null : popup.Screen.Request;
+			if (now != before || shown != printedPopup)
 			{
 				Console.WriteLine(now);
-				GUINodes.PopupState popup = GameScene.Popup.Current as GUINodes.PopupState;
+				printedPopup = shown;
 				if (popup != null)
 				{
 					// What the popup says, and its buttons.
@@ -125,6 +136,29 @@ namespace Player
 					return GameScene.Click(words[1]);
 				case "status":
 					PrintShip();
+					return true;
+				case "read":
+					// The texts shown under the named object, each by its label's path below it.
+					GameObject read = GameObject.Find(words[1]);
+					if (read == null)
+					{
+						return false;
+					}
+					foreach (UILabel label in read.GetComponentsInChildren<UILabel>())
+					{
+						string path = label.name;
+						for (Transform child = label.transform; child != read.transform && child.parent != read.transform; child = child.parent)
+						{
+							path = child.parent.name + "/" + path;
+						}
+						Console.WriteLine("  " + path + ": " + label.localizedText);
+					}
+					return true;
+				case "background":
+					// The device sends the app to the background and brings it back.
+					EngineLoop.Pause(true);
+					EngineLoop.Pause(false);
+					EngineLoop.RunFor(0.1f);
 					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.

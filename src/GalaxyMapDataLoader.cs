@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using SLinq;
 
 /// <summary>
 /// Loads the galaxy map from the web service, then the basic data of every system on it (friends',
-/// random ones and the journeys' stops), and reports both steps' outcome once.
+/// random ones and the journeys' stops) and the friends' profiles and systems, and reports the
+/// outcome once.
 /// </summary>
 public class GalaxyMapDataLoader
 {
@@ -34,7 +36,17 @@ public class GalaxyMapDataLoader
 			{
 				ids.AddRange(journey.SystemIds);
 			}
-			SolarSystemDataManager.LoadBasicSolarSystemData(ids.ToArray(), (systemsError, systems) => Finish(systemsError, data));
+			SolarSystemDataManager.LoadBasicSolarSystemData(ids.ToArray(), (systemsError, systems) =>
+			{
+				if (systemsError)
+				{
+					Finish(systemsError, data);
+					return;
+				}
+				// A friend's icon shows its owner's profile and the system's name.
+				string[] owners = data.friendSystemIds.Select(id => SolarSystemDataManager.GetBasicSolarSystemData(id)).Where(system => system != null).Select(system => system.OwnerId).ToArray();
+				InterstellarProfileManager.LoadProfiles(owners, profilesError => SolarSystemDataManager.LoadSystemData(data.friendSystemIds, (friendsError, friendSystems) => Finish(profilesError ?? friendsError, data)));
+			});
 		});
 	}
 

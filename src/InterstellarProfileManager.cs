@@ -12,6 +12,7 @@ using WebService;
 public static class InterstellarProfileManager
 {
 	private const string SAVE_GAME_KEY = "SaveGame";
+	private const string DISTANCE_LEADERBOARD_ID = "distance";
 
 	public static event Action<InterstellarProfile> onUserProfileChanged = profile => { };
 
@@ -62,7 +63,7 @@ public static class InterstellarProfileManager
 				}
 				else
 				{
-					WebServiceClient.LoadSocialUser(platform.Session.User, (error, profile) => OnProfileLoaded(error, profile, null, callback));
+					LoadSocialUser(platform, callback);
 				}
 			});
 		}
@@ -97,8 +98,37 @@ public static class InterstellarProfileManager
 			}
 			else
 			{
-				WebServiceClient.LoadSocialUser(platform.Session.User, (loadError, profile) => OnProfileLoaded(loadError, profile, null, callback));
+				LoadSocialUser(platform, callback);
 			}
+		});
+	}
+
+	/// <summary>
+	/// Signs in with the account of the platform's user; its connections become the platform's
+	/// friends who play, as the web service finds them.
+	/// </summary>
+	private static void LoadSocialUser(SocialPlatform platform, Action<WebError, LoginResult> callback)
+	{
+		WebServiceClient.LoadSocialUser(platform.Session.User, (error, profile) => {
+			if (error)
+			{
+				Report(callback, error, null);
+				return;
+			}
+			platform.GetFriends((friendsError, friendIds) => {
+				if (friendsError)
+				{
+					OnProfileLoaded(null, profile, null, callback);
+					return;
+				}
+				WebServiceClient.UpdateConnections(profile.Id, friendIds, (connectionsError, connections) => {
+					if (!connectionsError)
+					{
+						profile.ConnectionIds = connections.Connections;
+					}
+					OnProfileLoaded(null, profile, null, callback);
+				});
+			});
 		});
 	}
 
@@ -149,7 +179,8 @@ public static class InterstellarProfileManager
 	}
 
 	/// <summary>
-	/// Keeps the save on the device and, for a registered player, sends the game data to the server.
+	/// Keeps the save on the device and, for a registered player, sends the game data to the server
+	/// and posts the distance travelled to the leaderboard.
 	/// </summary>
 	public static void SaveGameData(InterstellarProfile profile, Action<WebError> callback)
 	{
@@ -157,6 +188,7 @@ public static class InterstellarProfileManager
 		if (profile.IsRegistered)
 		{
 			WebServiceClient.SaveGameData(profile.Id, profile.Level, profile.GameData, callback);
+			Sticky.GameServices.Leaderboard.Post((long)profile.GameData.DistanceTravelled, DISTANCE_LEADERBOARD_ID);
 		}
 		else if (callback != null)
 		{

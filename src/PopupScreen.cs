@@ -13,7 +13,7 @@ public class PopupScreen : MonoBehaviour
 
 	public event Action onFinished = () => { };
 
-	protected PopupRequest Request { get; private set; }
+	public PopupRequest Request { get; private set; }
 
 	public virtual void Initialize(PopupRequest request)
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Asks the device for push notifications and registers the device's token with the game's web
-/// service.
+/// service. The device's push service is a stand-in: it hands out a token of its own at once.
 /// </summary>
 public static class PushNotificationService
 {
@@ -11,12 +11,10 @@ public static class PushNotificationService
     /// </summary>
     public static string DeviceToken { get; private set; }
 
-    /// <summary>
-    /// This platform has no push service, so no token will come.
-    /// </summary>
     public static void RequestPushNotifications()
     {
-        Debug.Log(string.Format("[PUSH] No push notification service on {0}.", Application.platform));
+        DeviceToken = System.Guid.NewGuid().ToString("N");
+        Debug.Log("[PUSH] Device token: " + DeviceToken);
     }
 
     public static void RegisterForServerNotifications(string userId)

@@ -5,13 +5,19 @@ namespace GUINodes
 {
     /// <summary>
     /// A state of the POPUP machine that shows one kind of popup. Requests wait in one queue for
-    /// all popup states; one popup is shown at a time, the highest priority first.
+    /// all popup states; one popup is shown at a time, the highest priority first, and one of
+    /// higher priority than the popup on top is shown over it at once.
     /// </summary>
     public abstract class PopupState : Nodes.SceneState
     {
         private static readonly List<KeyValuePair<PopupRequest, PopupState>> queue = new List<KeyValuePair<PopupRequest, PopupState>>();
 
-        public static bool PopupActive { get; private set; }
+        /// <summary>
+        /// The popups shown and not yet closed, the one on top last.
+        /// </summary>
+        private static readonly List<KeyValuePair<PopupRequest, PopupState>> shown = new List<KeyValuePair<PopupRequest, PopupState>>();
+
+        public static bool PopupActive { get { return shown.Count > 0; } }
 
         /// <summary>
         /// The popup states on screen: the next popup waits until the last one has left.
@@ -25,9 +31,10 @@ namespace GUINodes
         protected PopupRequest lastRequest;
 
         /// <summary>
-        /// True from the moment this state's request is taken from the queue until its popup closes.
+        /// True while this state's popup is the one on top: from the moment its request is taken
+        /// from the queue until it closes or another is shown over it.
         /// </summary>
-        public bool Showing { get; private set; }
+        public bool Showing { get { return PopupActive && shown[shown.Count - 1].Value == this; } }
 
         public PopupScreen Screen { get { return popupScreen; } set { popupScreen = value; } }
 
@@ -61,7 +68,11 @@ namespace GUINodes
         {
             base.OnActivate();
             statesShown++;
-            popupScreen.Initialize(lastRequest);
+            // A popup shown again once the one over it has closed keeps its screen as it was.
+            if (popupScreen.Request != lastRequest)
+            {
+                popupScreen.Initialize(lastRequest);
+            }
         }
 
         protected override void OnDeactivate()
@@ -76,33 +87,51 @@ namespace GUINodes
         private void OnDestroy()
         {
             queue.RemoveAll(entry => entry.Value == this);
+            shown.RemoveAll(entry => entry.Value == this);
             if (IsActive)
             {
                 statesShown--;
             }
-            if (Showing)
-            {
-                OnPopupFinished();
-            }
         }
 
+        /// <summary>
+        /// The popup below the closed one, if any, is on top again.
+        /// </summary>
         private void OnPopupFinished()
         {
-            Showing = false;
-            PopupActive = false;
+            int index = shown.FindLastIndex(entry => entry.Value == this);
+            if (index >= 0)
+            {
+                shown.RemoveAt(index);
+            }
+            if (PopupActive)
+            {
+                Show(shown[shown.Count - 1]);
+            }
         }
 
         private static void ShowNext()
         {
-            if (PopupActive || statesShown > 0 || queue.Count == 0)
+            if (queue.Count == 0 || (PopupActive ? queue[0].Key.Priority <= shown[shown.Count - 1].Key.Priority : statesShown > 0))
             {
                 return;
             }
-            PopupState state = queue[0].Value;
-            state.lastRequest = queue[0].Key;
+            shown.Add(queue[0]);
             queue.RemoveAt(0);
-            state.Showing = true;
-            PopupActive = true;
+            Show(shown[shown.Count - 1]);
+        }
+
+        /// <summary>
+        /// A state already on screen shows the request at once; any other shows it when the machine
+        /// enters it.
+        /// </summary>
+        private static void Show(KeyValuePair<PopupRequest, PopupState> entry)
+        {
+            entry.Value.lastRequest = entry.Key;
+            if (entry.Value.IsActive)
+            {
+                entry.Value.popupScreen.Initialize(entry.Key);
+            }
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Facebook Graph client: answers "me" and "me/permissions" from the session FacebookCombo opened; posted images go nowhere.
+// Stand-in for Prime31's Facebook Graph client: answers "me", "me/permissions" and "me/friends" from the session FacebookCombo opened and its user's friends; posted images go nowhere.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +19,15 @@ public class Facebook
 			foreach (string permission in FacebookCombo.getSessionPermissions())
 			{
 				data.Add(new Dictionary<string, object> { { "permission", permission }, { "status", "granted" } });
+			}
+			completionHandler(null, new Dictionary<string, object> { { "data", data } });
+		}
+		else if (path.StartsWith("me/friends"))
+		{
+			List<object> data = new List<object>();
+			foreach (string friend in FacebookCombo.userFriends)
+			{
+				data.Add(new Dictionary<string, object> { { "id", friend }, { "name", friend } });
 			}
 			completionHandler(null, new Dictionary<string, object> { { "data", data } });
 		}

@@ -1,6 +1,8 @@
-// Stand-in for Prime31's FacebookCombo and FacebookManager: a login opens a session for the settable test user with the asked permissions; no Facebook is contacted and no dialog is shown.
+// Stand-in for Prime31's FacebookCombo and FacebookManager: a login opens a session for the settable test user with the asked permissions,
+// kept in a file as the SDK keeps its session on the device; no Facebook is contacted and no dialog is shown.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Prime31;
 
 public static class FacebookCombo
@@ -11,17 +13,51 @@ public static class FacebookCombo
 	public static string userId;
 	public static string userName;
 	public static string userPictureUrl = string.Empty;
+	/// <summary>
+	/// The test user's friends: the Facebook ids that me/friends answers.
+	/// </summary>
+	public static string[] userFriends = new string[0];
 
-	static List<string> permissions;
+	/// <summary>
+	/// The file the open session is kept in, so that a later start finds it; null keeps it in memory only.
+	/// </summary>
+	public static string sessionFile;
 
+	// The open session: the id of the user it signed in, then the permissions granted; null while none is open.
+	static List<string> session;
+	static string readFile;
+
+	static List<string> Session
+	{
+		get
+		{
+			if (readFile != sessionFile)
+			{
+				readFile = sessionFile;
+				session = File.Exists(sessionFile) ? new List<string>(File.ReadAllLines(sessionFile)) : null;
+			}
+			return session;
+		}
+		set
+		{
+			session = value;
+			if (sessionFile == null) return;
+			if (value == null) File.Delete(sessionFile);
+			else File.WriteAllLines(sessionFile, value);
+		}
+	}
+
+	/// <summary>
+	/// A session is valid while the user it signed in is the test user.
+	/// </summary>
 	public static bool isSessionValid()
 	{
-		return permissions != null;
+		return Session != null && Session[0] == userId;
 	}
 
 	public static List<string> getSessionPermissions()
 	{
-		return permissions == null ? new List<string>() : new List<string>(permissions);
+		return isSessionValid() ? Session.GetRange(1, Session.Count - 1) : new List<string>();
 	}
 
 	public static void loginWithReadPermissions(string[] permissions)
@@ -41,17 +77,19 @@ public static class FacebookCombo
 			if (FacebookManager.loginFailedEvent != null) FacebookManager.loginFailedEvent(new P31Error("Login cancelled"));
 			return;
 		}
-		if (permissions == null) permissions = new List<string>();
+		List<string> granted = getSessionPermissions();
 		foreach (string permission in asked)
 		{
-			if (!permissions.Contains(permission)) permissions.Add(permission);
+			if (!granted.Contains(permission)) granted.Add(permission);
 		}
+		granted.Insert(0, userId);
+		Session = granted;
 		if (FacebookManager.sessionOpenedEvent != null) FacebookManager.sessionOpenedEvent();
 	}
 
 	public static void logout()
 	{
-		permissions = null;
+		Session = null;
 	}
 
 	/// <summary>

@@ -36,6 +36,9 @@ namespace UnityEngine {
 			Input.EndFrame();
 		}
 
+		// The device sends the app to the background (true) or brings it back (false); no frame runs in between.
+		public static void Pause(bool paused) { Scene.CallAll("OnApplicationPause", paused); }
+
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
 		public static void RunFor(float seconds) { double end = Time.unscaled + seconds - FrameTime * 0.5; while (Time.unscaled < end) Step(); }
 		public static bool RunUntil(Func<bool> condition, int maxFrames) {
@@ -133,11 +136,11 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void CallAll(string message) {
+		internal static void CallAll(string message, object value = null) {
 			foreach (GameObject go in objects.ToArray())
 				foreach (Component c in go.components.ToArray()) {
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.live && mb.started && !mb.destroyed) Messages.Call(mb, message);
+					if (mb != null && mb.live && mb.started && !mb.destroyed) Messages.Call(mb, message, value);
 				}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Upsight SDK: it records the requests it gets and has no content to show, so every content request fails.
+// Stand-in for the Upsight SDK: it records the requests it gets (and logs the app-open ones) and has no content to show, so every content request fails.
 using System;
 using System.Collections.Generic;
 
@@ -14,6 +14,7 @@ public static class Upsight
 	public static void requestAppOpen()
 	{
 		requests.Add("app open");
+		UnityEngine.Debug.Log("[Upsight] app open requested");
 	}
 
 	public static void preloadContentRequest(string placementId, Dictionary<string, object> customDimensions)

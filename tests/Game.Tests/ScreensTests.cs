@@ -106,8 +106,7 @@ namespace Game.Tests
 			Click("PopupShareSave");
 			Assert.Equal(saved + 1, System.IO.Directory.GetFiles(Gallery).Length);
 
-			// The saved notice waits for the share popup to close.
-			Click("PopupShareClose");
+			// The saved notice shows over the share popup at once.
 			Wait(() => GameScene.Popup.Current is StatePopupInfo);
 			Assert.Equal("image_save_success", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GUINodes;
 using Player;
-using Sticky.GameServices;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Play;
@@ -96,33 +95,6 @@ namespace Game.Tests
 			Click("ShipStylizeStyle3");
 			Assert.Equal(ShipStyleType.Style3, Hub.Ship.Style.CurrentStyle);
 			Assert.Equal(ShipStyleType.Style3, Saved().Ship.Style);
-		}
-
-		[Fact]
-		public void TheLeaderboardShowsTheServersScoresHighestFirst()
-		{
-			GameScene.Build();
-			foreach (string name in new[] { "Vega", "Rigel" })
-			{
-				Register(name);
-				bool? posted = null;
-				new StickyGameServicesLeaderboardScoreReporter().Post(name == "Vega" ? 300 : 500, "distance", success => posted = success);
-				Wait(() => posted == true);
-			}
-			StartOnGalaxyMap();
-
-			Click("GalaxyMapLeaderboard");
-			Assert.IsType<StateMainLeaderboard>(GameScene.Main.Current);
-			UILeaderboard board = GameObject.Find("Leaderboard").GetComponent<UILeaderboard>();
-			Wait(() => !board.Loading);
-
-			Localization.MeasurementHelper.UnitType unit = InterstellarUnits.CurrentUnitSystem == Localization.MeasurementHelper.SystemType.Metric
-				? Localization.MeasurementHelper.UnitType.Kilometers : Localization.MeasurementHelper.UnitType.Miles;
-			Assert.Equal(new[] { "1", "Rigel", Mathf.FloorToInt(InterstellarUnits.DistanceFromGameUnits(500, unit)).ToString() },
-				new[] { Label("LeaderboardEntry1Rank"), Label("LeaderboardEntry1Name"), Label("LeaderboardEntry1Score") });
-			Assert.Equal(new[] { "2", "Vega" }, new[] { Label("LeaderboardEntry2Rank"), Label("LeaderboardEntry2Name") });
-			Assert.Null(GameObject.Find("LeaderboardEntry3"));
-			Assert.Equal("Rigel", Label("LeaderboardYourRankName"));
 		}
 
 		[Fact]
