@@ -27,6 +27,7 @@ namespace Player
 			BuildFlight();
 			BuildDesigner();
 			BuildTrackers();
+			BuildServices();
 			Debug.Log("scene built");
 		}
 
@@ -37,6 +38,7 @@ namespace Player
 		static partial void BuildFlight();
 		static partial void BuildDesigner();
 		static partial void BuildTrackers();
+		static partial void BuildServices();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.
