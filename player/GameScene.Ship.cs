@@ -57,8 +57,8 @@ namespace Player
 				Set(button, "canBeUpgradedElements", new[] { AddButton(button.gameObject, name + "Buy", button.PurchaseUpgrade).gameObject });
 				Set(button, "cannotBeUpgradedElements", new[] { AddChild<UILabel>(button.gameObject, name + "NotEnough").gameObject });
 				Set(button, "cappedUpgradeElements", new[] { AddChild<UILabel>(button.gameObject, name + "Capped").gameObject });
-				Set(button, "resourceCountLabel", AddChild<UILabel>(button.gameObject, name + "Cost"));
-				Set(button, "currentLevelLabel", AddChild<UILabel>(button.gameObject, name + "Level"));
+				Set(button, "resourceCountLabel", TextLabel(button.gameObject, name + "Cost", "shipupgrade_cost"));
+				Set(button, "currentLevelLabel", TextLabel(button.gameObject, name + "Level", "shipupgrade_level"));
 			}
 			return screen;
 		}

@@ -26,6 +26,8 @@ namespace Player
 			BuildCameras();
 			BuildFlight();
 			BuildTrackers();
+			BuildDebug();
+			BuildHud();
 			Debug.Log("scene built");
 		}
 
@@ -35,6 +37,8 @@ namespace Player
 		static partial void BuildCameras();
 		static partial void BuildFlight();
 		static partial void BuildTrackers();
+		static partial void BuildDebug();
+		static partial void BuildHud();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

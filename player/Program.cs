@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | press GUITEXT | write GUILABEL TEXT | wait SECONDS | status | quit";
 
 		public static int Main(string[] args)
 		{
@@ -21,6 +21,7 @@ namespace Player
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
+			string menu = null;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -40,6 +41,7 @@ namespace Player
 						Console.WriteLine(Help);
 					}
 					screens = PrintScreens(screens);
+					menu = PrintMenu(menu);
 				}
 				catch (Exception e)
 				{
@@ -74,6 +76,20 @@ namespace Player
 						Console.WriteLine("  [" + button.name + "]");
 					}
 				}
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints what the debug menu shows while it is open, when it changed.
+		/// </summary>
+		private static string PrintMenu(string before)
+		{
+			DebugMenu menu = UnityEngine.Object.FindObjectOfType<DebugMenu>();
+			string now = menu != null && menu.showMenu ? "  " + string.Join("\n  ", GUI.Drawn) : null;
+			if (now != null && now != before)
+			{
+				Console.WriteLine(now);
 			}
 			return now;
 		}
@@ -123,6 +139,16 @@ namespace Player
 					return true;
 				case "click":
 					return GameScene.Click(words[1]);
+				case "press":
+					// A button or toggle of the immediate-mode GUI (the debug menu) by its text.
+					GUI.Press(string.Join(" ", words, 1, words.Length - 1));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
+				case "write":
+					// Text typed into the GUI's field after that label.
+					GUI.Type(words[1], string.Join(" ", words, 2, words.Length - 2));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
 				case "status":
 					PrintShip();
 					return true;
@@ -155,6 +181,13 @@ namespace Player
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}",
 				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress));
+			// The mission time and the distance, as the flight HUD shows them.
+			GameObject hud = GameObject.Find("ScreenMainGame");
+			if (hud != null)
+			{
+				Console.WriteLine(string.Join(", ", Array.ConvertAll(new[] { "MissionTimer/LocalTime", "MissionTimer/EarthTime", "TotalDistance" },
+					path => hud.transform.Find(path).GetComponent<UILabel>().localizedText)));
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)

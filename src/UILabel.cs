@@ -6,8 +6,20 @@ using UnityEngine;
 /// </summary>
 public class UILabel : UIWidget
 {
-	public StringItem text;
 	public StringItem.Effect stringEffect;
+
+	/// <summary>
+	/// The text the scene gives the label: a key of the localization's sheets, else a plain text.
+	/// </summary>
+	[SerializeField]
+	private SerializedString sceneText;
+	private StringItem shown;
+
+	public StringItem text
+	{
+		get { return shown ?? (sceneText == null ? null : sceneText.value); }
+		set { shown = value; }
+	}
 
 	public string localizedText
 	{

@@ -1,16 +1,23 @@
-// Stand-in for the Unity engine's immediate-mode GUI: draws nothing and is never clicked, so controls hand back the values they were given.
+// Stand-in for the Unity engine's immediate-mode GUI: draws nothing. Each frame the loop calls OnGUI for the layout, for
+// the player's input if there is any (a press, or text typed) and for the repaint. A button, toggle or selection takes
+// the press by its text, a control without one (a toggle, a text field) by the label drawn before it; what the repaint
+// draws is kept as lines of text, one a row of the layout.
+using System.Collections.Generic;
+using System.Text;
+
 namespace UnityEngine {
-	public enum EventType { MouseDown = 0, MouseUp = 1, keyDown = 4, KeyDown = 4, Repaint = 7, Layout = 8 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, keyDown = 4, KeyDown = 4, Repaint = 7, Layout = 8, Used = 12 }
 
 	public class Event {
 		public static Event current { get; set; } = new Event();
 		public EventType type = EventType.Layout;
 		public KeyCode keyCode;
-		public void Use() { }
+		public void Use() { type = EventType.Used; }
 	}
 
 	public class GUIContent {
 		public static GUIContent none { get { return new GUIContent(); } }
+		public string text = string.Empty;
 	}
 
 	public class GUIStyleState {
@@ -45,13 +52,95 @@ namespace UnityEngine {
 		public static int depth { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static GUISkin skin { get; set; } = new GUISkin();
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, GUIContent content) { }
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		public static void Label(Rect position, string text) { Label(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Label(text); }
+		public static void Box(Rect position, string text) { Draw(text); }
+		public static void Box(Rect position, GUIContent content) { Draw(content.text); }
+		public static bool Button(Rect position, string text) { return Button(text); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Button(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
+
+		// The player's input for the coming frame: the control pressed, or the field typed into and the text.
+		static string pressed, field, typed;
+		static string lastLabel;
+		static readonly List<string> lines = new List<string>();
+		static readonly StringBuilder line = new StringBuilder();
+		static readonly Stack<bool> horizontal = new Stack<bool>();
+
+		// The lines the last repaint drew.
+		public static string[] Drawn { get; private set; } = new string[0];
+		// Whether the last input found its control.
+		public static bool Taken { get; private set; }
+
+		public static void Press(string text) { pressed = text; field = null; Taken = false; }
+		public static void Type(string label, string text) { field = label; typed = text; pressed = null; Taken = false; }
+
+		internal static void Frame() {
+			bool input = pressed != null || field != null;
+			Pass(EventType.Layout);
+			if (input) {
+				Pass(field != null ? EventType.KeyDown : EventType.MouseUp);
+				Taken = pressed == null && field == null;
+				pressed = field = null;
+			}
+			lines.Clear();
+			Pass(EventType.Repaint);
+			Drawn = lines.ToArray();
+		}
+
+		static void Pass(EventType type) {
+			Event.current = new Event { type = type };
+			lastLabel = string.Empty;
+			horizontal.Clear();
+			Scene.CallAll("OnGUI");
+			Flush();
+		}
+
+		internal static void Label(string text) {
+			Draw(text);
+			lastLabel = text;
+		}
+
+		internal static bool Button(string text) {
+			Draw("[" + text + "]");
+			return Hit(text);
+		}
+
+		// Whether the player presses this control now; one without text goes by the label before it.
+		internal static bool Hit(string text) {
+			if (Event.current.type != EventType.MouseUp || !enabled || pressed != (string.IsNullOrEmpty(text) ? lastLabel : text)) return false;
+			pressed = null;
+			return true;
+		}
+
+		internal static string Typed(string text, string shown) {
+			Draw("<" + shown + ">");
+			if (Event.current.type != EventType.KeyDown || !enabled || field != lastLabel) return text;
+			field = null;
+			return typed;
+		}
+
+		internal static void Draw(string text) {
+			if (Event.current.type != EventType.Repaint || string.IsNullOrEmpty(text)) return;
+			if (line.Length > 0) line.Append(' ');
+			line.Append(text);
+			if (horizontal.Count == 0 || !horizontal.Peek()) Flush();
+		}
+
+		internal static void Begin(bool row) {
+			if (!row) Flush();
+			horizontal.Push(row);
+		}
+
+		internal static void End() {
+			if (horizontal.Count > 0) horizontal.Pop();
+			if (horizontal.Count == 0 || !horizontal.Peek()) Flush();
+		}
+
+		static void Flush() {
+			if (line.Length > 0) lines.Add(line.ToString());
+			line.Clear();
+		}
 	}
 
 	public static class GUILayout {
@@ -59,26 +148,37 @@ namespace UnityEngine {
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 		public static GUILayoutOption MinWidth(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption MinHeight(float height) { return new GUILayoutOption(); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return value; }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Label(text); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Label(text); }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(text); }
+		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) {
+			GUI.Draw(((value ? "[x] " : "[ ] ") + content.text).TrimEnd());
+			return GUI.Hit(content.text) ? !value : value;
+		}
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return password; }
-		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return selected; }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Typed(text, text); }
+		public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Typed(text, text); }
+		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return GUI.Typed(password, new string(maskChar, password.Length)); }
+		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) {
+			GUI.Begin(true);
+			for (int i = 0; i < texts.Length; i++) {
+				GUI.Draw(i == selected ? "[*" + texts[i] + "]" : "[" + texts[i] + "]");
+				if (GUI.Hit(texts[i])) selected = i;
+			}
+			GUI.End();
+			return selected;
+		}
 		public static void Space(float pixels) { }
 		public static void FlexibleSpace() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
-		public static void EndScrollView() { }
-		public static void BeginArea(Rect screenRect) { }
-		public static void BeginArea(Rect screenRect, GUIStyle style) { }
-		public static void EndArea() { }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { GUI.Begin(true); }
+		public static void EndHorizontal() { GUI.End(); }
+		public static void BeginVertical(params GUILayoutOption[] options) { GUI.Begin(false); }
+		public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Begin(false); }
+		public static void EndVertical() { GUI.End(); }
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { GUI.Begin(false); return scrollPosition; }
+		public static void EndScrollView() { GUI.End(); }
+		public static void BeginArea(Rect screenRect) { GUI.Begin(false); }
+		public static void BeginArea(Rect screenRect, GUIStyle style) { GUI.Begin(false); }
+		public static void EndArea() { GUI.End(); }
 	}
 }

@@ -30,6 +30,7 @@ namespace UnityEngine {
 			Invokes.Tick();
 			Coroutines.Tick(Coroutines.Phase.Update);
 			Scene.CallAll("LateUpdate");
+			GUI.Frame();
 			Time.renderedFrameCount++;
 			Coroutines.Tick(Coroutines.Phase.EndOfFrame);
 			Scene.DestroyDue();

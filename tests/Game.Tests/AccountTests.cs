@@ -80,7 +80,7 @@ namespace Game.Tests
 			Start();
 			FillNewAccount("Ann", NewEmail(), Password, Password);
 			Wait(() => GameObject.Find("PopupInfoClose") != null);
-			Assert.Equal("newaccount_successserver", Label("Description"));
+			Assert.Equal("Your account was created.", Label("Description"));
 			Click("PopupInfoClose");
 
 			Assert.True(Profile.IsRegistered);
@@ -90,10 +90,10 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("Ann", "", Password, Password, "newaccount_erroremtpyfields")]
-		[InlineData("Ann", "new", Password, "secret2", "newaccount_errorpasswords")]
-		[InlineData("Ann", "new", "short", "short", "newaccount_errorpasswordtooshort")]
-		[InlineData("Ann", "taken", Password, Password, "response_error_email_already_exists")]
+		[InlineData("Ann", "", Password, Password, "Please fill in all fields.")]
+		[InlineData("Ann", "new", Password, "secret2", "The passwords do not match.")]
+		[InlineData("Ann", "new", "short", "short", "The password is too short.")]
+		[InlineData("Ann", "taken", Password, Password, "An account with this email already exists.")]
 		public void TheNewAccountFormRefusesWhatItChecks(string name, string email, string password, string passwordCheck, string message)
 		{
 			Start();
@@ -137,7 +137,7 @@ namespace Game.Tests
 			LoginByEmail(email, "wrong12");
 			Wait(() => GameObject.Find("PopupConfirmCancel") != null);
 
-			Assert.Equal("response_error_login", Label("Title"));
+			Assert.Equal("The email or password is wrong.", Label("Title"));
 			Assert.False(Profile.IsRegistered);
 			Click("PopupConfirmCancelCancel");
 			Assert.IsType<StateAccountLoginEmail>(GameScene.Account.Current);
@@ -229,7 +229,7 @@ namespace Game.Tests
 			Type("ForgotPasswordEmail", email);
 			Click("ForgotPasswordSubmit");
 			Wait(() => GameObject.Find("PopupInfoClose") != null);
-			Assert.Equal("forgot_password_sent", Label("Description"));
+			Assert.Equal("We sent you an email to reset your password.", Label("Description"));
 			Click("PopupInfoClose");
 
 			Assert.IsType<StateAccountLoginEmail>(GameScene.Account.Current);
@@ -249,7 +249,7 @@ namespace Game.Tests
 
 			LoginByEmail(email, Password);
 			Wait(() => GameObject.Find("PopupInfoClose") != null);
-			Assert.Equal("login_conflict", Label("Description"));
+			Assert.Equal("The progress on this device differed from your account's. Your account's progress is kept.", Label("Description"));
 			Assert.Equal(500, InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience);
 			Click("PopupInfoClose");
 			Assert.IsType<StateAccountWait>(GameScene.Account.Current);

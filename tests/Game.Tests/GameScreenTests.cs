@@ -26,7 +26,7 @@ namespace Game.Tests
 		/// <summary>
 		/// A newly registered player with these tutorials done, on the galaxy map, taps a system.
 		/// </summary>
-		private static void TapASystem(params string[] tutorialsCompleted)
+		internal static void TapASystem(params string[] tutorialsCompleted)
 		{
 			GameScene.Build();
 			// Another player's saved system is on the map.
@@ -55,7 +55,7 @@ namespace Game.Tests
 		/// <summary>
 		/// Drags behind the ship and lets go.
 		/// </summary>
-		private static void Launch()
+		internal static void Launch()
 		{
 			Vector2 behind = Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f;
 			Vector3 screen = Camera.main.WorldToScreenPoint(behind.x0y());

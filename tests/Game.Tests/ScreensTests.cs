@@ -109,7 +109,7 @@ namespace Game.Tests
 			// The saved notice waits for the share popup to close.
 			Click("PopupShareClose");
 			Wait(() => GameScene.Popup.Current is StatePopupInfo);
-			Assert.Equal("image_save_success", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
+			Assert.Equal("the image was saved to your gallery.", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
 		}
 
 		private static string Gallery { get { return Application.persistentDataPath + "/Gallery"; } }

@@ -1,0 +1,72 @@
+using System;
+using System.Globalization;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class LocalizationTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static string Text(string key)
+		{
+			return new Localization.LocalizedStringItem("text", key, StringItem.Effect.NoEffect).Value;
+		}
+
+		private static int Number(string text)
+		{
+			return int.Parse(text.Split(' ')[1], NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void TheDevicesLocaleChoosesTheSheetAndAMissingKeyShowsTheKey()
+		{
+			CultureInfo device = CultureInfo.CurrentUICulture;
+			CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+			try
+			{
+				GameScene.Build();
+			}
+			finally
+			{
+				CultureInfo.CurrentUICulture = device;
+			}
+
+			Assert.Equal("Die Passwörter stimmen nicht überein.", Text("newaccount_errorpasswords"));
+			Assert.Equal(Localization.MeasurementHelper.SystemType.Metric, InterstellarUnits.CurrentUnitSystem);
+			Assert.Equal("no_such_key", Text("no_such_key"));
+		}
+
+		[Fact]
+		public void TheHudShowsMissionTimeAndDistanceInTheUnitsOfTheLanguageChosenInTheDebugMenu()
+		{
+			GameScreenTests.TapASystem("Designer", "Gameplay");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(1f);
+			GameScreenTests.Launch();
+			EngineLoop.RunFor(3f);
+
+			Assert.Matches(@"^Local time 0d 00:00:0[2-4]$", Label("LocalTime"));
+			Assert.Matches(@"^Earth time 0d 00:00:\d\d$", Label("EarthTime"));
+			Assert.True(string.CompareOrdinal(Label("EarthTime").Substring(11), Label("LocalTime").Substring(11)) >= 0);
+
+			Device.Apply(new[] { "key", "I" });
+			Assert.Matches(@"^Distance [\d,]+ miles$", Label("TotalDistance"));
+			int miles = Number(Label("TotalDistance"));
+			Assert.True(miles > 0);
+			Device.Apply(new[] { "press", "Localization" });
+			Device.Apply(new[] { "press", "German", "(Germany)" });
+
+			Assert.StartsWith("Eigenzeit 0T 00:00:0", Label("LocalTime"));
+			Assert.Matches(@"^Strecke [\d,]+ km$", Label("TotalDistance"));
+			Assert.InRange(Number(Label("TotalDistance")), miles * 1.609f - 2f, miles * 1.609f + 2f);
+		}
+	}
+}
