@@ -28,6 +28,8 @@ namespace Player
 			BuildDesigner();
 			BuildTrackers();
 			BuildServices();
+			BuildDebug();
+			BuildHud();
 			Debug.Log("scene built");
 		}
 
@@ -39,6 +41,8 @@ namespace Player
 		static partial void BuildDesigner();
 		static partial void BuildTrackers();
 		static partial void BuildServices();
+		static partial void BuildDebug();
+		static partial void BuildHud();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

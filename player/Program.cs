@@ -8,7 +8,7 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | slide SLIDER VALUE | wait SECONDS | status | read OBJECT | background | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | slide SLIDER VALUE | press GUITEXT | write GUILABEL TEXT | wait SECONDS | status | read OBJECT | background | quit";
 
 		/// <summary>
 		/// The request of the popup printed last.
@@ -30,6 +30,7 @@ namespace Player
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
 			int researchPoints = PrintResearchPoints(0);
+			string menu = null;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -50,6 +51,7 @@ namespace Player
 					}
 					screens = PrintScreens(screens);
 					researchPoints = PrintResearchPoints(researchPoints);
+					menu = PrintMenu(menu);
 				}
 				catch (Exception e)
 				{
@@ -105,6 +107,20 @@ namespace Player
 			return now;
 		}
 
+		/// <summary>
+		/// Prints what the debug menu shows while it is open, when it changed.
+		/// </summary>
+		private static string PrintMenu(string before)
+		{
+			DebugMenu menu = UnityEngine.Object.FindObjectOfType<DebugMenu>();
+			string now = menu != null && menu.showMenu ? "  " + string.Join("\n  ", GUI.Drawn) : null;
+			if (now != null && now != before)
+			{
+				Console.WriteLine(now);
+			}
+			return now;
+		}
+
 		private static string Name(Nodes.Machine machine)
 		{
 			return machine.Current == null ? "-" : machine.Current.GetType().Name;
@@ -150,6 +166,16 @@ namespace Player
 					return true;
 				case "click":
 					return GameScene.Click(words[1]);
+				case "press":
+					// A button or toggle of the immediate-mode GUI (the debug menu) by its text.
+					GUI.Press(string.Join(" ", words, 1, words.Length - 1));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
+				case "write":
+					// Text typed into the GUI's field after that label.
+					GUI.Type(words[1], string.Join(" ", words, 2, words.Length - 2));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
 				case "status":
 					PrintShip();
 					return true;
@@ -216,6 +242,13 @@ namespace Player
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}, style {7}",
 				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress,
 				ship.shipObject.GetComponentInChildren<Renderer>().material.name));
+			// The mission time and the distance, as the flight HUD shows them.
+			GameObject hud = GameObject.Find("ScreenMainGame");
+			if (hud != null)
+			{
+				Console.WriteLine(string.Join(", ", Array.ConvertAll(new[] { "MissionTimer/LocalTime", "MissionTimer/EarthTime", "TotalDistance" },
+					path => hud.transform.Find(path).GetComponent<UILabel>().localizedText)));
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)

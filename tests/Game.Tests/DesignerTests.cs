@@ -129,7 +129,7 @@ namespace Game.Tests
 			OpenDesigner(0);
 			SystemBodyData rock = Rock();
 			Do("tap", "RockPlanet_V1");
-			Assert.Equal("designer_color_hue", GameObject.Find("Color_Hue").GetComponentInChildren<UILabel>().localizedText.ToLower());
+			Assert.Equal("HUE", GameObject.Find("Color_Hue").GetComponentInChildren<UILabel>().localizedText);
 			Do("slide", "Color_Hue", "0.25");
 			Assert.Equal(0.25f, rock.DesignValues["_Hue"]);
 			Click("BodyCancel");

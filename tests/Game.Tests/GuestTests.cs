@@ -88,7 +88,7 @@ namespace Game.Tests
 			Click("Customize");
 			Click("SaveSolarSystem");
 			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
-			Assert.Equal("registrationreminder_register", Label("Description"));
+			Assert.Equal("Register to keep your progress and share your solar system.", Label("Description"));
 			Assert.IsType<StateMainMySolarSystem>(GameScene.Main.Current);
 
 			Click("PopupConfirmCancelConfirm");
@@ -126,7 +126,7 @@ namespace Game.Tests
 				Wait(() => Profile.IsRegistered);
 				Click("PopupShareClose");
 				Wait(() => GameScene.Popup.Current is StatePopupInfo);
-				Assert.Equal("social_share_success", Label("Description"));
+				Assert.Equal("Your solar system was shared.", Label("Description"));
 			}
 			finally
 			{
@@ -158,7 +158,7 @@ namespace Game.Tests
 			Device.Apply(new[] { "type", "LoginEmailPassword", Password });
 			Click("LoginEmailSubmit");
 			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
-			Assert.Equal("login_conflict", Label("Description"));
+			Assert.Equal("The progress on this device differs from your account's. Confirm keeps your account's progress, Cancel keeps this device's.", Label("Description"));
 			Click("PopupConfirmCancelCancel");
 
 			Assert.True(Profile.IsRegistered);

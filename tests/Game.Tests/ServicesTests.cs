@@ -23,12 +23,17 @@ namespace Game.Tests
 
 		public ServicesTests()
 		{
-			Application.RegisterLogCallback((text, stackTrace, type) => logs.Add(text));
+			Application.logMessageReceived += Logged;
+		}
+
+		private void Logged(string text, string stackTrace, LogType type)
+		{
+			logs.Add(text);
 		}
 
 		public void Dispose()
 		{
-			Application.RegisterLogCallback(null);
+			Application.logMessageReceived -= Logged;
 			InterstellarProfileManager.Logout(true);
 			FacebookCombo.userId = null;
 			FacebookCombo.userFriends = new string[0];
@@ -155,7 +160,8 @@ namespace Game.Tests
 		{
 			SignInWithAFriend();
 			Click("GalaxyMapLeaderboard");
-			Wait(() => BoardNames().Contains("Stranger"));
+			// The global board holds others than the friends (the stranger, or players of other tests ranked higher).
+			Wait(() => BoardNames().Except(new[] { "Friend", "Me" }).Any());
 
 			Click("LeaderboardFriends");
 			Wait(() => BoardNames().SequenceEqual(new[] { "Friend", "Me" }));
@@ -241,7 +247,7 @@ namespace Game.Tests
 			Share();
 
 			Wait(() => GameScene.Popup.Current is StatePopupInfo);
-			Assert.Equal("social_share_success", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText);
+			Assert.Equal("Your solar system was shared.", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText);
 			Click("PopupInfoClose");
 			Wait(() => GameScene.Popup.Current is StatePopupShareSolarSystemPopup);
 		}
