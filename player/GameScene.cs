@@ -27,7 +27,11 @@ namespace Player
 			BuildAccounts();
 			BuildCameras();
 			BuildFlight();
+			BuildDesigner();
 			BuildTrackers();
+			BuildServices();
+			BuildDebug();
+			BuildHud();
 			BuildObjectives();
 			Debug.Log("scene built");
 		}
@@ -37,7 +41,11 @@ namespace Player
 		static partial void BuildAccounts();
 		static partial void BuildCameras();
 		static partial void BuildFlight();
+		static partial void BuildDesigner();
 		static partial void BuildTrackers();
+		static partial void BuildServices();
+		static partial void BuildDebug();
+		static partial void BuildHud();
 		static partial void BuildObjectives();
 
 		/// <summary>

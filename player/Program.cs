@@ -8,7 +8,12 @@ namespace Player
 {
 	public static class Program
 	{
-		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | wait SECONDS | status | quit";
+		private const string Help = "commands: tap X Y | tap OBJECT | hold X Y SECONDS | key NAME [SECONDS] | click BUTTON | type INPUT TEXT | slide SLIDER VALUE | press GUITEXT | write GUILABEL TEXT | wait SECONDS | status | read OBJECT | background | quit";
+
+		/// <summary>
+		/// The request of the popup printed last.
+		/// </summary>
+		private static PopupRequest printedPopup;
 
 		public static int Main(string[] args)
 		{
@@ -16,12 +21,17 @@ namespace Player
 			// The Facebook account signed in on the device, if one is given.
 			FacebookCombo.userId = ParameterGetter.GetParameter("facebook_user", null);
 			FacebookCombo.userName = FacebookCombo.userId;
+			// Its friends, named by their Facebook accounts; its session lasts across starts.
+			FacebookCombo.userFriends = ParameterGetter.GetParameter("facebook_friends", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			FacebookCombo.sessionFile = "facebooksession.txt";
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
 			GameScene.PrintObjectives();
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
+			int researchPoints = PrintResearchPoints(0);
+			string menu = null;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -41,6 +51,8 @@ namespace Player
 						Console.WriteLine(Help);
 					}
 					screens = PrintScreens(screens);
+					researchPoints = PrintResearchPoints(researchPoints);
+					menu = PrintMenu(menu);
 				}
 				catch (Exception e)
 				{
@@ -54,15 +66,18 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Prints the machines' active states when they changed, as the screen would show them.
+		/// Prints the machines' active states when they changed, or a popup was shown, as the screen
+		/// would show them.
 		/// </summary>
 		private static string PrintScreens(string before)
 		{
 			string now = string.Format("[MAIN {0}] [ACCOUNT {1}] [POPUP {2}] [PAUSE {3}]", Name(GameScene.Main), Name(GameScene.Account), Name(GameScene.Popup), Name(GameScene.Pause));
-			if (now != before)
+			GUINodes.PopupState popup = GameScene.Popup.Current as GUINodes.PopupState;
+			PopupRequest shown = popup == null ? null : popup.Screen.Request;
+			if (now != before || shown != printedPopup)
 			{
 				Console.WriteLine(now);
-				GUINodes.PopupState popup = GameScene.Popup.Current as GUINodes.PopupState;
+				printedPopup = shown;
 				if (popup != null)
 				{
 					// What the popup says, and its buttons.
@@ -75,6 +90,34 @@ namespace Player
 						Console.WriteLine("  [" + button.name + "]");
 					}
 				}
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints the player's research points when they changed, as a purchase or a pickup would
+		/// show them.
+		/// </summary>
+		private static int PrintResearchPoints(int before)
+		{
+			int now = InterstellarProfileManager.CurrentSaveGame == null ? 0 : InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints;
+			if (now != before)
+			{
+				Console.WriteLine("research points: " + now);
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints what the debug menu shows while it is open, when it changed.
+		/// </summary>
+		private static string PrintMenu(string before)
+		{
+			DebugMenu menu = UnityEngine.Object.FindObjectOfType<DebugMenu>();
+			string now = menu != null && menu.showMenu ? "  " + string.Join("\n  ", GUI.Drawn) : null;
+			if (now != null && now != before)
+			{
+				Console.WriteLine(now);
 			}
 			return now;
 		}
@@ -124,9 +167,52 @@ namespace Player
 					return true;
 				case "click":
 					return GameScene.Click(words[1]);
+				case "press":
+					// A button or toggle of the immediate-mode GUI (the debug menu) by its text.
+					GUI.Press(string.Join(" ", words, 1, words.Length - 1));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
+				case "write":
+					// Text typed into the GUI's field after that label.
+					GUI.Type(words[1], string.Join(" ", words, 2, words.Length - 2));
+					EngineLoop.RunFor(0.1f);
+					return GUI.Taken;
 				case "status":
 					PrintShip();
 					GameScene.PrintLevel();
+					return true;
+				case "slide":
+					// The slider's thumb moved to that value, from 0 to 1.
+					GameObject slider = GameObject.Find(words[1]);
+					if (slider == null)
+					{
+						return false;
+					}
+					slider.GetComponent<UISlider>().value = Number(words, 2, 0f);
+					EngineLoop.RunFor(0.1f);
+					return true;
+				case "read":
+					// The texts shown under the named object, each by its label's path below it.
+					GameObject read = GameObject.Find(words[1]);
+					if (read == null)
+					{
+						return false;
+					}
+					foreach (UILabel label in read.GetComponentsInChildren<UILabel>())
+					{
+						string path = label.name;
+						for (Transform child = label.transform; child != read.transform && child.parent != read.transform; child = child.parent)
+						{
+							path = child.parent.name + "/" + path;
+						}
+						Console.WriteLine("  " + path + ": " + label.localizedText);
+					}
+					return true;
+				case "background":
+					// The device sends the app to the background and brings it back.
+					EngineLoop.Pause(true);
+					EngineLoop.Pause(false);
+					EngineLoop.RunFor(0.1f);
 					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.
@@ -155,8 +241,16 @@ namespace Player
 				return;
 			}
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}",
-				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress));
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}, style {7}",
+				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress,
+				ship.shipObject.GetComponentInChildren<Renderer>().material.name));
+			// The mission time and the distance, as the flight HUD shows them.
+			GameObject hud = GameObject.Find("ScreenMainGame");
+			if (hud != null)
+			{
+				Console.WriteLine(string.Join(", ", Array.ConvertAll(new[] { "MissionTimer/LocalTime", "MissionTimer/EarthTime", "TotalDistance" },
+					path => hud.transform.Find(path).GetComponent<UILabel>().localizedText)));
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)

@@ -17,6 +17,12 @@ namespace UnityEngine {
 	public static class Application {
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		internal static LogCallback logCallback;
+		// Every listener hears each message; RegisterLogCallback keeps one handler.
+		public static event LogCallback logMessageReceived;
+		internal static void Log(string text, string stackTrace, LogType type) {
+			if (logCallback != null) logCallback(text, stackTrace, type);
+			if (logMessageReceived != null) logMessageReceived(text, stackTrace, type);
+		}
 
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
@@ -69,7 +75,7 @@ namespace UnityEngine {
 		static void Write(LogType type, object message, string stackTrace) {
 			string text = message == null ? "Null" : message.ToString();
 			Console.WriteLine(type == LogType.Log ? text : type + ": " + text + (stackTrace.Length > 0 ? "\n" + stackTrace : ""));
-			if (Application.logCallback != null) Application.logCallback(text, stackTrace, type);
+			Application.Log(text, stackTrace, type);
 		}
 	}
 

@@ -106,10 +106,9 @@ namespace Game.Tests
 			Click("PopupShareSave");
 			Assert.Equal(saved + 1, System.IO.Directory.GetFiles(Gallery).Length);
 
-			// The saved notice waits for the share popup to close.
-			Click("PopupShareClose");
+			// The saved notice shows over the share popup at once.
 			Wait(() => GameScene.Popup.Current is StatePopupInfo);
-			Assert.Equal("image_save_success", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
+			Assert.Equal("the image was saved to your gallery.", GameObject.Find("PopupInfo").transform.Find("Description").GetComponent<UILabel>().localizedText.ToLower());
 		}
 
 		private static string Gallery { get { return Application.persistentDataPath + "/Gallery"; } }
@@ -143,8 +142,9 @@ namespace Game.Tests
 
 			Click("Customize");
 			Assert.IsType<StateMainCustomizeSolarSystem>(GameScene.Main.Current);
-			SystemBodyData sun = Profile.SolarSystem.CenterBody;
-			sun.DesignValues["_Hue"] = 0.25f;
+			Device.Apply(new[] { "tap", "lvl1_sun" });
+			Device.Apply(new[] { "slide", "Color_Hue", "0.25" });
+			Click("BodyApply");
 			Click("SaveSolarSystem");
 			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
 
