@@ -36,10 +36,17 @@ namespace Player
 			GameEvents.Subscribe<LevelUpEvent>(evt => Console.WriteLine("level up: " + evt.newLevel));
 		}
 
+		/// <summary>
+		/// The objective's text with its amount, seconds and bodies, these by the names `tap` finds.
+		/// </summary>
 		private static string Describe(ObjectiveBase objective)
 		{
 			ObjectiveData data = GameSettings.GetObjectiveOfType(objective.GetType());
-			return string.Format("{0} (amount {1}, seconds {2}) {3}", data.Description.value.Value, data.Amount, data.Seconds, string.Join(" ", objective.Dependencies.Select(body => body.name)));
+			Localization.LocalizedStringItem text = new Localization.LocalizedStringItem(data.Description.LocalizedSheet, data.Description.LocalizedKey, StringItem.Effect.NoEffect);
+			text.SetParameter("amount", new UnlocalizedStringItem(data.Amount.ToString(), StringItem.Effect.NoEffect));
+			text.SetParameter("seconds", new UnlocalizedStringItem(data.Seconds.ToString(), StringItem.Effect.NoEffect));
+			text.SetParameter("body", new UnlocalizedStringItem(string.Join(", ", objective.Dependencies.Select(body => body.name)), StringItem.Effect.NoEffect));
+			return text.Value;
 		}
 
 		/// <summary>
@@ -50,7 +57,7 @@ namespace Player
 			UserLevelBar bar = UnityEngine.Object.FindObjectOfType<UserLevelBar>();
 			if (bar != null)
 			{
-				Console.WriteLine(string.Format("level bar: {0}, level {1}, {2:0%}", bar.GetComponent<UILabel>().localizedText, bar.Level, bar.Progress));
+				Console.WriteLine(string.Format("level bar: {0}, {1:0%}", bar.GetComponent<UILabel>().localizedText, bar.Progress));
 			}
 		}
 	}

@@ -32,19 +32,14 @@ namespace Game.Tests
 			Hub.Game.InstantiateGame(system, GameManager.Mode.Normal);
 		}
 
-		private static void Press(string gesture, Vector2 world, params string[] more)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world.x0y());
-			Device.Apply(new[] { gesture, screen.x.ToString(), screen.y.ToString() }.Concat(more).ToArray());
-		}
-
 		/// <summary>
 		/// Drags behind the ship and lets go.
 		/// </summary>
 		private static void Launch()
 		{
 			EngineLoop.Step();
-			Press("hold", Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f, "0.5");
+			Vector3 screen = Camera.main.WorldToScreenPoint((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f).x0y());
+			Do("hold", screen.x.ToString(), screen.y.ToString(), "0.5");
 		}
 
 		/// <summary>
@@ -68,7 +63,7 @@ namespace Game.Tests
 			EngineLoop.RunFor(1.5f);
 			// Drawn so that no other body lies on the ship's way to the marked one.
 			UnityEngine.Random.seed = 2;
-			Press("tap", spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position.xz());
+			Tap(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position.xz());
 			Wait(() => GameScene.Main.Current is StateMainGame);
 			// The camera comes to the ship.
 			EngineLoop.RunFor(2f);
@@ -91,7 +86,8 @@ namespace Game.Tests
 		public void DoneObjectivesPayUntilTheRequiredCountAndTheLevelBarShowsTheLevelReached()
 		{
 			ExploreFromTheMap();
-			Assert.StartsWith("objective_", GameObject.Find("ObjectiveNotifier").transform.Find("Panel/Description").GetComponent<UILabel>().localizedText);
+			// The game screen shows the objective received last.
+			Assert.Equal("Pick up 5 research points in 30 seconds", GameObject.Find("ObjectiveNotifier").transform.Find("Panel/Description").GetComponent<UILabel>().localizedText);
 			ResourceData resources = InterstellarProfileManager.CurrentSaveGame.GameData.Resources;
 			int received = 0, completed = 0, levelUps = 0, pickedUp = 0;
 			GameEvents.Subscribe<ObjectiveReceivedEvent>(e => received++);
@@ -101,7 +97,7 @@ namespace Game.Tests
 			Launch();
 
 			// The player flies to the marked body and orbits it, picking up the research points around it.
-			Press("tap", Active.OfType<OrbitObjective>().Single().Dependencies.Single().position);
+			Tap(Active.OfType<OrbitObjective>().Single().Dependencies.Single().position);
 			Wait(() => completed > 0);
 
 			// One objective started after the first was done, none after the second.
@@ -112,7 +108,7 @@ namespace Game.Tests
 			Assert.Equal(1, levelUps);
 			EngineLoop.Step();
 			UserLevelBar bar = Object.FindObjectOfType<UserLevelBar>();
-			Assert.Equal(2, bar.Level);
+			Assert.Equal("Level 2", bar.GetComponent<UILabel>().localizedText);
 			Assert.Equal((resources.Experience - 100) / 200f, bar.Progress, 3);
 		}
 
