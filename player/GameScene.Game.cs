@@ -28,7 +28,15 @@ namespace Player
 				{
 					return;
 				}
-				Hub.TutorialManager.TutorialCompleted += () => GameEvents.Invoke(new TutorialCompletedEvent());
+				// MAIN leaves the tutorial state at once, before the tutorial chained to it starts;
+				// a state being left already stops its tutorial.
+				Hub.TutorialManager.TutorialCompleted += () =>
+				{
+					if (Main.Current.IsActive)
+					{
+						Main.SendEvent(new TutorialCompletedEvent());
+					}
+				};
 				TutorialNotifier notifier = UnityEngine.Object.FindObjectOfType<TutorialNotifier>();
 				notifier.transform.Find("Window/Next").GetComponent<UIButton>().onClick += notifier.NexPressed;
 				notifier.transform.Find("Window/SkipTutorial").GetComponent<UIButton>().onClick += notifier.SkipTutorial;

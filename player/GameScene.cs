@@ -26,6 +26,7 @@ namespace Player
 			BuildCameras();
 			BuildFlight();
 			BuildTrackers();
+			BuildTutorials();
 			Debug.Log("scene built");
 		}
 
@@ -35,6 +36,7 @@ namespace Player
 		static partial void BuildCameras();
 		static partial void BuildFlight();
 		static partial void BuildTrackers();
+		static partial void BuildTutorials();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

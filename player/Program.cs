@@ -21,6 +21,7 @@ namespace Player
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
+			string tutorial = string.Empty;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -40,6 +41,7 @@ namespace Player
 						Console.WriteLine(Help);
 					}
 					screens = PrintScreens(screens);
+					tutorial = PrintTutorial(tutorial);
 				}
 				catch (Exception e)
 				{
@@ -74,6 +76,29 @@ namespace Player
 						Console.WriteLine("  [" + button.name + "]");
 					}
 				}
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints the tutorial window when what it shows changed: its title, its text and its buttons.
+		/// </summary>
+		private static string PrintTutorial(string before)
+		{
+			TutorialNotifier notifier = UnityEngine.Object.FindObjectOfType<TutorialNotifier>();
+			Transform window = notifier == null ? null : notifier.transform.Find("Window");
+			string now = string.Empty;
+			if (window != null && window.localScale != Vector3.zero)
+			{
+				now = "[TUTORIAL] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find("Text").GetComponent<UILabel>().localizedText;
+				foreach (UIButton button in window.GetComponentsInChildren<UIButton>())
+				{
+					now += " [" + button.name + "]";
+				}
+			}
+			if (now != before && now != string.Empty)
+			{
+				Console.WriteLine(now);
 			}
 			return now;
 		}

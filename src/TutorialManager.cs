@@ -240,11 +240,11 @@ public class TutorialManager : MonoBehaviour
             {
                 Hub.Game.CompletedTutorial(activeTutorial.Id);
                 tutorialToStart = activeTutorial.StartTutorialOnCompleted;
-            }
 
-            // Checked only on success, after this tutorial has been recorded as completed.
-            if (Hub.Game.AllTutorialsCompleted)
-                GameEvents.Invoke(new AllTutorialsCompletedEvent());
+                // Checked only on success, after this tutorial has been recorded as completed.
+                if (Hub.Game.AllTutorialsCompleted)
+                    GameEvents.Invoke(new AllTutorialsCompletedEvent());
+            }
         }
 
         TimeManager.RemoveTimeModifier(this);
@@ -254,7 +254,9 @@ public class TutorialManager : MonoBehaviour
 
         TutorialCompleted();
 
-        StartTutorial(tutorialToStart);
+        // A follow-up that a skip has already completed is not started.
+        if (!Hub.Game.IsTutorialCompleted(tutorialToStart))
+            StartTutorial(tutorialToStart);
     }
 
     /// <summary>

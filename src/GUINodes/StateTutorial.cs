@@ -15,6 +15,7 @@ namespace GUINodes
         protected override void OnActivate()
         {
             base.OnActivate();
+            Hub.Game.ResumeGame();
             Hub.TutorialManager.StartTutorial(tutorialName);
         }
 
@@ -23,6 +24,7 @@ namespace GUINodes
             base.OnDeactivate();
             // Leaving the state always stops the tutorial, passing true.
             Hub.TutorialManager.StopTutorial(true);
+            Hub.Game.PauseGame();
         }
     }
 }

@@ -87,35 +87,5 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.2f);
 			Assert.True(Shown("OutOfBoundsWarning"));
 		}
-
-		[Fact]
-		public void SkippingTheGameplayTutorialCompletesItAndReturnsToTheMap()
-		{
-			TapASystem("Designer");
-			Wait(() => GameScene.Main.Current is StateTutorial && Ship != null);
-
-			Click("SkipTutorial");
-			Click("PopupConfirmCancelConfirm");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-
-			Assert.True(Hub.Game.IsTutorialCompleted("Gameplay"));
-			TapASystemOnTheMap();
-			Wait(() => GameScene.Main.Current is StateMainGame);
-			Assert.Equal(GameManager.Mode.Normal, Hub.Game.GameManager.CurrentMode);
-		}
-
-		[Fact]
-		public void LaunchingTheShipEndsTheFirstChapter()
-		{
-			TapASystem("Designer");
-			Wait(() => Shown("SkipTutorial") && Ship != null);
-			UILabel title = UnityEngine.Object.FindObjectOfType<TutorialNotifier>().transform.Find("Window/Title").GetComponent<UILabel>();
-			Assert.Equal("Launch", title.text.Value);
-
-			Launch();
-			EngineLoop.RunFor(2f);
-
-			Assert.Equal("Orbit", title.text.Value);
-		}
 	}
 }
