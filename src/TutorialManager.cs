@@ -249,6 +249,10 @@ public class TutorialManager : MonoBehaviour
 
         TimeManager.RemoveTimeModifier(this);
 
+        // A chapter still running, as when its state is left, stops with the tutorial.
+        if (activeChapter != null)
+            activeChapter.StopTutorial();
+
         activeTutorial = null;
         activeChapter = null;
 

@@ -133,12 +133,17 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f);
 			Assert.Equal("Gameplay_Slingshot", Chapter);
 
+			// Left from the pause menu, the flight stops with its chapter.
+			List<string> exceptions = new List<string>();
+			Application.RegisterLogCallback((text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); });
 			Click("PauseButton");
 			Click("Quit");
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap && Chapter == "Galaxymap_Home");
+			EngineLoop.RunFor(1f);
+			Application.RegisterLogCallback(null);
+			Assert.Empty(exceptions);
 			Assert.True(Hub.Game.IsTutorialCompleted("Gameplay"));
 			Assert.Equal(0, allCompleted);
-			EngineLoop.RunFor(1f);
 
 			Click("GalaxyMapHome");
 			Wait(() => Hub.Game.AllTutorialsCompleted);
