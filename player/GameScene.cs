@@ -30,6 +30,7 @@ namespace Player
 			BuildServices();
 			BuildDebug();
 			BuildHud();
+			BuildTutorials();
 			Debug.Log("scene built");
 		}
 
@@ -43,6 +44,7 @@ namespace Player
 		static partial void BuildServices();
 		static partial void BuildDebug();
 		static partial void BuildHud();
+		static partial void BuildTutorials();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

@@ -240,21 +240,27 @@ public class TutorialManager : MonoBehaviour
             {
                 Hub.Game.CompletedTutorial(activeTutorial.Id);
                 tutorialToStart = activeTutorial.StartTutorialOnCompleted;
-            }
 
-            // Checked only on success, after this tutorial has been recorded as completed.
-            if (Hub.Game.AllTutorialsCompleted)
-                GameEvents.Invoke(new AllTutorialsCompletedEvent());
+                // Checked only on success, after this tutorial has been recorded as completed.
+                if (Hub.Game.AllTutorialsCompleted)
+                    GameEvents.Invoke(new AllTutorialsCompletedEvent());
+            }
         }
 
         TimeManager.RemoveTimeModifier(this);
+
+        // A chapter still running, as when its state is left, stops with the tutorial.
+        if (activeChapter != null)
+            activeChapter.StopTutorial();
 
         activeTutorial = null;
         activeChapter = null;
 
         TutorialCompleted();
 
-        StartTutorial(tutorialToStart);
+        // A follow-up that a skip has already completed is not started.
+        if (!Hub.Game.IsTutorialCompleted(tutorialToStart))
+            StartTutorial(tutorialToStart);
     }
 
     /// <summary>
