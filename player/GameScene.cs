@@ -32,6 +32,7 @@ namespace Player
 			BuildServices();
 			BuildDebug();
 			BuildHud();
+			BuildTutorials();
 			BuildObjectives();
 			Debug.Log("scene built");
 		}
@@ -46,6 +47,7 @@ namespace Player
 		static partial void BuildServices();
 		static partial void BuildDebug();
 		static partial void BuildHud();
+		static partial void BuildTutorials();
 		static partial void BuildObjectives();
 
 		/// <summary>

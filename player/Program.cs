@@ -32,6 +32,7 @@ namespace Player
 			string screens = PrintScreens(null);
 			int researchPoints = PrintResearchPoints(0);
 			string menu = null;
+			string tutorial = string.Empty;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -53,6 +54,7 @@ namespace Player
 					screens = PrintScreens(screens);
 					researchPoints = PrintResearchPoints(researchPoints);
 					menu = PrintMenu(menu);
+					tutorial = PrintTutorial(tutorial);
 				}
 				catch (Exception e)
 				{
@@ -116,6 +118,29 @@ namespace Player
 			DebugMenu menu = UnityEngine.Object.FindObjectOfType<DebugMenu>();
 			string now = menu != null && menu.showMenu ? "  " + string.Join("\n  ", GUI.Drawn) : null;
 			if (now != null && now != before)
+			{
+				Console.WriteLine(now);
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints the tutorial window when what it shows changed: its title, its text and its buttons.
+		/// </summary>
+		private static string PrintTutorial(string before)
+		{
+			TutorialNotifier notifier = UnityEngine.Object.FindObjectOfType<TutorialNotifier>();
+			Transform window = notifier == null ? null : notifier.transform.Find("Window");
+			string now = string.Empty;
+			if (window != null && window.localScale != Vector3.zero)
+			{
+				now = "[TUTORIAL] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find("Text").GetComponent<UILabel>().localizedText;
+				foreach (UIButton button in window.GetComponentsInChildren<UIButton>())
+				{
+					now += " [" + button.name + "]";
+				}
+			}
+			if (now != before && now != string.Empty)
 			{
 				Console.WriteLine(now);
 			}
