@@ -61,8 +61,8 @@ namespace Game.Tests
 			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
 			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
 			EngineLoop.RunFor(1.5f);
-			// Drawn so that no other body lies on the ship's way to the marked one.
-			UnityEngine.Random.seed = 2;
+			// The spawn drawn so that no other body lies on the ship's way to the marked one.
+			Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 2;
 			Tap(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position.xz());
 			Wait(() => GameScene.Main.Current is StateMainGame);
 			// The camera comes to the ship.
