@@ -13,6 +13,8 @@ namespace Player
 		/// </summary>
 		public static void Build()
 		{
+			// The objectives of the game before end, so none goes on listening to the new scene's events.
+			Hub.Ship.Objectives.Stop();
 			EngineLoop.Reset();
 			// As in a new process, the game's hubs find the new scene's objects.
 			foreach (FieldInfo hub in typeof(Hub).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -31,6 +33,7 @@ namespace Player
 			BuildDebug();
 			BuildHud();
 			BuildTutorials();
+			BuildObjectives();
 			Debug.Log("scene built");
 		}
 
@@ -45,6 +48,7 @@ namespace Player
 		static partial void BuildDebug();
 		static partial void BuildHud();
 		static partial void BuildTutorials();
+		static partial void BuildObjectives();
 
 		/// <summary>
 		/// Clicks the active button of that name, as a tap on it would; false when there is none.

@@ -26,6 +26,7 @@ namespace Player
 			FacebookCombo.sessionFile = "facebooksession.txt";
 			GameScene.ServerStore = "gameserver.json";
 			GameScene.Build();
+			GameScene.PrintObjectives();
 			EngineLoop.RunFor(1f);
 			Console.WriteLine(Help);
 			string screens = PrintScreens(null);
@@ -203,6 +204,7 @@ namespace Player
 					return GUI.Taken;
 				case "status":
 					PrintShip();
+					GameScene.PrintLevel();
 					return true;
 				case "slide":
 					// The slider's thumb moved to that value, from 0 to 1.

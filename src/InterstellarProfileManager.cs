@@ -301,9 +301,13 @@ public static class InterstellarProfileManager
 
 	private static void Use(SaveGame saveGame)
 	{
+		InterstellarProfile replaced = CurrentSaveGame.Profile;
 		currentSaveGame = Attach(saveGame);
 		Store();
 		onUserProfileChanged(saveGame.Profile);
+		// The profile replaced keeps its progress as it was, no longer shared with the new one, so
+		// a level is reached once.
+		replaced.GameData = JSON.ToObject<GameData>(replaced.GameData.ToJson());
 	}
 
 	private static void Store()
