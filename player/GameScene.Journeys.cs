@@ -17,6 +17,16 @@ namespace Player
 
 			GameObject result = UnderCanvas(canvas, (GameObject)Object.Instantiate(Resources.Load("Screens/JourneyResult")));
 			result.name = "ScreenMainJourneyResult";
+			foreach (string label in new[] { "ResearchPoints", "LocalTime", "EarthTime" })
+			{
+				result.transform.Find(label).GetComponent<UILabel>().text = AccountText("journeyresult_" + label.ToLower());
+			}
+			// Placed in the scene, the screen's labels have had Awake before the screen is first shown.
+			Behaviour resultScreen = result.GetComponent<ScreenMainJourneyResult>();
+			resultScreen.enabled = false;
+			result.SetActive(true);
+			result.SetActive(false);
+			resultScreen.enabled = true;
 			AddEventButton<NextScreenEvent>(result, "JourneyResultContinue", GUINodesMachineType.MAIN);
 			ShowScreen<StateMainJourneyResult>(result);
 

@@ -155,6 +155,13 @@ namespace Player
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}",
 				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress));
+			// The system's exit, where the screen shows it.
+			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;
+			if (exit != null)
+			{
+				screen = Camera.main.WorldToScreenPoint(exit.transform.position);
+				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "exit at {0} (screen {1:0} {2:0})", exit.position, screen.x, screen.y));
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)

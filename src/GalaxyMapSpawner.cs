@@ -242,6 +242,8 @@ public class GalaxyMapSpawner : MonoBehaviour
         //spawn the icon and put it above the map plane
         var iconObj = Object.Instantiate(prefab.gameObject) as GameObject;
         var iconTransform = iconObj.transform;
+        // Named by its kind and number, e.g. SystemIcon1, for the player to tap where it stands.
+        iconObj.name = prefab.name + (spawnedIcons.FindAll(i => i.Context == context).Count + 1);
         // The cast throws if the prefab's icon component is not GalaxyMapIcon<T> for this data
         // type.
         var iconScript = (GalaxyMapIcon<T>)iconObj.GetComponent<GalaxyMapIconBase>();
@@ -249,6 +251,7 @@ public class GalaxyMapSpawner : MonoBehaviour
         iconTransform.parent = iconRoot;
         // Reset after reparenting so the icon isn't scaled by iconRoot's scale.
         iconTransform.localScale = Vector3.one;
+        iconTransform.position = pos.position;
         iconScript.Initialize(data, pos, map);
         // Marking the locator as taken is what later spawns check to find free spots.
         locator.icon = iconScript;

@@ -4,7 +4,7 @@ using UnityEngine;
 using SLinq;
 
 /// <summary>
-/// The game managers, found by tag on first use and kept while they live, the pause of game time and the tutorials
+/// The game managers, found by tag on first use and kept while they live, the game's pause and the tutorials
 /// the player has completed (kept in the save game).
 /// </summary>
 public class GameHub {
@@ -35,12 +35,22 @@ public class GameHub {
         GameManager.InstantiateGame(solarSystem, mode);
     }
 
+    /// <summary>
+    /// Leaves the game inert under the screens over it: the ship is hidden, which stops its input and
+    /// flight time, while time runs on for those screens.
+    /// </summary>
     public void PauseGame() {
-        TimeManager.AddPauseTimeModifier(this);
+        Hub.Ship.Spawner.HideShip();
     }
 
+    /// <summary>
+    /// Shows the hidden ship again.
+    /// </summary>
     public void ResumeGame() {
-        TimeManager.RemoveTimeModifier(this);
+        ShipHandle ship = Hub.Ship.Spawner.ShipInstance;
+        if (ship != null && ship.shipObject != null && !ship.shipObject.activeSelf) {
+            Hub.Ship.Spawner.EnableShip();
+        }
     }
 
     public bool IsTutorialCompleted(string id) {

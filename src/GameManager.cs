@@ -76,11 +76,19 @@ public class GameManager : MonoBehaviour
         ShipSpawned();
     }
 
+    /// <summary>
+    /// Outside a journey, exploring goes on in a random system for the player's level.
+    /// </summary>
     private void OnExitActivated()
     {
+        bool exploring = JourneyManager.currentJourney == null;
         Hub.SolarSystem.ExitSpawner.DestroyExit();
         Hub.Ship.Spawner.DestroyShip();
         GameFinished();
+        if (exploring)
+        {
+            ExploreManager.Explore(null);
+        }
     }
 
     private void OnShipDestroyed()

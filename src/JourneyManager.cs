@@ -4,8 +4,9 @@ using GUINodes;
 
 /// <summary>
 /// The journey in progress and the stop the player is at. While journey data is tracked, it sums
-/// the flight time and the research points picked up; a finished stop leads back to the journey
-/// overview, and finishing the last one completes the journey.
+/// the flight time and the research points picked up; a finished stop counts in the journey's
+/// progress and leads back to the journey overview, and finishing the last one completes the
+/// journey.
 /// </summary>
 public static class JourneyManager
 {
@@ -34,24 +35,31 @@ public static class JourneyManager
 	/// </summary>
 	private static int trackingRun;
 
+	/// <summary>
+	/// Starts the journey from its first stop; the overview opens once the stops' systems are
+	/// loaded, so it can name them.
+	/// </summary>
 	public static void BeginJourney(JourneyData journey)
 	{
 		CancelJourney();
 		currentJourney = journey;
 		currentSystemNumber = -1;
+		journey.Progress = 0;
 		Hub.Game.GameManager.GameFinished += StopFinished;
 		Hub.Game.BlackholeGameManager.BlackholeMinigameFinished += StopFinished;
 		StartTrackingJourneyData();
 		JourneyStarted();
-		SendMainEvent(new MainJourneyOverviewConditionEvent());
+		Hub.SolarSystem.PreloadSolarSystems(journey.SystemIds, error => SendMainEvent(new MainJourneyOverviewConditionEvent()));
 	}
 
+	/// <summary>
+	/// Selects the first stop not yet finished, so the overview shown again before a stop keeps it.
+	/// </summary>
 	public static void SelectNext()
 	{
 		if (currentJourney != null)
 		{
-			currentSystemNumber++;
-			currentJourney.Progress = currentSystemNumber;
+			currentSystemNumber = currentJourney.Progress;
 		}
 	}
 
@@ -89,6 +97,7 @@ public static class JourneyManager
 
 	private static void StopFinished()
 	{
+		currentJourney.Progress++;
 		if (currentSystemNumber < currentJourney.NumberOfSystems - 1)
 		{
 			SendMainEvent(new MainJourneyOverviewConditionEvent());

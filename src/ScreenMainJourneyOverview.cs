@@ -81,7 +81,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 	private IEnumerator Animate()
 	{
 		yield return null;
-		Timer t = new Timer(0.5f, realTime: true, resetOnConsecutiveStart: true);
+		Timer t = new Timer(0.5f, resetOnConsecutiveStart: true);
 		while ((bool)t)
 		{
 			yield return null;
@@ -137,7 +137,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		// Spaces the entries over the line animation; with a duration of 2 seconds the wait is 0.5
 		// seconds, so entry 3 appears after 1.5 seconds.
 		float waitTime = horizontalLineAnimation.duration / (float)(NumberOfSystems - 1);
-		Timer t = new Timer(waitTime * (float)index, realTime: true, resetOnConsecutiveStart: true);
+		Timer t = new Timer(waitTime * (float)index, resetOnConsecutiveStart: true);
 		bool even = index % 2 == 0;
 		// Even and odd entries take different vertical offsets; black holes stay on the line.
 		int verticalOffset = ((!data.Value.isBlackHole) ? (even ? pixelOffsetEven : pixelOffsetUneven) : 0);
@@ -183,7 +183,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 
 	private IEnumerator MoveYellowMarker(Vector3 finalPos)
 	{
-		Timer t = new Timer(yellowMarkerDuration, realTime: true, resetOnConsecutiveStart: true);
+		Timer t = new Timer(yellowMarkerDuration, resetOnConsecutiveStart: true);
 		Vector3 currentPos = yellowMarker.transform.localPosition;
 		while ((bool)t)
 		{
@@ -227,7 +227,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 			yield break;
 		}
 		StartCoroutine("AnimateScreenOut");
-		Timer t = new Timer(CalculatedTransitionTime, realTime: true, resetOnConsecutiveStart: true);
+		Timer t = new Timer(CalculatedTransitionTime, resetOnConsecutiveStart: true);
 		while ((bool)t)
 		{
 			yield return null;

@@ -30,3 +30,33 @@ namespace GUINodes
     {
     }
 }
+
+namespace GUINodes
+{
+    /// <summary>
+    /// Passes while the journey's overview is where the player is: a journey is in progress and its
+    /// current stop is not being played. A black hole is played while the navigation mode is
+    /// BLACKHOLE, a system while the game runs in it.
+    /// </summary>
+    [Nodes.Classification("GUINodes")]
+    public class MainJourneyOverviewActiveCondition : Nodes.LinkCondition
+    {
+        protected override bool IsValid
+        {
+            get
+            {
+                JourneyData.JourneyEntry? stop = JourneyManager.currentJourneyEntry;
+                BasicSolarSystemData game = Hub.Game.GameManager.CurrentSolarSystem;
+                if (stop == null)
+                {
+                    return false;
+                }
+                if (stop.Value.isBlackHole)
+                {
+                    return Hub.Navigation.GameMode != NavigationHub.Mode.BLACKHOLE;
+                }
+                return game == null || game.Id != stop.Value.solarSystemData.Id;
+            }
+        }
+    }
+}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -5,7 +6,7 @@ namespace Nodes
 {
 	/// <summary>
 	/// Holds states and the links between them and keeps one state active. A link is followed when
-	/// its condition passes, or, when it has none, when its state reports finished.
+	/// all its conditions pass, or, when it has none, when its state reports finished.
 	/// </summary>
 	public class Machine : MonoBehaviour
 	{
@@ -13,7 +14,7 @@ namespace Nodes
 		{
 			public State From;
 			public State To;
-			public LinkCondition Condition;
+			public LinkCondition[] Conditions;
 		}
 
 		[SerializeField]
@@ -27,9 +28,14 @@ namespace Nodes
 
 		public void AddLink(State from, State to, LinkCondition condition)
 		{
+			AddLink(from, to, condition == null ? new LinkCondition[0] : new[] { condition });
+		}
+
+		public void AddLink(State from, State to, params LinkCondition[] conditions)
+		{
 			from.Machine = this;
 			to.Machine = this;
-			links.Add(new Link { From = from, To = to, Condition = condition });
+			links.Add(new Link { From = from, To = to, Conditions = conditions });
 		}
 
 		/// <summary>
@@ -40,9 +46,9 @@ namespace Nodes
 		{
 			foreach (Link link in links)
 			{
-				if (link.From == Current && link.Condition != null)
+				if (link.From == Current)
 				{
-					link.Condition.OnEvent(evt);
+					Array.ForEach(link.Conditions, condition => condition.OnEvent(evt));
 				}
 			}
 			FollowLinks();
@@ -65,7 +71,7 @@ namespace Nodes
 		{
 			foreach (Link link in links)
 			{
-				if (link.From == Current && (link.Condition == null ? Current.IsFinished : link.Condition.Passes))
+				if (link.From == Current && (link.Conditions.Length == 0 ? Current.IsFinished : Array.TrueForAll(link.Conditions, condition => condition.Passes)))
 				{
 					Current.Deactivate();
 					Enter(link.To);
@@ -79,9 +85,9 @@ namespace Nodes
 			Current = state;
 			foreach (Link link in links)
 			{
-				if (link.From == state && link.Condition != null)
+				if (link.From == state)
 				{
-					link.Condition.ResetCondition();
+					Array.ForEach(link.Conditions, condition => condition.ResetCondition());
 				}
 			}
 			state.Machine = this;

@@ -199,8 +199,12 @@ public class GameServer
 				}
 				return Array(Systems(p["solar_system_id"]).Select(Basic));
 			case "GET random-solar-system":
+				// One of the systems whose owners' level is nearest the level asked for.
+				Func<SolarSystem, int> gap = s => Math.Abs(UserById(s.OwnerId).Level - int.Parse(p["level"]));
 				SolarSystem[] others = systems.Where(s => s.OwnerId != p["user_id"] && s.Configuration != null).ToArray();
 				if (others.Length == 0) throw new ServiceError(DownloadError, 404);
+				int nearest = others.Min(gap);
+				others = others.Where(s => gap(s) == nearest).ToArray();
 				return Basic(others[random.Next(others.Length)]);
 			case "GET solar-system-configuration":
 				return Array(Systems(p["solar_system_id"]).Select(s => new JsonObject {

@@ -340,8 +340,9 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random rng = new System.Random(0);
-		static int currentSeed;
+		// Seeded anew in each process, as the engine does; setting seed repeats a sequence.
+		static int currentSeed = System.Environment.TickCount;
+		static System.Random rng = new System.Random(currentSeed);
 		public static int seed { get { return currentSeed; } set { currentSeed = value; rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		// Both ends inclusive for floats, max exclusive for ints, as in Unity.

@@ -47,6 +47,8 @@ namespace Game.Tests
 			}
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
 			EngineLoop.RunFor(0.5f);
+			List<string> exceptions = new List<string>();
+			Application.RegisterLogCallback((text, trace, type) => exceptions.AddRange(type == LogType.Exception ? new[] { text } : new string[0]));
 			Click("Play");
 			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
 			Wait(() => spawner.SpawnedIcons.OfType<JourneyGalaxyMapIcon>().Any());
@@ -73,6 +75,16 @@ namespace Game.Tests
 			Assert.IsType<StateMainJourneyResult>(GameScene.Main.Current);
 			Assert.Equal(Enumerable.Range(0, 5).Select(i => i == journey.BlackholeIndex ? "blackhole" : journey.SystemIds[i]), stops);
 			Assert.Equal(researchPoints + journey.Reward, InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints);
+			// The result's figures, in a locale of the tests' own that shows just them.
+			GameObject.Find("Localization").GetComponent<Localization>().ChangeLanguage(new GameLocalizer.Locale());
+			Func<string, string> shown = label => GameObject.Find("ScreenMainJourneyResult").transform.Find(label).GetComponent<UILabel>().localizedText;
+			Func<TimeSpan, string> time = span => span.Days + " " + span.ToString(@"hh\:mm\:ss");
+			Assert.Equal(JourneyManager.ResearchPoints.ToString(), shown("ResearchPoints"));
+			Assert.True(JourneyManager.ResearchPoints >= journey.Reward && JourneyManager.LocalTime.TotalSeconds > 10 && JourneyManager.EarthTime >= JourneyManager.LocalTime);
+			Assert.Equal(time(JourneyManager.LocalTime), shown("LocalTime"));
+			Assert.Equal(time(JourneyManager.EarthTime), shown("EarthTime"));
+			Application.RegisterLogCallback(null);
+			Assert.Empty(exceptions);
 			Click("JourneyResultContinue");
 			Assert.IsType<StateMainGalaxyMap>(GameScene.Main.Current);
 		}

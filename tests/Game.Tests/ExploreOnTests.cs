@@ -1,0 +1,243 @@
+using System;
+using System.Linq;
+using GUINodes;
+using Player;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class ExploreOnTests : IDisposable
+	{
+		public void Dispose()
+		{
+			ParameterGetter.Parameters = new string[0];
+			JourneyManager.CancelJourney();
+			InterstellarProfileManager.Logout(true);
+		}
+
+		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
+
+		private static BasicSolarSystemData Explored { get { return Hub.Game.GameManager.CurrentSolarSystem; } }
+
+		private static void Hold(Vector3 world, float seconds)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			Device.Apply(new[] { "hold", screen.x.ToString(), screen.y.ToString(), seconds.ToString() });
+		}
+
+		/// <summary>
+		/// A newly registered player, after another one who saved a system, has done the tutorials.
+		/// </summary>
+		private static void StartRegistered()
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+		}
+
+		/// <summary>
+		/// Registers a new player whose game data, saved, has this experience and so its level.
+		/// </summary>
+		private static string RegisterWithExperience(int experience)
+		{
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience = experience;
+			bool saved = false;
+			InterstellarProfileManager.SaveGameData(InterstellarProfileManager.CurrentSaveGame.Profile, error => saved = true);
+			Wait(() => saved);
+			return InterstellarProfileManager.CurrentSaveGame.Profile.Id;
+		}
+
+		private static GalaxyMapSpawner PlayToTheMap()
+		{
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.Any());
+			EngineLoop.RunFor(1.5f);
+			return spawner;
+		}
+
+		/// <summary>
+		/// Taps another player's system on the map and waits, once the game runs, for the camera to
+		/// come to the ship.
+		/// </summary>
+		private static void ExploreFromTheMap()
+		{
+			Hold(PlayToTheMap().SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().transform.position, 0.1f);
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(1f);
+		}
+
+		/// <summary>
+		/// Drags behind the ship while the slingshot holds time, then lets go; then zooms out to see the
+		/// whole system.
+		/// </summary>
+		private static void Launch()
+		{
+			Hold((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f).x0y(), 0.5f);
+			Click("Zoom");
+			EngineLoop.RunFor(1f);
+		}
+
+		/// <summary>
+		/// Steers the ship into the exit by holds, round the system's edge out of the planets' way, a
+		/// short hold whenever it heads off its mark.
+		/// </summary>
+		private static void FlyIntoTheExit()
+		{
+			Launch();
+			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;
+			Vector2 start = Ship.shipPhysics.position.normalized;
+			float turn = Math2D.GetSignedAngle(start, exit.position);
+			int legs = Mathf.CeilToInt(Mathf.Abs(turn) / 45f);
+			for (int leg = 1; leg <= legs; leg++)
+			{
+				Vector2 mark = leg == legs ? exit.position : Math2D.Rotate(start, turn * leg / legs) * 470f;
+				for (int i = 0; i < 300 && exit != null && (leg == legs || Vector2.Distance(Ship.shipPhysics.position, mark) > 100f); i++)
+				{
+					if (Vector2.Angle(Ship.shipPhysics.velocity, mark - Ship.shipPhysics.position) > (leg < legs ? 10f : 3f) || Ship.shipPhysics.velocity.magnitude < 15f)
+					{
+						Hold(mark.x0y(), 0.4f);
+					}
+					else
+					{
+						EngineLoop.RunFor(0.5f);
+					}
+				}
+			}
+			Assert.True(exit == null);
+		}
+
+		[Fact]
+		public void LeavingASystemThroughItsExitExploresARandomSystemForThePlayersLevel()
+		{
+			GameScene.Build();
+			string peer = RegisterWithExperience(1000);
+			RegisterWithExperience(0);
+			RegisterWithExperience(1000);
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			ExploreFromTheMap();
+			BasicSolarSystemData left = Explored;
+
+			FlyIntoTheExit();
+			Wait(() => GameScene.Main.Current is StateMainGame && Explored != left);
+
+			Assert.Equal(peer, Explored.OwnerId);
+			Assert.True(Ship.shipObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void ADeathKeepsExploringTheSameSystem()
+		{
+			StartRegistered();
+			ExploreFromTheMap();
+			BasicSolarSystemData system = Explored;
+			Launch();
+			ShipHandle ship = Ship;
+
+			for (int i = 0; i < 30 && ship.shipObject != null; i++)
+			{
+				Hold(Vector3.zero, 1f);
+			}
+			Assert.True(ship.shipObject == null);
+			EngineLoop.RunFor(2.5f);
+
+			Assert.IsType<StateMainGame>(GameScene.Main.Current);
+			Assert.Same(system, Explored);
+			Assert.True(Ship.shipObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void AfterAGameTheMapRunsItsTimeWithTheShipInertAndAFailedLoadOffersRetry()
+		{
+			StartRegistered();
+			BasicSolarSystemData shared = InterstellarProfileManager.CurrentSaveGame.Profile.BasicSolarSystem;
+			ParameterGetter.Parameters = new[] { shared.Link.Substring(shared.Link.IndexOf('?') + 1) };
+			GameScene.Build();
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(1f);
+			Launch();
+			ShipHandle ship = Ship;
+			string service = Configuration.WebServiceUrl;
+			try
+			{
+				// The map's first load finds no service.
+				Configuration.WebServiceUrl = "http://127.0.0.1:9/";
+				Click("PauseButton");
+				Click("Quit");
+				Vector2 position = ship.shipPhysics.position;
+				Hold(Vector3.zero, 2f);
+
+				Assert.IsType<StateMainGalaxyMap>(GameScene.Main.Current);
+				Assert.IsType<StatePopupConfirmCancel>(GameScene.Popup.Current);
+				Assert.False(ship.shipObject.activeSelf);
+				Assert.Equal(position, ship.shipPhysics.position);
+			}
+			finally
+			{
+				Configuration.WebServiceUrl = service;
+			}
+			Click("PopupConfirmCancelConfirm");
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => spawner.SpawnedIcons.Any());
+
+			Click("GalaxyMapBack");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			Assert.Same(ship, Ship);
+			Assert.True(ship.shipObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheMapResumesAJourneyAtItsOverviewAndALeftBlackHole()
+		{
+			StartRegistered();
+			for (int i = 0; i < 4; i++)
+			{
+				InterstellarProfileManager.Logout(true);
+				Register();
+			}
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			PlayToTheMap();
+			Click("GalaxyMapRandomJourney");
+			Wait(() => GameScene.Main.Current is StateMainJourneyOverview);
+			JourneyData journey = JourneyManager.currentJourney;
+			// The black hole at the second stop.
+			UnityEngine.Random.seed = 1;
+			Assert.Equal(1, journey.BlackholeIndex);
+
+			Click("JourneyGalaxyMap");
+			Click("GalaxyMapBack");
+			Assert.IsType<StateMainJourneyOverview>(GameScene.Main.Current);
+			EngineLoop.RunFor(3f);
+			Assert.Equal(0, JourneyManager.currentSystemNumber);
+			Assert.Equal(Enumerable.Range(0, 5).Where(i => i != 1).Select(i => SolarSystemDataManager.GetSolarSystemData(journey.SystemIds[i]).Name),
+				GameObject.Find("ScreenMainJourneyOverview").GetComponentsInChildren<SolarSystemEntryUI>().Select(entry => entry.transform.Find("Content/Name").GetComponent<UILabel>().localizedText));
+
+			Click("JourneyContinue");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(1f);
+			FlyIntoTheExit();
+			Wait(() => GameScene.Main.Current is StateMainJourneyOverview);
+			Click("JourneyContinue");
+			Assert.IsType<StateMainBlackholeMinigame>(GameScene.Main.Current);
+			Click("PauseButton");
+			Click("Quit");
+			Assert.IsType<StateMainGalaxyMap>(GameScene.Main.Current);
+			Assert.Null(Hub.Ship.BlackholeShipInstance);
+
+			Click("GalaxyMapBack");
+			Assert.IsType<StateMainBlackholeMinigame>(GameScene.Main.Current);
+			Assert.True(Hub.Ship.BlackholeShipInstance.shipObject.activeInHierarchy);
+		}
+	}
+}
