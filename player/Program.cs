@@ -276,6 +276,13 @@ namespace Player
 				Console.WriteLine(string.Join(", ", Array.ConvertAll(new[] { "MissionTimer/LocalTime", "MissionTimer/EarthTime", "TotalDistance" },
 					path => hud.transform.Find(path).GetComponent<UILabel>().localizedText)));
 			}
+			// The system's exit, where the screen shows it.
+			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;
+			if (exit != null)
+			{
+				screen = Camera.main.WorldToScreenPoint(exit.transform.position);
+				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "exit at {0} (screen {1:0} {2:0})", exit.position, screen.x, screen.y));
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)
