@@ -125,6 +125,7 @@ namespace Player
 					return GameScene.Click(words[1]);
 				case "status":
 					PrintShip();
+					PrintLabels();
 					return true;
 				case "type":
 					// The field's old text is cleared first, then the text typed.
@@ -161,6 +162,24 @@ namespace Player
 			{
 				screen = Camera.main.WorldToScreenPoint(exit.transform.position);
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "exit at {0} (screen {1:0} {2:0})", exit.position, screen.x, screen.y));
+			}
+		}
+
+		/// <summary>
+		/// What the labels of the main screen say.
+		/// </summary>
+		private static void PrintLabels()
+		{
+			Nodes.SceneState main = GameScene.Main.Current as Nodes.SceneState;
+			foreach (GameObject screen in main == null || main.SceneObjects == null ? new GameObject[0] : main.SceneObjects)
+			{
+				foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
+				{
+					if (label.localizedText.Length > 0)
+					{
+						Console.WriteLine(label.name + ": " + label.localizedText);
+					}
+				}
 			}
 		}
 

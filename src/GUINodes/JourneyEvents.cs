@@ -46,7 +46,6 @@ namespace GUINodes
             get
             {
                 JourneyData.JourneyEntry? stop = JourneyManager.currentJourneyEntry;
-                BasicSolarSystemData game = Hub.Game.GameManager.CurrentSolarSystem;
                 if (stop == null)
                 {
                     return false;
@@ -55,6 +54,7 @@ namespace GUINodes
                 {
                     return Hub.Navigation.GameMode != NavigationHub.Mode.BLACKHOLE;
                 }
+                BasicSolarSystemData game = Hub.Game.GameManager.CurrentSolarSystem;
                 return game == null || game.Id != stop.Value.solarSystemData.Id;
             }
         }

@@ -19,6 +19,8 @@ namespace Game.Tests
 
 		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
 
+		private static bool Flying { get { return Ship != null && Ship.shipObject != null; } }
+
 		private static BasicSolarSystemData Explored { get { return Hub.Game.GameManager.CurrentSolarSystem; } }
 
 		private static void Hold(Vector3 world, float seconds)
@@ -77,39 +79,54 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Drags behind the ship while the slingshot holds time, then lets go; then zooms out to see the
-		/// whole system.
+		/// Drags behind the ship while the slingshot holds time, turned to launch it as near the mark
+		/// as the slingshot lets, then lets go.
 		/// </summary>
-		private static void Launch()
+		private static void Launch(Vector2 mark)
 		{
-			Hold((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f).x0y(), 0.5f);
+			Vector2 back = -Ship.shipPhysics.velocity.normalized;
+			float aim = Mathf.Clamp(Math2D.GetSignedAngle(-back, mark - Ship.shipPhysics.position), -45f, 45f);
+			float reach = 12f * Mathf.Max(1f, Camera.main.transform.position.y / 150f);
+			Hold((Ship.shipPhysics.position + Math2D.Rotate(back, aim) * reach).x0y(), 0.5f);
+		}
+
+		private static void ZoomOut()
+		{
 			Click("Zoom");
 			EngineLoop.RunFor(1f);
 		}
 
 		/// <summary>
 		/// Steers the ship into the exit by holds, round the system's edge out of the planets' way, a
-		/// short hold whenever it heads off its mark.
+		/// short hold whenever it heads off its mark; a ship lost on the way is launched again.
 		/// </summary>
 		private static void FlyIntoTheExit()
 		{
-			Launch();
 			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;
-			Vector2 start = Ship.shipPhysics.position.normalized;
-			float turn = Math2D.GetSignedAngle(start, exit.position);
-			int legs = Mathf.CeilToInt(Mathf.Abs(turn) / 45f);
-			for (int leg = 1; leg <= legs; leg++)
+			for (int launch = 0; launch < 3 && exit != null; launch++)
 			{
-				Vector2 mark = leg == legs ? exit.position : Math2D.Rotate(start, turn * leg / legs) * 470f;
-				for (int i = 0; i < 300 && exit != null && (leg == legs || Vector2.Distance(Ship.shipPhysics.position, mark) > 100f); i++)
+				Wait(() => Flying);
+				Vector2 start = Ship.shipPhysics.position.normalized;
+				float turn = Math2D.GetSignedAngle(start, exit.position);
+				int legs = Mathf.CeilToInt(Mathf.Abs(turn) / 45f);
+				Func<int, Vector2> mark = leg => leg == legs ? exit.position : Math2D.Rotate(start, turn * leg / legs) * 470f;
+				Launch(mark(1));
+				if (launch == 0)
 				{
-					if (Vector2.Angle(Ship.shipPhysics.velocity, mark - Ship.shipPhysics.position) > (leg < legs ? 10f : 3f) || Ship.shipPhysics.velocity.magnitude < 15f)
+					ZoomOut();
+				}
+				for (int leg = 1; leg <= legs && Flying; leg++)
+				{
+					for (int i = 0; i < 300 && exit != null && Flying && (leg == legs || Vector2.Distance(Ship.shipPhysics.position, mark(leg)) > 100f); i++)
 					{
-						Hold(mark.x0y(), 0.4f);
-					}
-					else
-					{
-						EngineLoop.RunFor(0.5f);
+						if (Vector2.Angle(Ship.shipPhysics.velocity, mark(leg) - Ship.shipPhysics.position) > (leg < legs ? 10f : 3f) || Ship.shipPhysics.velocity.magnitude < 15f)
+						{
+							Hold(mark(leg).x0y(), 0.4f);
+						}
+						else
+						{
+							EngineLoop.RunFor(0.5f);
+						}
 					}
 				}
 			}
@@ -141,7 +158,8 @@ namespace Game.Tests
 			StartRegistered();
 			ExploreFromTheMap();
 			BasicSolarSystemData system = Explored;
-			Launch();
+			Launch(Vector2.zero);
+			ZoomOut();
 			ShipHandle ship = Ship;
 
 			for (int i = 0; i < 30 && ship.shipObject != null; i++)
@@ -165,7 +183,7 @@ namespace Game.Tests
 			GameScene.Build();
 			Wait(() => GameScene.Main.Current is StateMainGame);
 			EngineLoop.RunFor(1f);
-			Launch();
+			Launch(Vector2.zero);
 			ShipHandle ship = Ship;
 			string service = Configuration.WebServiceUrl;
 			try
