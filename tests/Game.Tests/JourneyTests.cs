@@ -48,7 +48,8 @@ namespace Game.Tests
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
 			EngineLoop.RunFor(0.5f);
 			List<string> exceptions = new List<string>();
-			Application.RegisterLogCallback((text, trace, type) => exceptions.AddRange(type == LogType.Exception ? new[] { text } : new string[0]));
+			Application.LogCallback logged = (text, trace, type) => exceptions.AddRange(type == LogType.Exception ? new[] { text } : new string[0]);
+			Application.logMessageReceived += logged;
 			Click("Play");
 			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
 			Wait(() => spawner.SpawnedIcons.OfType<JourneyGalaxyMapIcon>().Any());
@@ -75,15 +76,13 @@ namespace Game.Tests
 			Assert.IsType<StateMainJourneyResult>(GameScene.Main.Current);
 			Assert.Equal(Enumerable.Range(0, 5).Select(i => i == journey.BlackholeIndex ? "blackhole" : journey.SystemIds[i]), stops);
 			Assert.Equal(researchPoints + journey.Reward, InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints);
-			// The result's figures, in a locale of the tests' own that shows just them.
-			GameObject.Find("Localization").GetComponent<Localization>().ChangeLanguage(new GameLocalizer.Locale());
 			Func<string, string> shown = label => GameObject.Find("ScreenMainJourneyResult").transform.Find(label).GetComponent<UILabel>().localizedText;
-			Func<TimeSpan, string> time = span => span.Days + " " + span.ToString(@"hh\:mm\:ss");
-			Assert.Equal(JourneyManager.ResearchPoints.ToString(), shown("ResearchPoints"));
+			Func<TimeSpan, string> time = span => span.Days + "d " + span.ToString(@"hh\:mm\:ss");
+			Assert.Equal(JourneyManager.ResearchPoints + " research points", shown("ResearchPoints"));
 			Assert.True(JourneyManager.ResearchPoints >= journey.Reward && JourneyManager.LocalTime.TotalSeconds > 10 && JourneyManager.EarthTime >= JourneyManager.LocalTime);
-			Assert.Equal(time(JourneyManager.LocalTime), shown("LocalTime"));
-			Assert.Equal(time(JourneyManager.EarthTime), shown("EarthTime"));
-			Application.RegisterLogCallback(null);
+			Assert.Equal("Local time " + time(JourneyManager.LocalTime), shown("LocalTime"));
+			Assert.Equal("Earth time " + time(JourneyManager.EarthTime), shown("EarthTime"));
+			Application.logMessageReceived -= logged;
 			Assert.Empty(exceptions);
 			Click("JourneyResultContinue");
 			Assert.IsType<StateMainGalaxyMap>(GameScene.Main.Current);

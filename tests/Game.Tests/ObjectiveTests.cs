@@ -44,27 +44,31 @@ namespace Game.Tests
 
 		/// <summary>
 		/// A newly registered player, with the tutorials done, explores the other player's system
-		/// tapped on the galaxy map.
+		/// from the link it shared.
 		/// </summary>
-		private static void ExploreFromTheMap()
+		private static void ExploreASharedSystem()
 		{
 			GameScene.Build();
-			for (int i = 0; i < 2; i++)
-			{
-				InterstellarProfileManager.Logout(true);
-				Register();
-			}
+			// The other player's system drawn the same in every run.
+			UnityEngine.Random.seed = 1;
+			InterstellarProfileManager.Logout(true);
+			Register();
+			BasicSolarSystemData shared = InterstellarProfileManager.CurrentSaveGame.Profile.BasicSolarSystem;
+			InterstellarProfileManager.Logout(true);
+			Register();
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
-			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
-			Wait(() => spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().Any());
-			EngineLoop.RunFor(1.5f);
-			// The spawn drawn so that no other body lies on the ship's way to the marked one.
-			Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 2;
-			Tap(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position.xz());
-			Wait(() => GameScene.Main.Current is StateMainGame);
+			ParameterGetter.Parameters = new[] { shared.Link.Substring(shared.Link.IndexOf('?') + 1) };
+			try
+			{
+				GameScene.Build();
+				// The spawn drawn so that no other body lies on the ship's way to the marked one.
+				Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 2;
+				Wait(() => GameScene.Main.Current is StateMainGame);
+			}
+			finally
+			{
+				ParameterGetter.Parameters = new string[0];
+			}
 			// The camera comes to the ship.
 			EngineLoop.RunFor(2f);
 		}
@@ -85,7 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void DoneObjectivesPayUntilTheRequiredCountAndTheLevelBarShowsTheLevelReached()
 		{
-			ExploreFromTheMap();
+			ExploreASharedSystem();
 			// The game screen shows the objective received last.
 			Assert.Equal("Pick up 5 research points in 30 seconds", GameObject.Find("ObjectiveNotifier").transform.Find("Panel/Description").GetComponent<UILabel>().localizedText);
 			ResourceData resources = InterstellarProfileManager.CurrentSaveGame.GameData.Resources;

@@ -135,12 +135,13 @@ namespace Game.Tests
 
 			// Left from the pause menu, the flight stops with its chapter.
 			List<string> exceptions = new List<string>();
-			Application.RegisterLogCallback((text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); });
+			Application.LogCallback logged = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+			Application.logMessageReceived += logged;
 			Click("PauseButton");
 			Click("Quit");
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap && Chapter == "Galaxymap_Home");
 			EngineLoop.RunFor(1f);
-			Application.RegisterLogCallback(null);
+			Application.logMessageReceived -= logged;
 			Assert.Empty(exceptions);
 			Assert.True(Hub.Game.IsTutorialCompleted("Gameplay"));
 			Assert.Equal(0, allCompleted);
