@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Succeeds once the ship has picked up the objective's amount of research points, and fails when
-/// its seconds of game time run out first.
+/// its seconds of flight time run out first.
 /// </summary>
 public class ResearchPointsObjective : ObjectiveBase
 {
@@ -40,7 +40,13 @@ public class ResearchPointsObjective : ObjectiveBase
 
     private IEnumerator TimeLimit()
     {
-        yield return new WaitForSeconds(data.Seconds);
+        // Only the ship's flight counts: none while it is hidden under the map.
+        for (float left = data.Seconds; running && left > 0f; )
+        {
+            yield return null;
+            ShipHandle ship = Hub.Ship.Instance;
+            left -= ship != null && ship.shipObject != null && ship.shipObject.activeSelf ? Time.deltaTime : 0f;
+        }
         if (running)
         {
             Finish(false);
