@@ -184,6 +184,17 @@ public class GalaxyMapSpawner : MonoBehaviour
         spawnedIcons.Clear();
     }
 
+    /// <summary>
+    /// Removes an icon the spawner holds; one it does not hold (or null) is left alone.
+    /// </summary>
+    public void Remove(GalaxyMapIconBase icon)
+    {
+        if (icon != null && spawnedIcons.Remove(icon))
+        {
+            DestroyImmediate(icon.gameObject);
+        }
+    }
+
     private void InstantiateIconGroup<T>(SolarSystemContext context, IEnumerable<T> dataObjects)
     {
         var info = GetContextInfo(context);

@@ -19,6 +19,8 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
 
     private GalaxyMapIconBase currentIcon;
 
+    private GalaxyMapIconBase createdIcon;
+
     protected void Awake()
     {
         base.Awake();
@@ -168,6 +170,14 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
     }
 
     private GalaxyMapIconBase CreateCurrentIcon()
+    {
+        // An icon made for an earlier system that is not on the map gives its place to this one.
+        this.spawner.Remove(this.createdIcon);
+        this.createdIcon = this.CreateIconForCurrent();
+        return this.createdIcon;
+    }
+
+    private GalaxyMapIconBase CreateIconForCurrent()
     {
         if (JourneyManager.currentJourney == null)
         {

@@ -215,6 +215,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMapMarksEachSystemExploredOnThatIsNotOnIt()
+		{
+			StartRegistered();
+			PlayToTheMap();
+			ScreenMainGalaxyMap map = UnityEngine.Object.FindObjectOfType<ScreenMainGalaxyMap>();
+
+			// One after another, more such systems than the map has free places.
+			for (int i = 0; i < 4; i++)
+			{
+				BasicSolarSystemData system = new BasicSolarSystemData { Id = "elsewhere" + i, OwnerId = "owner" };
+				SolarSystemDataManager.LoadFromSaveGame(new SaveGame { BasicSystemData = system, SystemData = JSON.ToObject<SolarSystemData>("{}") });
+				Hub.Game.InstantiateGame(system, GameManager.Mode.Normal);
+				EngineLoop.Step();
+				Assert.Same(system, ((SystemGalaxyMapIcon)map.FindCurrentIcon()).Data);
+			}
+		}
+
+		[Fact]
 		public void TheMapResumesAJourneyAtItsOverviewAndALeftBlackHole()
 		{
 			StartRegistered();
