@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GUINodes;
 using Player;
 using UnityEngine;
@@ -32,17 +31,6 @@ namespace Game.Tests
 			GameScene.Build();
 			InterstellarProfileManager.Logout(true);
 			EngineLoop.RunFor(0.5f);
-		}
-
-		/// <summary>
-		/// What a new process would find: only the save on the device and a splash that has not
-		/// yet tried to sign in.
-		/// </summary>
-		private static void Restart()
-		{
-			typeof(InterstellarProfileManager).GetField("currentSaveGame", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(ScreenMainSplash).GetField("firstRun", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-			GameScene.Build();
 		}
 
 		private static void Type(string input, string text)

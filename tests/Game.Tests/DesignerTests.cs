@@ -204,10 +204,7 @@ namespace Game.Tests
 
 			Restart();
 			Wait(() => GameObject.Find("Play") != null);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			Click("GalaxyMapMySolarSystem");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayToTheOwnSystem();
 			Assert.Equal("ANN'S WORLD", System.Name);
 			Assert.Equal(bodies, System.GetAllBodies().Count());
 			Assert.Equal(bodies, Hub.SolarSystem.Instance.bodies.Count());

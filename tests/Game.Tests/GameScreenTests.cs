@@ -15,12 +15,6 @@ namespace Game.Tests
 			InterstellarProfileManager.Logout(true);
 		}
 
-		private static void Tap(Vector3 world)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world);
-			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
-		}
-
 		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
 
 		/// <summary>

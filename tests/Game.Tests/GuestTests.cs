@@ -17,12 +17,6 @@ namespace Game.Tests
 
 		private static InterstellarProfile Profile { get { return InterstellarProfileManager.CurrentSaveGame.Profile; } }
 
-		private static void Tap(Vector3 world)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world);
-			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
-		}
-
 		/// <summary>
 		/// The splash with no account, after another player who has a system; Play leads through the
 		/// big bang into the guest's own system.

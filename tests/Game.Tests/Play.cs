@@ -52,8 +52,27 @@ namespace Game.Tests
 		/// </summary>
 		public static void Tap(Vector2 position)
 		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(position.x, 0f, position.y));
+			Tap(new Vector3(position.x, 0f, position.y));
+		}
+
+		/// <summary>
+		/// A tap where the main camera sees the world point.
+		/// </summary>
+		public static void Tap(Vector3 world)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
 			Do("tap", screen.x.ToString(), screen.y.ToString());
+		}
+
+		/// <summary>
+		/// From the splash through the galaxy map to the player's own system.
+		/// </summary>
+		public static void PlayToTheOwnSystem()
+		{
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
 		}
 
 		/// <summary>
@@ -68,10 +87,7 @@ namespace Game.Tests
 			InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints = researchPoints;
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
 			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			Click("GalaxyMapMySolarSystem");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayToTheOwnSystem();
 			Click("Customize");
 			EngineLoop.RunFor(0.2f);
 		}

@@ -32,12 +32,6 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.5f);
 		}
 
-		private static void Tap(Vector3 world)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world);
-			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
-		}
-
 		[Fact]
 		public void TappingASystemOnTheGalaxyMapExploresIt()
 		{
@@ -95,10 +89,7 @@ namespace Game.Tests
 		public void AScreenshotOfTheOwnSystemIsSavedToTheGallery()
 		{
 			StartRegistered("Designer");
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			Click("GalaxyMapMySolarSystem");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayToTheOwnSystem();
 			int saved = System.IO.Directory.Exists(Gallery) ? System.IO.Directory.GetFiles(Gallery).Length : 0;
 
 			Click("Screenshot");
@@ -135,10 +126,7 @@ namespace Game.Tests
 		public void ACustomizedSystemIsSavedOnTheWayBack()
 		{
 			StartRegistered("Designer");
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			Click("GalaxyMapMySolarSystem");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayToTheOwnSystem();
 
 			Click("Customize");
 			Assert.IsType<StateMainCustomizeSolarSystem>(GameScene.Main.Current);

@@ -44,12 +44,6 @@ namespace Game.Tests
 
 		private static GalaxyMapSpawner Map { get { return GameObject.Find("Map").GetComponent<GalaxyMapSpawner>(); } }
 
-		private static void Tap(Vector3 world)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world);
-			Device.Apply(new[] { "tap", screen.x.ToString(), screen.y.ToString() });
-		}
-
 		/// <summary>
 		/// A new player, after another, explores a system from the galaxy map, flies for the seconds
 		/// and leaves for the map.
@@ -230,10 +224,7 @@ namespace Game.Tests
 		{
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer" };
 			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
-			Click("GalaxyMapMySolarSystem");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayToTheOwnSystem();
 			Click("Screenshot");
 			Wait(() => GameScene.Popup.Current is StatePopupShareSolarSystemPopup);
 			Click("PopupShareShare");
