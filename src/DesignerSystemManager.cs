@@ -43,6 +43,7 @@ public class DesignerSystemManager : MonoBehaviour
 
     private void OnDestroy()
     {
+        Hub.Navigation.onGameModeChanged -= OnGameModeChanged;
         SolarSystemBuilderSelection.BodySelectionChanged -= OnBodySelected;
         SolarSystemBuilderSelection.RingSelectionChanged -= OnRingSelected;
     }
