@@ -34,6 +34,7 @@ public static class InterstellarProfileManager
 			{
 				string json = PlayerPrefs.GetString(SAVE_GAME_KEY, string.Empty);
 				currentSaveGame = json.Length == 0 ? CreateSaveGame(new GameData(), null) : Attach(JSON.ToObject<SaveGame>(json));
+				onUserProfileChanged(currentSaveGame.Profile);
 			}
 			return currentSaveGame;
 		}
@@ -217,6 +218,7 @@ public static class InterstellarProfileManager
 	{
 		CurrentSaveGame.GameData = result.DeviceGameData;
 		Attach(CurrentSaveGame);
+		onUserProfileChanged(CurrentSaveGame.Profile);
 		SaveGameData(CurrentSaveGame.Profile, null);
 	}
 

@@ -60,6 +60,19 @@ namespace Game.Tests
 			return icon.Data;
 		}
 
+		/// <summary>
+		/// The pause menu's Quit leaves the flight for the map, which saves the game; the distance
+		/// travelled so far.
+		/// </summary>
+		private static float LeaveForTheMap()
+		{
+			Click("PauseButton");
+			Click("Quit");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Assert.True(Profile.GameData.DistanceTravelled > 0);
+			return Profile.GameData.DistanceTravelled;
+		}
+
 		[Fact]
 		public void AGuestPlaysThroughTheBigBangIntoAnOwnSystemAndExploresAnother()
 		{
@@ -135,16 +148,14 @@ namespace Game.Tests
 			PlayAsGuest(email);
 			ExploreAnotherSystem();
 			// The ship is launched and flies to a planet, whose pickups give experience.
-			ShipHandle ship = Hub.Ship.Instance;
-			Vector2 behind = ship.shipPhysics.position - ship.shipPhysics.velocity.normalized * 30f;
-			Vector3 screen = Camera.main.WorldToScreenPoint(behind.x0y());
-			Device.Apply(new[] { "hold", screen.x.ToString(), screen.y.ToString(), "0.5" });
+			Launch();
 			Tap(Hub.SolarSystem.Instance.bodies.First(body => Hub.Game.GameManager.PickupSpawner.GetPickupsAroundBody(body).Any()).transform.position);
 			Wait(() => InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience > 0);
 			int experience = InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience;
+			float distance = LeaveForTheMap();
 
 			// The next start offers the login on the splash.
-			GameScene.Build();
+			Restart();
 			EngineLoop.RunFor(0.5f);
 			Click("Login");
 			Click("LoginEmail");
@@ -154,6 +165,8 @@ namespace Game.Tests
 			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
 			Assert.Equal("The progress on this device differs from your account's. Confirm keeps your account's progress, Cancel keeps this device's.", Label("Description"));
 			Click("PopupConfirmCancelCancel");
+			// Sent to the background, the game saves again.
+			Do("background");
 
 			Assert.True(Profile.IsRegistered);
 			Assert.Equal(experience, Profile.GameData.Resources.Experience);
@@ -161,6 +174,25 @@ namespace Game.Tests
 			WebService.WebServiceClient.LoadGameData(Profile.Id, (error, data) => saved = data);
 			Wait(() => saved != null);
 			Assert.Equal(experience, saved.Resources.Experience);
+			Assert.Equal(distance, saved.DistanceTravelled, 3);
+		}
+
+		[Fact]
+		public void AGuestsLaterStartContinuesTheDistanceSavedOnTheDevice()
+		{
+			PlayAsGuest();
+			ExploreAnotherSystem();
+			Launch();
+			EngineLoop.RunFor(3f);
+			float distance = LeaveForTheMap();
+			int sessions = Profile.GameData.Stats.SessionCount;
+
+			Restart();
+			EngineLoop.RunFor(0.5f);
+			PlayToTheOwnSystem();
+
+			Assert.Equal(distance, Profile.GameData.DistanceTravelled, 3);
+			Assert.Equal(sessions + 1, Profile.GameData.Stats.SessionCount);
 		}
 	}
 }

@@ -20,16 +20,6 @@ namespace Game.Tests
 
 		private static BlackholeGameManager Blackhole { get { return Hub.Game.BlackholeGameManager; } }
 
-		/// <summary>
-		/// Drags behind the ship while the slingshot holds time, then lets go.
-		/// </summary>
-		private static void Launch()
-		{
-			EngineLoop.Step();
-			Vector3 behind = Camera.main.WorldToScreenPoint((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f).x0y());
-			Device.Apply(new[] { "hold", behind.x.ToString(), behind.y.ToString(), "0.5" });
-		}
-
 		private static void FlyIntoExit()
 		{
 			Ship.shipPhysics.Translate(Hub.SolarSystem.ExitSpawner.SystemExitInstance.transform.position.xz() - Ship.shipPhysics.position);

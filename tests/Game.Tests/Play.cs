@@ -65,6 +65,17 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// Drags behind the ship while the slingshot holds time, then lets go.
+		/// </summary>
+		public static void Launch()
+		{
+			EngineLoop.Step();
+			ShipHandle ship = Hub.Ship.Instance;
+			Vector3 behind = Camera.main.WorldToScreenPoint((ship.shipPhysics.position - ship.shipPhysics.velocity.normalized * 30f).x0y());
+			Do("hold", behind.x.ToString(), behind.y.ToString(), "0.5");
+		}
+
+		/// <summary>
 		/// From the splash through the galaxy map to the player's own system.
 		/// </summary>
 		public static void PlayToTheOwnSystem()
