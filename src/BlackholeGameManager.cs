@@ -36,9 +36,17 @@ public class BlackholeGameManager : MonoBehaviour
     public void BeginGame(Difficulty difficulty)
     {
         CurrentDifficulty = difficulty;
+        RestartGame();
+        BlackholeMinigameStarted();
+    }
+
+    /// <summary>
+    /// Starts the run over in the same minigame, the timer from zero, with no new start announced.
+    /// </summary>
+    public void RestartGame()
+    {
         SpawnExitProgress = 0f;
         running = true;
-        BlackholeMinigameStarted();
     }
 
     /// <summary>

@@ -54,7 +54,8 @@ public class BlackholeShipSpawner : MonoBehaviour
 
     private void Restart()
     {
-        gameManager.BeginGame(gameManager.CurrentDifficulty);
+        gameManager.RestartGame();
+        SpawnShip();
     }
 
     /// <summary>

@@ -11,8 +11,18 @@ namespace Game.Tests
 {
 	public class JourneyTests : IDisposable
 	{
+		private readonly List<string> logs = new List<string>();
+
+		private readonly List<string> exceptions = new List<string>();
+
+		private void Logged(string text, string stackTrace, LogType type)
+		{
+			(type == LogType.Exception ? exceptions : logs).Add(text);
+		}
+
 		public void Dispose()
 		{
+			Application.logMessageReceived -= Logged;
 			InterstellarProfileManager.Logout(true);
 		}
 
@@ -26,10 +36,25 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.5f);
 		}
 
-		[Fact]
-		public void AJourneyFromTheGalaxyMapLeadsThroughItsSystemsToTheResultAndPaysItsReward()
+		/// <summary>
+		/// The ship launched and flown into the stop's exit once it opens; the stop is left.
+		/// </summary>
+		private static void FlyThroughTheStop()
+		{
+			Launch();
+			Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
+			FlyIntoExit();
+			Wait(() => !(GameScene.Main.Current is StateMainGame || GameScene.Main.Current is StateMainBlackholeMinigame));
+		}
+
+		/// <summary>
+		/// A player past the tutorials, with five other players' systems on the service, starts a
+		/// random journey from the galaxy map; what the game logs from then on is kept.
+		/// </summary>
+		private void StartARandomJourney()
 		{
 			GameScene.Build();
+			Application.logMessageReceived += Logged;
 			for (int i = 0; i < 6; i++)
 			{
 				InterstellarProfileManager.Logout(true);
@@ -37,17 +62,19 @@ namespace Game.Tests
 			}
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
 			EngineLoop.RunFor(0.5f);
-			List<string> exceptions = new List<string>();
-			Application.LogCallback logged = (text, trace, type) => exceptions.AddRange(type == LogType.Exception ? new[] { text } : new string[0]);
-			Application.logMessageReceived += logged;
 			Click("Play");
 			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
 			Wait(() => spawner.SpawnedIcons.OfType<JourneyGalaxyMapIcon>().Any());
 			EngineLoop.RunFor(1.5f);
-			int researchPoints = InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints;
-
 			Click("GalaxyMapRandomJourney");
 			Wait(() => GameScene.Main.Current is StateMainJourneyOverview);
+		}
+
+		[Fact]
+		public void AJourneyFromTheGalaxyMapLeadsThroughItsSystemsToTheResultAndPaysItsReward()
+		{
+			StartARandomJourney();
+			int researchPoints = InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints;
 			JourneyData journey = JourneyManager.currentJourney;
 			List<string> stops = new List<string>();
 			while (GameScene.Main.Current is StateMainJourneyOverview)
@@ -57,10 +84,7 @@ namespace Game.Tests
 				Wait(() => GameScene.Main.Current is StateMainGame || GameScene.Main.Current is StateMainBlackholeMinigame);
 				stops.Add(entry.isBlackHole ? "blackhole" : Hub.Game.GameManager.CurrentSolarSystem.Id);
 				Assert.Equal(entry.isBlackHole, GameScene.Main.Current is StateMainBlackholeMinigame);
-				Launch();
-				Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
-				FlyIntoExit();
-				Wait(() => !(GameScene.Main.Current is StateMainGame || GameScene.Main.Current is StateMainBlackholeMinigame));
+				FlyThroughTheStop();
 			}
 
 			Assert.IsType<StateMainJourneyResult>(GameScene.Main.Current);
@@ -72,10 +96,36 @@ namespace Game.Tests
 			Assert.True(JourneyManager.ResearchPoints >= journey.Reward && JourneyManager.LocalTime.TotalSeconds > 10 && JourneyManager.EarthTime >= JourneyManager.LocalTime);
 			Assert.Equal("Local time " + time(JourneyManager.LocalTime), shown("LocalTime"));
 			Assert.Equal("Earth time " + time(JourneyManager.EarthTime), shown("EarthTime"));
-			Application.logMessageReceived -= logged;
 			Assert.Empty(exceptions);
 			Click("JourneyResultContinue");
 			Assert.IsType<StateMainGalaxyMap>(GameScene.Main.Current);
+		}
+
+		[Fact]
+		public void AFailInAJourneysBlackholeStartsTheRunOverAsOneMinigameWithOneFail()
+		{
+			UnityEngine.Random.seed = 1;
+			StartARandomJourney();
+			while (!JourneyManager.currentJourneyEntry.Value.isBlackHole)
+			{
+				Click("JourneyContinue");
+				Wait(() => GameScene.Main.Current is StateMainGame);
+				FlyThroughTheStop();
+			}
+			Click("JourneyContinue");
+			Wait(() => GameScene.Main.Current is StateMainBlackholeMinigame);
+			Launch();
+			Ship.shipPhysics.Translate(Hub.SolarSystem.Instance.bodies.Single().position - Ship.shipPhysics.position);
+			TrackingData stats = InterstellarProfileManager.CurrentSaveGame.GameData.Stats;
+			Wait(() => stats.NumberOfBlackholesDeaths == 1);
+			// The run starts over with a new ship.
+			Wait(() => Ship != null && Ship.shipObject != null);
+			FlyThroughTheStop();
+
+			Assert.Equal(new[] { 1, 1, 1 }, new[] { stats.NumberOfBlackholesStarted, stats.NumberOfBlackholesDeaths, stats.NumberOfBlackholesCompleted });
+			Assert.Single(logs, text => text.StartsWith("[Flurry] Black Hole Start"));
+			Assert.Single(logs, text => text.StartsWith("[Flurry] Black Hole Success") && text.EndsWith("Fails=1"));
+			Assert.Empty(exceptions);
 		}
 
 		[Fact]
