@@ -27,6 +27,8 @@ namespace Player
 			{
 				Server = GameServer.Start(new Uri(Configuration.WebServiceUrl).Port, ServerStore);
 				Configuration.WebServiceUrl = Server.Url;
+				// It also stands in for the Game Localizer.
+				Configuration.LocalizationUrl = new UriBuilder(Configuration.LocalizationUrl) { Port = new Uri(Server.Url).Port }.Uri.ToString();
 			}
 			SaveOnApplicationQuit saver = new GameObject("SaveOnApplicationQuit").AddComponent<SaveOnApplicationQuit>();
 			Set(saver, "SaveOnQuit", true);

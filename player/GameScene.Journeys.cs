@@ -33,7 +33,7 @@ namespace Player
 			GameObject blackhole = UnderCanvas(canvas, new GameObject("ScreenMainBlackholeMinigame"));
 			WormholeCaluclationUI wormhole = AddChild<WormholeCaluclationUI>(blackhole, "WormholeCalculation");
 			Set(wormhole, "slider", AddChild<UISlider>(wormhole.gameObject, "WormholeProgress"));
-			Set(wormhole, "openWormholeLabel", AddChild<UILabel>(wormhole.gameObject, "OpenWormhole").gameObject);
+			Set(wormhole, "openWormholeLabel", TextLabel(wormhole.gameObject, "OpenWormhole", "blackhole_open_wormhole").gameObject);
 			ShowScreen<StateMainBlackholeMinigame>(blackhole);
 		}
 	}

@@ -50,6 +50,27 @@ namespace Player
 		}
 
 		/// <summary>
+		/// Prints whether the game screen's objectives panel and its fold-out button are shown (not
+		/// scaled to nothing), when that changed while the screen shows.
+		/// </summary>
+		public static string PrintObjectivesPanel(string before)
+		{
+			ObjectiveNotifier notifier = UnityEngine.Object.FindObjectOfType<ObjectiveNotifier>();
+			string now = notifier == null ? string.Empty : string.Format("objectives panel {0}, ObjectivesShow {1}",
+				Shown(notifier.transform.Find("Panel")), Shown(notifier.transform.Find("ObjectivesShow")));
+			if (now != before && now != string.Empty)
+			{
+				Console.WriteLine(now);
+			}
+			return now;
+		}
+
+		private static string Shown(Transform shown)
+		{
+			return shown.localScale == Vector3.zero ? "hidden" : "shown";
+		}
+
+		/// <summary>
 		/// What the game screen's level bar shows: the level worked towards and how far.
 		/// </summary>
 		public static void PrintLevel()

@@ -23,6 +23,8 @@ namespace Player
 			}
 			// Time held by the objects of the scene before is let go.
 			((IDictionary)typeof(TimeManager).GetField("modifiers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			// The build's version, which a device build stores at its start for the About page.
+			PlayerPrefs.SetString("version", typeof(VersionLabel).Assembly.GetName().Version.ToString(3));
 			BuildInterface();
 			BuildAccounts();
 			BuildCameras();

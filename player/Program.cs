@@ -33,6 +33,7 @@ namespace Player
 			int researchPoints = PrintResearchPoints(0);
 			string menu = null;
 			string tutorial = string.Empty;
+			string objectives = string.Empty;
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -55,6 +56,7 @@ namespace Player
 					researchPoints = PrintResearchPoints(researchPoints);
 					menu = PrintMenu(menu);
 					tutorial = PrintTutorial(tutorial);
+					objectives = GameScene.PrintObjectivesPanel(objectives);
 				}
 				catch (Exception e)
 				{
@@ -275,6 +277,8 @@ namespace Player
 			{
 				Console.WriteLine(string.Join(", ", Array.ConvertAll(new[] { "MissionTimer/LocalTime", "MissionTimer/EarthTime", "TotalDistance" },
 					path => hud.transform.Find(path).GetComponent<UILabel>().localizedText)));
+				// The touch controls' layout, for the hand chosen in the settings.
+				Console.WriteLine("touch controls: " + (hud.transform.Find("Controls/RightHanded").gameObject.activeSelf ? "RightHanded" : "LeftHanded"));
 			}
 			// The system's exit, where the screen shows it.
 			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;

@@ -8,6 +8,8 @@ public class Configuration : ScriptableObjectBase<Configuration>
 	[SerializeField]
 	private string webServiceUrl;
 	[SerializeField]
+	private string localizationUrl;
+	[SerializeField]
 	private string androidBundleId;
 	[SerializeField]
 	private string upsightAndroidAppToken;
@@ -18,6 +20,11 @@ public class Configuration : ScriptableObjectBase<Configuration>
 	/// The web service's base address, ending in a slash.
 	/// </summary>
 	public static string WebServiceUrl { get { return instance.webServiceUrl; } set { instance.webServiceUrl = value; } }
+
+	/// <summary>
+	/// The Game Localizer's address, where each locale's sheets are Language_Country.json.
+	/// </summary>
+	public static string LocalizationUrl { get { return instance.localizationUrl; } set { instance.localizationUrl = value; } }
 
 	public static string AndroiBundleId { get { return instance.androidBundleId; } }
 

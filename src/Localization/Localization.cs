@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Keeps the translations of the current locale: sheets of texts by key. Each locale's sheets
 /// are a JSON object {sheet: {key: text}} in Resources/Localization/Language_Country; those
-/// downloaded from the Game Localizer at downloadUrl take their place. Files that use the nested
-/// types import them with "using static Localization;".
+/// downloaded from the Game Localizer (Configuration.LocalizationUrl) take their place. Files that
+/// use the nested types import them with "using static Localization;".
 /// </summary>
 public class Localization : MonoBehaviour
 {
@@ -123,9 +123,6 @@ public class Localization : MonoBehaviour
 	private static Dictionary<string, Dictionary<string, string>> sheets = new Dictionary<string, Dictionary<string, string>>();
 	private static readonly Dictionary<string, string> downloaded = new Dictionary<string, string>();
 
-	[SerializeField]
-	private string downloadUrl;
-
 	private Locale current;
 
 	public static bool HasTranslation(string sheet, string key)
@@ -156,14 +153,7 @@ public class Localization : MonoBehaviour
 			?? currentIndex.locales.Find(l => l.language == Language.English)
 			?? (currentIndex.locales.Count > 0 ? currentIndex.locales[0] : new Locale { language = Language.English, country = Country.USA });
 		ChangeLanguage(currentIndex.environmentLocale);
-		if (string.IsNullOrEmpty(downloadUrl))
-		{
-			downloadFinished = true;
-		}
-		else
-		{
-			ForceWebReload(null);
-		}
+		downloadFinished = true;
 	}
 
 	public void ChangeLanguage(Locale locale)
@@ -190,7 +180,7 @@ public class Localization : MonoBehaviour
 	{
 		downloadFinished = false;
 		LocalizationDownloader downloader = gameObject.AddComponent<LocalizationDownloader>();
-		downloader.Download(downloadUrl, currentIndex.locales, delegate(string name, string json) {
+		downloader.Download(Configuration.LocalizationUrl, currentIndex.locales, delegate(string name, string json) {
 			downloaded[name] = json;
 		}, delegate {
 			Destroy(downloader);

@@ -30,6 +30,7 @@ public class LocalizationDownloader : MonoBehaviour
 			if (string.IsNullOrEmpty(request.error))
 			{
 				onLocale(locales[i].Name, request.text);
+				Debug.Log("[Localization] Downloaded " + locales[i].Name);
 			}
 			else
 			{

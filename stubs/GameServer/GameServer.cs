@@ -1,4 +1,5 @@
-// Stand-in for the game's web service: answers the paths of WebServiceClient and the leaderboard on 127.0.0.1,
+// Stand-in for the game's web service: answers the paths of WebServiceClient and the leaderboard on 127.0.0.1, and
+// the Game Localizer's localization/Language_Country.json with the sheets of the game's Resources,
 // keeping users, game data, solar systems and scores in memory, and in a file when given one, so that a later run
 // finds them; errors are HTTP 400 with {"error": code}.
 using System;
@@ -149,6 +150,13 @@ public class GameServer
 
 	JsonNode Answer(string request, Dictionary<string, string> p)
 	{
+		// The Game Localizer's sheets of a locale, as the game's Resources hold them.
+		if (request.StartsWith("GET localization/"))
+		{
+			string sheet = Path.Combine(UnityEngine.Resources.RootPath, "Localization", Path.GetFileName(request));
+			if (!File.Exists(sheet)) throw new ServiceError(DownloadError, 404);
+			return JsonNode.Parse(File.ReadAllText(sheet));
+		}
 		switch (request)
 		{
 			case "POST user/register":

@@ -62,6 +62,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheFlightScreenLaysOutItsControlsForTheHandChosenInTheSettings()
+		{
+			TapASystem("Designer", "Gameplay");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			Assert.True(Shown("RightHanded"));
+			Assert.False(Shown("LeftHanded"));
+
+			foreach (string hand in new[] { "Left", "Right" })
+			{
+				Click("PauseButton");
+				Click("Settings");
+				Click("Settings" + hand + "Handed");
+				Click("ScreenPauseSettingsBack");
+				Click("Resume");
+				Assert.Equal(hand + "Handed", GameObject.Find("Zoom").transform.parent.name);
+			}
+			Assert.False(Shown("LeftHanded"));
+		}
+
+		[Fact]
 		public void TheHudWarnsOfLowPowerAndLeavingTheBounds()
 		{
 			TapASystem("Designer", "Gameplay");

@@ -51,6 +51,10 @@ namespace Game.Tests
 			{
 				Assert.True(GameScene.Click(page));
 				Assert.True(GameObject.Find("ScreenPause" + page).activeSelf);
+				if (page == "About")
+				{
+					Assert.Matches(@"^\d+\.\d+\.\d+$", Play.Label("VersionLabel"));
+				}
 				if (page == "HowToPlay")
 				{
 					Assert.NotNull(GameObject.Find("HowToPlay" + Hub.Navigation.GameMode));

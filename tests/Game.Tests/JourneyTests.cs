@@ -69,6 +69,11 @@ namespace Game.Tests
 				Assert.Equal(entry.isBlackHole, GameScene.Main.Current is StateMainBlackholeMinigame);
 				Launch();
 				Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
+				if (entry.isBlackHole)
+				{
+					EngineLoop.Step();
+					Assert.Equal("The wormhole is open: fly through it!", Label("OpenWormhole"));
+				}
 				FlyIntoExit();
 				Wait(() => !(GameScene.Main.Current is StateMainGame || GameScene.Main.Current is StateMainBlackholeMinigame));
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using GUINodes;
 using Player;
 using UnityEngine;
@@ -25,8 +26,10 @@ namespace Game.Tests
 			return int.Parse(text.Split(' ')[1], NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
 		}
 
-		[Fact]
-		public void TheDevicesLocaleChoosesTheSheetAndAMissingKeyShowsTheKey()
+		/// <summary>
+		/// A fresh scene on a device in German.
+		/// </summary>
+		private static void BuildInGerman()
 		{
 			CultureInfo device = CultureInfo.CurrentUICulture;
 			CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
@@ -38,10 +41,53 @@ namespace Game.Tests
 			{
 				CultureInfo.CurrentUICulture = device;
 			}
+		}
+
+		[Fact]
+		public void TheDevicesLocaleChoosesTheSheetAndAMissingKeyShowsTheKey()
+		{
+			BuildInGerman();
 
 			Assert.Equal("Die Passwörter stimmen nicht überein.", Text("newaccount_errorpasswords"));
 			Assert.Equal(Localization.MeasurementHelper.SystemType.Metric, InterstellarUnits.CurrentUnitSystem);
 			Assert.Equal("no_such_key", Text("no_such_key"));
+		}
+
+		[Fact]
+		public void PatchesAreNamedInThePlayersLanguage()
+		{
+			BuildInGerman();
+			Register();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Patches");
+
+			Assert.Equal("Planetenmacher", Label("Title"));
+			Assert.Equal("Füge deinem Sonnensystem 5 Planeten hinzu", Label("Description"));
+		}
+
+		[Fact]
+		public void TheDebugMenuDownloadsTheSheetsFromTheGameLocalizer()
+		{
+			string sheet = Path.Combine(Resources.RootPath, "Localization", "English_USA.json");
+			string sheetNow = File.ReadAllText(sheet);
+			GameScene.Build();
+			Do("key", "I");
+			Do("press", "Localization");
+			try
+			{
+				// The Game Localizer has a newer text than the build.
+				File.WriteAllText(sheet, sheetNow.Replace("\"Level {level}\"", "\"Rank {level}\""));
+				Do("press", "Download", "from", "Game", "Localizer");
+				Wait(() => Localization.downloadFinished);
+				Assert.Equal("Rank {level}", Text("hud_level"));
+			}
+			finally
+			{
+				File.WriteAllText(sheet, sheetNow);
+				Do("press", "Download", "from", "Game", "Localizer");
+				Wait(() => Localization.downloadFinished);
+			}
 		}
 
 		[Fact]

@@ -117,6 +117,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheObjectivesPanelFoldsInAndOutWithItsButtons()
+		{
+			ExploreASharedSystem();
+			Transform notifier = GameObject.Find("ObjectiveNotifier").transform;
+			Func<string, Vector3> scale = name => notifier.Find(name).localScale;
+			Assert.Equal(Vector3.one, scale("Panel"));
+			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
+
+			// The objective received first shows once the last one is closed.
+			Click("ObjectivesClose");
+			EngineLoop.RunFor(2.5f);
+			Assert.Equal(Vector3.one, scale("Panel"));
+			Click("ObjectivesClose");
+			EngineLoop.RunFor(2.5f);
+			Assert.Equal(Vector3.zero, scale("Panel"));
+			Assert.Equal(Vector3.one, scale("ObjectivesShow"));
+
+			Click("ObjectivesShow");
+			EngineLoop.RunFor(2.5f);
+			Assert.Equal(Vector3.one, scale("Panel"));
+			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
+		}
+
+		[Fact]
 		public void AnObjectiveNeedingMoreBodiesThanAreFreeIsNotChosen()
 		{
 			Explore("{}");

@@ -76,6 +76,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheDistanceFlownIsPostedAndTheBoardShowsTheFartherPlayerHigher()
 		{
+			// As in a new process, the rows' default picture is loaded anew.
+			typeof(SocialUser).GetField("_defaultIcon", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			InterstellarProfile near = Fly("Vega", 0.5f);
 			InterstellarProfile far = Fly("Rigel", 3f);
 
@@ -94,6 +96,7 @@ namespace Game.Tests
 				? Localization.MeasurementHelper.UnitType.Kilometers : Localization.MeasurementHelper.UnitType.Miles;
 			Assert.Equal(new[] { farEntry.Rank.ToString(), "Rigel", Mathf.FloorToInt(InterstellarUnits.DistanceFromGameUnits((int)far.GameData.DistanceTravelled, unit)).ToString() },
 				new[] { Label("LeaderboardYourRankRank"), Label("LeaderboardYourRankName"), Label("LeaderboardYourRankScore") });
+			Assert.DoesNotContain(logs, line => line.Contains("No default picture"));
 		}
 
 		/// <summary>
