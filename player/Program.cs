@@ -287,6 +287,15 @@ namespace Player
 				screen = Camera.main.WorldToScreenPoint(exit.transform.position);
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "exit at {0} (screen {1:0} {2:0})", exit.position, screen.x, screen.y));
 			}
+			// The bodies the objectives mark, where the screen shows their reticles.
+			foreach (ObjectiveBase objective in Hub.Ship.Objectives.ActiveObjectives)
+			{
+				foreach (SystemBody body in objective.Dependencies)
+				{
+					screen = Camera.main.WorldToScreenPoint(body.transform.position);
+					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "marked {0} at {1} (screen {2:0} {3:0})", body.name, body.position, screen.x, screen.y));
+				}
+			}
 		}
 
 		private static void Press(Vector3 position, float seconds)
