@@ -43,6 +43,11 @@ namespace Game.Tests
 		{
 			Launch();
 			Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
+			if (GameScene.Main.Current is StateMainBlackholeMinigame)
+			{
+				EngineLoop.Step();
+				Assert.Equal("The wormhole is open: fly through it!", Label("OpenWormhole"));
+			}
 			FlyIntoExit();
 			Wait(() => !(GameScene.Main.Current is StateMainGame || GameScene.Main.Current is StateMainBlackholeMinigame));
 		}
