@@ -1,6 +1,7 @@
 // The first scene's ship screens: the ship menu with its viewer, the upgrade and stylize screens,
 // the leaderboard, the rate-app screen, and the pause menu's patch gallery and settings pages.
 using System;
+using System.Collections;
 using GUINodes;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -12,8 +13,11 @@ namespace Player
 		static partial void ShipScreens(Transform canvas)
 		{
 			Instance("ShipMenuViewer", "ShipMenuViewer");
-			// The ship menu is active when the scene loads, as its first enable expects.
-			ShowScreen<StateMainShipMenu>(UnderCanvas(canvas, Instance("Screens/ShipMenu", "ScreenMainShipMenu")));
+			// The ship menu is active when the scene loads, as its first enable expects, and through
+			// the first frame, whose Start hides the viewer before the menu is first shown.
+			GameObject shipMenu = UnderCanvas(canvas, Instance("Screens/ShipMenu", "ScreenMainShipMenu"));
+			Main.GetComponentInChildren<StateMainShipMenu>(true).SceneObjects = new[] { shipMenu };
+			Coroutines.Run(HideAfterAFrame(shipMenu));
 			ShowScreen<StateMainShipUpgrade>(UnderCanvas(canvas, ShipUpgradeScreen()));
 			ShowScreen<StateMainShipStylize>(UnderCanvas(canvas, ShipStylizeScreen()));
 			ShowScreen<StateMainLeaderboard>(UnderCanvas(canvas, LeaderboardScreen()));
@@ -22,6 +26,12 @@ namespace Player
 			AddEventButton<MainLeaderboardConditionEvent>(map, "GalaxyMapLeaderboard", GUINodesMachineType.MAIN);
 			map.transform.Find("GalaxyMapLeaderboard").gameObject.AddComponent<ShowOnLeaderboadsAvailable>();
 			AddEventButton<StateMainRateAppEvent>(map, "GalaxyMapRateApp", GUINodesMachineType.MAIN);
+		}
+
+		private static IEnumerator HideAfterAFrame(GameObject screen)
+		{
+			yield return null;
+			screen.SetActive(false);
 		}
 
 		private static GameObject Instance(string prefab, string name)

@@ -51,12 +51,13 @@ namespace Player
 		static partial void BuildObjectives();
 
 		/// <summary>
-		/// Clicks the active button of that name, as a tap on it would; false when there is none.
+		/// Clicks the active button of that name, as a tap on it would; false when there is none or
+		/// it is scaled to nothing (a hidden window's).
 		/// </summary>
 		public static bool Click(string name)
 		{
 			GameObject button = GameObject.Find(name);
-			if (button == null)
+			if (button == null || button.transform.lossyScale == Vector3.zero)
 			{
 				return false;
 			}

@@ -140,9 +140,9 @@ namespace Player
 					now += " [" + button.name + "]";
 				}
 			}
-			if (now != before && now != string.Empty)
+			if (now != before)
 			{
-				Console.WriteLine(now);
+				Console.WriteLine(now == string.Empty ? "[TUTORIAL] closed" : now);
 			}
 			return now;
 		}
@@ -259,6 +259,12 @@ namespace Player
 		/// </summary>
 		private static void PrintShip()
 		{
+			// The ship menu's viewer, while it shows the ship.
+			GameObject viewer = GameObject.Find("ViewGraphics");
+			if (viewer != null)
+			{
+				Console.WriteLine("ship menu viewer: " + Looks(viewer.GetComponent<Renderer>()));
+			}
 			ShipHandle ship = Hub.Ship.Spawner == null ? null : Hub.Ship.Instance;
 			if (ship == null || ship.shipObject == null || !ship.shipObject.activeInHierarchy)
 			{
@@ -266,9 +272,9 @@ namespace Player
 				return;
 			}
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.shipObject.transform.position);
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}, style {7}",
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ship at {0} (screen {1:0} {2:0}), velocity {3}, power {4:0.#}/{5:0.#}, health {6:0%}, {7}",
 				ship.shipPhysics.position, screen.x, screen.y, ship.shipPhysics.velocity, ship.shipPower.Power, ship.shipPower.PowerCapacity, ship.shipHealth.Progress,
-				ship.shipObject.GetComponentInChildren<Renderer>().material.name));
+				Looks(ship.shipObject.GetComponentInChildren<Renderer>())));
 			// The mission time and the distance, as the flight HUD shows them.
 			GameObject hud = GameObject.Find("ScreenMainGame");
 			if (hud != null)
@@ -283,6 +289,22 @@ namespace Player
 				screen = Camera.main.WorldToScreenPoint(exit.transform.position);
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "exit at {0} (screen {1:0} {2:0})", exit.position, screen.x, screen.y));
 			}
+		}
+
+		/// <summary>
+		/// The ship's style and the upgrade parts shown on it.
+		/// </summary>
+		private static string Looks(Renderer graphics)
+		{
+			string looks = "style " + graphics.material.name;
+			foreach (Transform part in graphics.transform)
+			{
+				if (part.gameObject.activeSelf)
+				{
+					looks += ", " + part.name;
+				}
+			}
+			return looks;
 		}
 
 		private static void Press(Vector3 position, float seconds)

@@ -1,3 +1,4 @@
+using System.Collections;
 using SLinq;
 using UnityEngine;
 
@@ -16,6 +17,8 @@ public class DesignerSystemManager : MonoBehaviour
     [SerializeField] private float newRingSpeed = 4f;
 
     private bool stopOrbits;
+    // The body added last, until it is bought.
+    private SystemBodyData unbought;
 
     public bool StopOrbits
     {
@@ -59,9 +62,21 @@ public class DesignerSystemManager : MonoBehaviour
             Debug.Log("[Designer] " + system.Name + ", " + system.GetAllBodies().Count() + " bodies");
             if (SolarSystemBuilderSelection.hasSelection)
             {
-                SolarSystemBuilderSelection.Unselect();
+                StartCoroutine(UnselectOnceThePanelIsShown());
             }
         }
+    }
+
+    /// <summary>
+    /// The body panel takes a change of the selection only while it is shown.
+    /// </summary>
+    private IEnumerator UnselectOnceThePanelIsShown()
+    {
+        while (!bodyPanel.gameObject.activeInHierarchy)
+        {
+            yield return null;
+        }
+        SolarSystemBuilderSelection.Unselect();
     }
 
     /// <summary>
@@ -139,8 +154,23 @@ public class DesignerSystemManager : MonoBehaviour
         return cost;
     }
 
+    /// <summary>
+    /// Raised last on each change of the selection: a new body that the selection has left unbought
+    /// is removed again, and its ring once empty.
+    /// </summary>
     private void OnRingSelected(SystemRingData ring)
     {
+        if (unbought != null && unbought != SolarSystemBuilderSelection.selectedBody)
+        {
+            SystemRingData parentRing = unbought.parentRing;
+            Remove(unbought);
+            unbought = null;
+            if (ring == parentRing && !parentRing.Owner.rings.Contains(ring))
+            {
+                SolarSystemBuilderSelection.Unselect();
+                return;
+            }
+        }
         if (ring != null)
         {
             Debug.Log("[Designer] Selected the ring at " + ring.RealRadius + " around " + ring.Owner.metaInfoId + ", ellipse " + ring.Ellipseness + " of at most " + MaxEllipseness(ring));
@@ -163,7 +193,8 @@ public class DesignerSystemManager : MonoBehaviour
     /// <summary>
     /// A moon goes on the ring of the selected planet, or of the planet whose ring is selected; a
     /// planet or an asteroid goes on the selected ring around the centre, or on a new ring
-    /// outside the others. The new body is selected; the designer's limits refuse it.
+    /// outside the others. The new body is selected to be bought; the designer's limits refuse it,
+    /// and a moon waits until its new planet is bought.
     /// </summary>
     public void AddBody(string id)
     {
@@ -172,7 +203,7 @@ public class DesignerSystemManager : MonoBehaviour
         bool moon = info.type == SystemBodyLibrary.Type.Moon;
         SystemRingData selectedRing = SolarSystemBuilderSelection.selectedRing;
         SystemBodyData owner = !moon ? system.CenterBody : SolarSystemBuilderSelection.selectedBody ?? (selectedRing == null ? null : selectedRing.Owner);
-        if (owner == null || moon && (owner.parentRing == null || owner.parentRing.Owner.parentRing != null))
+        if (owner == null || owner == unbought || moon && (owner.parentRing == null || owner.parentRing.Owner.parentRing != null))
         {
             Debug.Log("[Designer] A moon needs a planet");
             return;
@@ -198,8 +229,21 @@ public class DesignerSystemManager : MonoBehaviour
         GetSystemBody(body).StopOrbit = stopOrbits;
         GetSystemBody(body).DisplayCreationEffect();
         Debug.Log("[Designer] Added " + id);
-        GameEvents.Invoke(new AddBodyEvent(body, false));
+        unbought = body;
         SolarSystemBuilderSelection.Select(body);
+    }
+
+    /// <summary>
+    /// Called by the body panel when the selected body is bought: a new body is then kept and
+    /// counted as added.
+    /// </summary>
+    public void Bought(SystemBodyData body)
+    {
+        if (body == unbought)
+        {
+            unbought = null;
+            GameEvents.Invoke(new AddBodyEvent(body, false));
+        }
     }
 
     /// <summary>
@@ -233,7 +277,14 @@ public class DesignerSystemManager : MonoBehaviour
             Debug.Log("[Designer] Can't delete");
             return;
         }
+        // A new body deleted goes here, as it goes unbought.
+        unbought = null;
         SolarSystemBuilderSelection.Unselect();
+        Remove(body);
+    }
+
+    private void Remove(SystemBodyData body)
+    {
         foreach (SystemRingData ring in body.rings)
         {
             ring.Bodies.Foreach(Hub.SolarSystem.Spawner.DeleteBody);

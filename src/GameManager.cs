@@ -43,6 +43,9 @@ public class GameManager : MonoBehaviour
     {
         OutOfBoundsTimer = new Timer(0f);
         Hub.Ship.Spawner.onShipSpawned += OnShipSpawned;
+        // A game, new or shown again, is seen through the flight camera, whichever screen's camera had the game layer.
+        GameInstantiated += () => Hub.Camera.GameLayer.CrossFade(Hierarchy.GetComponentWithTag<FlightCameraBehaviour>(), 0f);
+        Hub.SolarSystem.Spawner.SolarSystemSpawned += OnSolarSystemSpawned;
     }
 
     public void InstantiateGame(BasicSolarSystemData solarSystem, Mode mode)
@@ -70,6 +73,17 @@ public class GameManager : MonoBehaviour
             missionTime.ResetTimer();
         }
         GameInstantiated();
+    }
+
+    /// <summary>
+    /// A system spawned by others (the tutorial flight, the black hole) takes the current one's place.
+    /// </summary>
+    private void OnSolarSystemSpawned(SolarSystemData data, string ownerId)
+    {
+        if (CurrentSolarSystem != null && data != CurrentSolarSystem.SystemData)
+        {
+            CurrentSolarSystem = null;
+        }
     }
 
     private void OnShipSpawned()

@@ -35,6 +35,14 @@ public class TutorialManager : MonoBehaviour
         if (tutorialName == string.Empty)
             return;
 
+        // One started while another ends, its last chapter done, starts once that one has stopped,
+        // so that the stop does not complete the new one in its place.
+        if (activeTutorial != null && activeChapterIndex >= activeTutorial.ChapterCount)
+        {
+            StartCoroutine(StartAfterEndingTutorial(tutorialName));
+            return;
+        }
+
         Debug.Log("[Tutorial] Start " + tutorialName);
 
         // The UI is created on first use and given a frame to initialise before the chapter
@@ -43,6 +51,15 @@ public class TutorialManager : MonoBehaviour
             StartCoroutine(DelayedStartTutorial(tutorialName));
         else
             StartTutorialImmediate(tutorialName);
+    }
+
+    private IEnumerator StartAfterEndingTutorial(string tutorialName)
+    {
+        while (activeTutorial != null)
+            yield return null;
+
+        if (!Hub.Game.IsTutorialCompleted(tutorialName))
+            StartTutorial(tutorialName);
     }
 
     private IEnumerator DelayedStartTutorial(string tutorialName)

@@ -169,6 +169,7 @@ namespace CBS
 			if( selectionPurchasable == true && Hub.Resources.CanBuyUpgrade(SolarSystemBuilderSelection.selectedBody.metaInfo.cost))
 			{
 				Hub.Resources.BuyUpgrade( SolarSystemBuilderSelection.selectedBody.metaInfo.cost ); // Spend
+				Hub.SolarSystem.DesignerManager.Bought( SolarSystemBuilderSelection.selectedBody );
 
 				// Kept in step with the body just bought before selection moves on.
 				newBodyDataSelection  = SolarSystemBuilderSelection.selectedBody;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GUINodes;
 using Player;
@@ -44,7 +45,7 @@ namespace Game.Tests
 		[Fact]
 		public void AddingAPlanetAMoonAndAnAsteroidPlacesThemAndCountsThemForThePatches()
 		{
-			OpenDesigner(0);
+			OpenDesigner(12);
 			SystemBodyData rock = Rock();
 			int rings = System.CenterBody.ringCount;
 
@@ -57,8 +58,8 @@ namespace Game.Tests
 			Assert.Same(Instance(rock), Instance(moon).orbitParent);
 			Assert.Single(Hub.SolarSystem.Instance.bodies, body => body.data == moon);
 
-			// Cancelling leaves the moon as it was added and selects its ring.
-			Click("BodyCancel");
+			// Bought, the moon stays and its ring is selected.
+			Click("BodyApply");
 			Assert.Same(moon.parentRing, SolarSystemBuilderSelection.selectedRing);
 
 			// A planet and an asteroid on a tapped ring of the sun.
@@ -68,16 +69,95 @@ namespace Game.Tests
 			Assert.Equal("RockPlanet_V1", Selected.metaInfoId);
 			Assert.Same(ring, Selected.parentRing);
 			Assert.Equal(rings, System.CenterBody.ringCount);
-			Click("BodyCancel");
+			Click("BodyApply");
 			TapRing(ring);
 			Click("AddAsteroid");
 			Assert.Equal(SystemBodyLibrary.ArchType.Asteroid, Selected.metaInfo.archType);
 			Assert.Same(ring, Selected.parentRing);
 			Assert.Equal(8, Instance(Selected).graphics.GetChild(0).childCount);
+			Click("BodyApply");
 			Assert.Equal(3, ring.BodyCount);
+			Assert.Equal(0, Save.Resources.ResearchPoints);
 
 			// An asteroid is a planet too.
 			Assert.Equal(new[] { 2f, 1f, 1f }, new[] { "PlanetMaker", "MoonMaker", "RockCollector" }.Select(patch => Save.GetPatch(patch).Progress));
+		}
+
+		[Fact]
+		public void ANewBodyIsKeptAndCountedOnlyOnceBought()
+		{
+			OpenDesigner(3);
+			SystemBodyData gas = System.GetAllBodies().First(body => body.metaInfoId == "GasPlanet_V1");
+			int bodies = System.GetAllBodies().Count();
+			int rings = System.CenterBody.ringCount;
+
+			// Cancelled, or left by a tap away, the moon goes with its new ring.
+			Do("tap", "GasPlanet_V1");
+			Click("AddMoon");
+			Click("BodyCancel");
+			Assert.False(SolarSystemBuilderSelection.hasSelection);
+			Assert.Equal(0, gas.ringCount);
+			Do("tap", "GasPlanet_V1");
+			Click("AddMoon");
+			Do("tap", "lvl1_sun");
+			Assert.Equal(0, gas.ringCount);
+
+			// An asteroid costs 4: refused, it takes no moon, and cancelled it goes.
+			Click("AddAsteroid");
+			SystemBodyData asteroid = Selected;
+			Click("BodyApply");
+			Click("AddMoon");
+			Assert.Same(asteroid, Selected);
+			Click("BodyCancel");
+			Assert.Equal(bodies, System.GetAllBodies().Count());
+			Assert.Equal(rings, System.CenterBody.ringCount);
+			Assert.Equal(new[] { 0f, 0f, 0f }, new[] { "PlanetMaker", "MoonMaker", "RockCollector" }.Select(patch => Save.GetPatch(patch).Progress));
+
+			Do("tap", "RockPlanet_V1");
+			Click("AddMoon");
+			SystemBodyData moon = Selected;
+			Click("BodyApply");
+			Assert.Equal(0, Save.Resources.ResearchPoints);
+			Assert.Contains(moon, System.GetAllBodies());
+			Assert.Equal(1f, Save.GetPatch("MoonMaker").Progress);
+		}
+
+		[Fact]
+		public void AfterTheShipMenuTheShipIsSeenFlownAndTheSystemDesignedAgain()
+		{
+			OpenDesigner(3);
+			SystemBodyData rock = Rock();
+			List<string> errors = new List<string>();
+			Application.LogCallback logged = (text, trace, type) => { if (type != LogType.Log) errors.Add(text); };
+			Application.logMessageReceived += logged;
+			// The designer is left with a ring selected.
+			Do("tap", "RockPlanet_V1");
+			Click("AddMoon");
+			Click("BodyApply");
+			Click("SaveSolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+
+			Click("MySolarSystemShip");
+			Wait(() => GameScene.Main.Current is StateMainShipMenu);
+			Click("ShipMenuBack");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			EngineLoop.RunFor(0.5f);
+			Application.logMessageReceived -= logged;
+			Assert.Empty(errors);
+
+			// The camera is over the ship: a hold behind it launches it.
+			ShipPhysics ship = Hub.Ship.Instance.shipPhysics;
+			Vector3 screen = Camera.main.WorldToScreenPoint(ship.transform.position);
+			Assert.True(Mathf.Abs(screen.x - 640f) < 5f && Mathf.Abs(screen.y - 360f) < 5f, screen.ToString());
+			float speed = ship.velocity.magnitude;
+			Vector3 behind = Camera.main.WorldToScreenPoint((ship.position - ship.velocity.normalized * 30f).x0y());
+			Do("hold", behind.x.ToString(), behind.y.ToString(), "0.5");
+			EngineLoop.RunFor(1f);
+			Assert.True(ship.velocity.magnitude > speed + 1f);
+
+			Click("Customize");
+			Do("tap", "RockPlanet_V1");
+			Assert.Same(rock, Selected);
 		}
 
 		[Fact]
@@ -102,12 +182,12 @@ namespace Game.Tests
 		[Fact]
 		public void DeletingABodyTakesItsMoonsButTheSunStays()
 		{
-			OpenDesigner(0);
+			OpenDesigner(3);
 			SystemBodyData rock = Rock();
 			SystemRingData ring = rock.parentRing;
 			Do("tap", "RockPlanet_V1");
 			Click("AddMoon");
-			Click("BodyCancel");
+			Click("BodyApply");
 			Do("tap", "RockPlanet_V1");
 
 			Click("BodyDelete");
@@ -191,8 +271,11 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f);
 			Do("tap", "lvl1_sun");
 			Wait(() => Hub.Game.IsTutorialCompleted("Designer"));
+			// The tutorial's window has gone with it, its skip button too.
+			EngineLoop.RunFor(1f);
+			Assert.False(GameScene.Click("SkipTutorial"));
 			Click("BodyCancel");
-			int bodies = System.GetAllBodies().Count() + 1;
+			int bodies = System.GetAllBodies().Count();
 			Do("tap", "RockPlanet_V1");
 			Click("AddMoon");
 			Click("BodyCancel");
@@ -223,7 +306,10 @@ namespace Game.Tests
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
 			Click("GalaxyMapShip");
 			Wait(() => GameScene.Main.Current is StateMainShipMenu);
+			// The viewer shows the ship from the menu's first visit.
+			EngineLoop.RunFor(0.5f);
 			GameObject viewer = GameObject.Find("ViewGraphics");
+			Assert.NotNull(viewer);
 			Assert.Null(GameObject.Find("FuelTank"));
 
 			Click("ShipMenuUpgrades");

@@ -22,23 +22,24 @@ namespace Game.Tests
 		[Fact]
 		public void APatchUnlocksOnceItsTrackerReachesItsAmount()
 		{
-			Play.OpenDesigner(0);
+			PatchUnlockable moonMaker = PatchesLibrary.GetPatch("MoonMaker");
+			// Three moons of 3 research points each.
+			Play.OpenDesigner(9);
 			List<string> unlocked = new List<string>();
 			GameEvents.Subscribe<PatchUnlockedEvent>(evt => unlocked.Add(evt.PatchId));
-			PatchUnlockable moonMaker = PatchesLibrary.GetPatch("MoonMaker");
 			Play.Do("tap", "RockPlanet_V1");
 
-			// Each moon added to the planet, then its ring selected to add the next.
+			// Each moon added to the planet and bought, then its ring selected to add the next.
 			for (int i = 0; i < moonMaker.RequiredAmount - 1; i++)
 			{
 				Play.Click("AddMoon");
-				Play.Click("BodyCancel");
+				Play.Click("BodyApply");
 			}
 			Assert.True(moonMaker.IsLocked());
 			Assert.Empty(unlocked);
 
 			Play.Click("AddMoon");
-			Play.Click("BodyMetalMoon_V1");
+			Play.Click("BodyApply");
 
 			Assert.False(moonMaker.IsLocked());
 			Assert.Equal(new[] { "MoonMaker" }, unlocked);

@@ -153,6 +153,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterTheSkippedFlightHomeIsTheDesignerOfTheOwnSystem()
+		{
+			TapAnotherSystem();
+			Click("SkipTutorial");
+			Click("PopupConfirmCancelConfirm");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			EngineLoop.RunFor(2f);
+
+			Click("GalaxyMapHome");
+			Wait(() => GameScene.Main.Current is StateMainCustomizeSolarSystem);
+			Assert.Same(InterstellarProfileManager.CurrentSaveGame.Profile.SolarSystem, Hub.SolarSystem.Instance.data);
+			Assert.NotNull(GameObject.Find("RockPlanet_V1"));
+			Click("AddAsteroid");
+			Assert.Equal("Asteroid_V1", SolarSystemBuilderSelection.selectedBody.metaInfoId);
+		}
+
+		[Fact]
 		public void SkippingAsksFirstThenCompletesEveryTutorialAndTheMapLeadsToAGame()
 		{
 			TapAnotherSystem("Designer");
