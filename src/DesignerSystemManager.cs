@@ -52,7 +52,8 @@ public class DesignerSystemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The designer opens on the player's system with nothing selected.
+    /// The designer opens on the player's system with nothing selected; a new body is not kept
+    /// past it unbought.
     /// </summary>
     private void OnGameModeChanged(NavigationHub.Mode mode)
     {
@@ -64,6 +65,12 @@ public class DesignerSystemManager : MonoBehaviour
             {
                 StartCoroutine(UnselectOnceThePanelIsShown());
             }
+        }
+        else if (unbought != null)
+        {
+            // The designer left without buying its new body.
+            Remove(unbought);
+            unbought = null;
         }
     }
 

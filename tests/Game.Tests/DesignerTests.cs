@@ -120,6 +120,13 @@ namespace Game.Tests
 			Assert.Equal(0, Save.Resources.ResearchPoints);
 			Assert.Contains(moon, System.GetAllBodies());
 			Assert.Equal(1f, Save.GetPatch("MoonMaker").Progress);
+
+			// Left through the pause menu, a new body is gone before the own system shows again.
+			Click("AddAsteroid");
+			Click("PauseButton");
+			Click("Quit");
+			Click("GalaxyMapMySolarSystem");
+			Assert.Equal(bodies + 1, System.GetAllBodies().Count());
 		}
 
 		[Fact]
