@@ -50,7 +50,7 @@ public class GameServer
 	readonly List<User> users;
 	readonly List<SolarSystem> systems;
 	readonly List<Score> scores;
-	readonly Random random = new Random();
+	Random random = new Random();
 
 	/// <summary>
 	/// The base address, ending in a slash.
@@ -68,9 +68,10 @@ public class GameServer
 
 	/// <summary>
 	/// Starts listening on the port, or on a free one when it is 0; with a store path the data is
-	/// read from that file and written back after every request.
+	/// read from that file and written back after every request; a seed draws its random systems
+	/// and journeys the same in every run.
 	/// </summary>
-	public static GameServer Start(int port, string storePath = null)
+	public static GameServer Start(int port, string storePath = null, int? seed = null)
 	{
 		if (port == 0)
 		{
@@ -80,6 +81,7 @@ public class GameServer
 			probe.Stop();
 		}
 		GameServer server = new GameServer(storePath);
+		if (seed != null) server.random = new Random(seed.Value);
 		server.Url = "http://127.0.0.1:" + port + "/";
 		server.listener.Prefixes.Add(server.Url);
 		server.listener.Start();

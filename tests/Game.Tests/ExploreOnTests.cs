@@ -235,6 +235,11 @@ namespace Game.Tests
 		[Fact]
 		public void TheMapResumesAJourneyAtItsOverviewAndALeftBlackHole()
 		{
+			// A service of its own, so the journey holds this test's systems alone, drawn the same
+			// in every run, as are their layouts.
+			GameScene.Server = GameServer.Start(0, null, 1);
+			Configuration.WebServiceUrl = GameScene.Server.Url;
+			UnityEngine.Random.seed = 1;
 			StartRegistered();
 			for (int i = 0; i < 4; i++)
 			{
