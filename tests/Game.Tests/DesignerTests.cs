@@ -86,6 +86,8 @@ namespace Game.Tests
 		[Fact]
 		public void ANewBodyIsKeptAndCountedOnlyOnceBought()
 		{
+			// A layout with room for the asteroid's new ring outside the others.
+			UnityEngine.Random.seed = 2;
 			OpenDesigner(3);
 			SystemBodyData gas = System.GetAllBodies().First(body => body.metaInfoId == "GasPlanet_V1");
 			int bodies = System.GetAllBodies().Count();
@@ -157,8 +159,7 @@ namespace Game.Tests
 			Vector3 screen = Camera.main.WorldToScreenPoint(ship.transform.position);
 			Assert.True(Mathf.Abs(screen.x - 640f) < 5f && Mathf.Abs(screen.y - 360f) < 5f, screen.ToString());
 			float speed = ship.velocity.magnitude;
-			Vector3 behind = Camera.main.WorldToScreenPoint((ship.position - ship.velocity.normalized * 30f).x0y());
-			Do("hold", behind.x.ToString(), behind.y.ToString(), "0.5");
+			Launch();
 			EngineLoop.RunFor(1f);
 			Assert.True(ship.velocity.magnitude > speed + 1f);
 
