@@ -51,16 +51,17 @@ public class GameServer
 	readonly List<User> users;
 	readonly List<SolarSystem> systems;
 	readonly List<Score> scores;
-	Random random = new Random();
+	readonly Random random;
 
 	/// <summary>
 	/// The base address, ending in a slash.
 	/// </summary>
 	public string Url { get; private set; }
 
-	GameServer(string storePath)
+	GameServer(string storePath, int? seed)
 	{
 		this.storePath = storePath;
+		random = seed == null ? new Random() : new Random(seed.Value);
 		store = storePath != null && File.Exists(storePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(storePath), storeFormat) : new Store();
 		users = store.Users;
 		systems = store.Systems;
@@ -81,8 +82,7 @@ public class GameServer
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 		}
-		GameServer server = new GameServer(storePath);
-		if (seed != null) server.random = new Random(seed.Value);
+		GameServer server = new GameServer(storePath, seed);
 		server.Url = "http://127.0.0.1:" + port + "/";
 		server.listener.Prefixes.Add(server.Url);
 		server.listener.Start();

@@ -29,13 +29,6 @@ namespace Game.Tests
 		/// <summary>
 		/// Drags behind the ship while the slingshot holds time, then lets go.
 		/// </summary>
-		private static void Launch()
-		{
-			EngineLoop.Step();
-			Vector2 behind = Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f;
-			Device.Apply(new[] { "hold", ScreenOf(behind).x.ToString(), ScreenOf(behind).y.ToString(), "0.5" });
-		}
-
 		[Fact]
 		public void ExploringSpawnsTheSystemTheShipTheExitAndPickups()
 		{
@@ -62,7 +55,7 @@ namespace Game.Tests
 			float speed = Ship.shipPhysics.velocity.magnitude;
 			float power = Ship.shipPower.Power;
 
-			Launch();
+			Play.Launch();
 			EngineLoop.RunFor(1.5f);
 
 			Assert.Equal(1f, Time.timeScale);
@@ -90,7 +83,7 @@ namespace Game.Tests
 		public void HoldingUpAcceleratesAndSpendsPower()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			EngineLoop.RunFor(2f);
 			float speed = Ship.shipPhysics.velocity.magnitude;
 			float power = Ship.shipPower.Power;
@@ -105,7 +98,7 @@ namespace Game.Tests
 		public void HoldingTheScreenSteersTheShipThere()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			EngineLoop.RunFor(2f);
 			Vector2 side = Math2D.Right(Ship.shipPhysics.velocity.normalized);
 			Vector3 screen = ScreenOf(Ship.shipPhysics.position + side * 40f);
@@ -119,7 +112,7 @@ namespace Game.Tests
 		public void AnEmptyStoreLeavesTheShipWithoutThrust()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			EngineLoop.RunFor(2f);
 			Ship.shipCargo.Solar.Withdraw(Ship.shipCargo.Solar.Amount);
 			Ship.shipCargo.Fuel.Withdraw(Ship.shipCargo.Fuel.Amount);
@@ -149,7 +142,7 @@ namespace Game.Tests
 		public void TappingAPlanetTravelsToItAndOrbitsIt()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			SystemBody planet = Body("GasPlanet_V1");
 			Vector2 tap = planet.position;
 
@@ -175,7 +168,7 @@ namespace Game.Tests
 		public void OrbitingTheSunRechargesPowerUpToTheCap()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			float solar = Ship.shipCargo.Solar.Amount;
 			PlaceInOrbit(Body("lvl1_sun"));
 
@@ -189,7 +182,7 @@ namespace Game.Tests
 		public void OrbitingAPlanetHarvestsItsResourceAndCollectsPickups()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			SystemBody planet = Body("RockPlanet_V1");
 			ResourceData resources = InterstellarProfileManager.CurrentSaveGame.GameData.Resources;
 			int rock = resources.Rock, researchPoints = resources.ResearchPoints;
@@ -206,7 +199,7 @@ namespace Game.Tests
 		public void HittingAPlanetDestroysTheShipAndANewOneIsLaunched()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			SystemBody planet = Body("TerraPlanet_V1");
 			ShipHandle ship = Ship;
 			ship.shipPhysics.Translate(planet.position + Vector2.right * (planet.radius + 3f) - ship.shipPhysics.position);
@@ -224,7 +217,7 @@ namespace Game.Tests
 		public void ReachingTheExitFinishesTheGame()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			int finished = 0;
 			Hub.Game.GameManager.GameFinished += () => finished++;
 			SystemExit exit = Hub.SolarSystem.ExitSpawner.SystemExitInstance;
@@ -241,7 +234,7 @@ namespace Game.Tests
 		public void MissionTimeAndDistanceAreKeptWhileFlying()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
-			Launch();
+			Play.Launch();
 			MissionTimeTracker missionTime = Hierarchy.GetComponentWithTag<MissionTimeTracker>("FlightTimeTracker");
 			float distance = InterstellarProfileManager.CurrentSaveGame.GameData.DistanceTravelled;
 

@@ -46,16 +46,6 @@ namespace Game.Tests
 			Tap(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position);
 		}
 
-		/// <summary>
-		/// Drags behind the ship and lets go.
-		/// </summary>
-		internal static void Launch()
-		{
-			Vector2 behind = Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f;
-			Vector3 screen = Camera.main.WorldToScreenPoint(behind.x0y());
-			Device.Apply(new[] { "hold", screen.x.ToString(), screen.y.ToString(), "0.5" });
-		}
-
 		private static bool Shown(string name)
 		{
 			return GameObject.Find(name) != null;

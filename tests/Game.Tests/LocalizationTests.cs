@@ -96,7 +96,7 @@ namespace Game.Tests
 			GameScreenTests.TapASystem("Designer", "Gameplay");
 			Wait(() => GameScene.Main.Current is StateMainGame);
 			EngineLoop.RunFor(1f);
-			GameScreenTests.Launch();
+			Play.Launch();
 			EngineLoop.RunFor(3f);
 
 			Assert.Matches(@"^Local time 0d 00:00:0[2-4]$", Label("LocalTime"));

@@ -33,16 +33,6 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Drags behind the ship and lets go.
-		/// </summary>
-		private static void Launch()
-		{
-			EngineLoop.Step();
-			Vector3 screen = Camera.main.WorldToScreenPoint((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 30f).x0y());
-			Do("hold", screen.x.ToString(), screen.y.ToString(), "0.5");
-		}
-
-		/// <summary>
 		/// A newly registered player, with the tutorials done, explores the other player's system
 		/// from the link it shared.
 		/// </summary>

@@ -62,9 +62,7 @@ namespace Game.Tests
 			Tap(Map.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First().Locator.position);
 			Wait(() => GameScene.Main.Current is StateMainGame);
 			EngineLoop.RunFor(1f);
-			ShipPhysics ship = Hub.Ship.Instance.shipPhysics;
-			Vector3 behind = Camera.main.WorldToScreenPoint((ship.position - ship.velocity.normalized * 30f).x0y());
-			Device.Apply(new[] { "hold", behind.x.ToString(), behind.y.ToString(), "0.5" });
+			Launch();
 			EngineLoop.RunFor(seconds);
 			Click("PauseButton");
 			Click("Quit");
