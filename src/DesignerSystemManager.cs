@@ -19,6 +19,8 @@ public class DesignerSystemManager : MonoBehaviour
     private bool stopOrbits;
     // The body added last, until it is bought.
     private SystemBodyData unbought;
+    // The selected body given another type, until it is bought.
+    private SystemBodyData replaced;
 
     public bool StopOrbits
     {
@@ -52,8 +54,7 @@ public class DesignerSystemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The designer opens on the player's system with nothing selected; a new body is not kept
-    /// past it unbought.
+    /// The designer opens on the player's system with nothing selected.
     /// </summary>
     private void OnGameModeChanged(NavigationHub.Mode mode)
     {
@@ -66,9 +67,15 @@ public class DesignerSystemManager : MonoBehaviour
                 StartCoroutine(UnselectOnceThePanelIsShown());
             }
         }
-        else if (unbought != null)
+    }
+
+    /// <summary>
+    /// Called as the designer's state is left: a new body is not kept past it unbought.
+    /// </summary>
+    public void Leave()
+    {
+        if (unbought != null)
         {
-            // The designer left without buying its new body.
             Remove(unbought);
             unbought = null;
         }
@@ -163,10 +170,14 @@ public class DesignerSystemManager : MonoBehaviour
 
     /// <summary>
     /// Raised last on each change of the selection: a new body that the selection has left unbought
-    /// is removed again, and its ring once empty.
+    /// is removed again, and its ring once empty; a replaced body left is no longer to be bought.
     /// </summary>
     private void OnRingSelected(SystemRingData ring)
     {
+        if (replaced != SolarSystemBuilderSelection.selectedBody)
+        {
+            replaced = null;
+        }
         if (unbought != null && unbought != SolarSystemBuilderSelection.selectedBody)
         {
             SystemRingData parentRing = unbought.parentRing;
@@ -242,14 +253,15 @@ public class DesignerSystemManager : MonoBehaviour
 
     /// <summary>
     /// Called by the body panel when the selected body is bought: a new body is then kept and
-    /// counted as added.
+    /// counted as added, a replaced one as replaced.
     /// </summary>
     public void Bought(SystemBodyData body)
     {
-        if (body == unbought)
+        if (body == unbought || body == replaced)
         {
+            GameEvents.Invoke(new AddBodyEvent(body, body != unbought));
             unbought = null;
-            GameEvents.Invoke(new AddBodyEvent(body, false));
+            replaced = null;
         }
     }
 
@@ -268,7 +280,7 @@ public class DesignerSystemManager : MonoBehaviour
         Hub.SolarSystem.Spawner.ReplaceBody(body, info);
         GetSystemBody(body).StopOrbit = stopOrbits;
         Debug.Log("[Designer] Replaced by " + id + Cost(info));
-        GameEvents.Invoke(new AddBodyEvent(body, true));
+        replaced = body;
         OnBodySelected(body);
     }
 

@@ -40,14 +40,16 @@ public class FlurryProfileTracker : MonoBehaviour
 	/// <param name="profile">The new profile.</param>
 	private void OnProfileChanged(InterstellarProfile profile)
 	{
-		// Only registered profiles are logged as logins; guest profile changes send nothing.
-		if (profile.IsRegistered)
+		// Only registered profiles are logged as logins; guest profile changes send nothing. The
+		// account already announced (the device's save, then its sign-in) logs once.
+		if (profile.IsRegistered && (subscribedProfile == null || subscribedProfile.Id != profile.Id))
 		{
 			TrackLoginGeneric(profile);
 			var eventName = GetEventName(profile.User.socialPlatform);
 			// Platforms with no specific event name get only the generic login event.
 			if (!string.IsNullOrEmpty(eventName)) TrackLoginSpecific(eventName);
 		}
+		subscribedProfile = profile;
 	}
 	
 	/// <summary>

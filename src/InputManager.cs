@@ -74,8 +74,12 @@ public class InputManager : MonoBehaviour
         {
             if (pressTime < 0f)
             {
-                pressTime = Time.realtimeSinceStartup;
-                pressPosition = ScreenPosition;
+                // A popup shown takes the touches that begin over the game behind it.
+                if (!GUINodes.PopupState.PopupActive)
+                {
+                    pressTime = Time.realtimeSinceStartup;
+                    pressPosition = ScreenPosition;
+                }
             }
             else if (Time.realtimeSinceStartup - pressTime > TAP_TIME)
             {

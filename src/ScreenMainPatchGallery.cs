@@ -71,6 +71,7 @@ public class ScreenMainPatchGallery : ScreenInterstellar
         // All toggles are cleared first so only the patch chosen by ActivateFirstPatch ends up
         // selected.
         patches.Keys.Foreach(x => x.GetComponent<UIToggle>().value = false);
+        patchesAchieved = 0;
 
         // need to set whether the patches are active, which ones are new
         // for the patches the player has achieved, pad the ordering with "B" before the index

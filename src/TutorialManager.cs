@@ -266,9 +266,13 @@ public class TutorialManager : MonoBehaviour
 
         TimeManager.RemoveTimeModifier(this);
 
-        // A chapter still running, as when its state is left, stops with the tutorial.
+        // A chapter still running, as when its state is left, completes with the tutorial, so
+        // that its window closes.
         if (activeChapter != null)
-            activeChapter.StopTutorial();
+        {
+            activeChapter.TutorialCompleted -= StartNextTutorial;
+            activeChapter.ExternalForceComplete();
+        }
 
         activeTutorial = null;
         activeChapter = null;

@@ -11,5 +11,11 @@ namespace GUINodes
             // Switches navigation to customizer mode on entry and leaves it unchanged on exit.
             Hub.Navigation.GameMode = NavigationHub.Mode.CUSTOMIZER;
         }
+
+        protected override void OnDeactivate()
+        {
+            base.OnDeactivate();
+            Hub.SolarSystem.DesignerManager.Leave();
+        }
     }
 }

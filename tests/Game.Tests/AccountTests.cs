@@ -159,8 +159,14 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.2f);
 			Assert.Equal("Ann", Profile.User.name);
 
+			int logins = 0;
+			Application.LogCallback logged = (text, trace, type) => { if (text.StartsWith("[Flurry] Login using email address")) logins++; };
+			Application.logMessageReceived += logged;
 			Restart();
 			Wait(() => Profile.User.name == "Cleo");
+			EngineLoop.RunFor(0.5f);
+			Application.logMessageReceived -= logged;
+			Assert.Equal(1, logins);
 			Assert.NotNull(GameObject.Find("Play"));
 			Assert.Null(GameObject.Find("Login"));
 		}

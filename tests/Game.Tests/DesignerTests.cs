@@ -123,10 +123,12 @@ namespace Game.Tests
 			Assert.Contains(moon, System.GetAllBodies());
 			Assert.Equal(1f, Save.GetPatch("MoonMaker").Progress);
 
-			// Left through the pause menu, a new body is gone before the own system shows again.
+			// Left through the pause menu, a new body goes with the designer: no save on the device holds it.
 			Click("AddAsteroid");
 			Click("PauseButton");
 			Click("Quit");
+			Do("background");
+			Assert.Equal(bodies + 1, JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count());
 			Click("GalaxyMapMySolarSystem");
 			Assert.Equal(bodies + 1, System.GetAllBodies().Count());
 		}
@@ -171,7 +173,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABodyBecomesAnotherOfItsTypeButNotALockedOne()
 		{
-			OpenDesigner(0);
+			OpenDesigner(4);
 			SystemBodyData rock = Rock();
 			Do("tap", "RockPlanet_V1");
 
@@ -180,11 +182,25 @@ namespace Game.Tests
 			Assert.Equal("GasPlanet_V1", Instance(rock).name);
 			Assert.Same(rock, Selected);
 
+			// Cancelled, a replacement is not counted for the patches.
+			Click("BodyAsteroid_V1");
+			Click("BodyCancel");
+			Assert.Equal("RockPlanet_V1", rock.metaInfoId);
+			Assert.Equal(0f, Save.GetPatch("RockCollector").Progress);
+			Do("tap", "RockPlanet_V1");
+			Click("BodyGasPlanet_V1");
+
 			// The water planet is of a level above the player's, a moon is of another type.
 			Click("BodyTerraPlanet_V1");
 			Click("BodyMetalMoon_V1");
 			Assert.Equal("GasPlanet_V1", rock.metaInfoId);
 			Assert.Equal(0f, Save.GetPatch("PlanetMaker").Progress);
+
+			// Bought, it is counted once.
+			Click("BodyAsteroid_V1");
+			Click("BodyApply");
+			Assert.Equal(0, Save.Resources.ResearchPoints);
+			Assert.Equal(1f, Save.GetPatch("RockCollector").Progress);
 		}
 
 		[Fact]

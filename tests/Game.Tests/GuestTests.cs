@@ -154,9 +154,12 @@ namespace Game.Tests
 			int experience = InterstellarProfileManager.CurrentSaveGame.GameData.Resources.Experience;
 			float distance = LeaveForTheMap();
 
-			// The next start offers the login on the splash.
+			// The next start offers the login on the splash; the login is logged once.
 			Restart();
 			EngineLoop.RunFor(0.5f);
+			int logins = 0;
+			Application.LogCallback logged = (text, trace, type) => { if (text.StartsWith("[Flurry] Login Location=")) logins++; };
+			Application.logMessageReceived += logged;
 			Click("Login");
 			Click("LoginEmail");
 			Device.Apply(new[] { "type", "LoginEmailEmail", email });
@@ -167,6 +170,8 @@ namespace Game.Tests
 			Click("PopupConfirmCancelCancel");
 			// Sent to the background, the game saves again.
 			Do("background");
+			Application.logMessageReceived -= logged;
+			Assert.Equal(1, logins);
 
 			Assert.True(Profile.IsRegistered);
 			Assert.Equal(experience, Profile.GameData.Resources.Experience);

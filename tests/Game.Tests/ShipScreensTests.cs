@@ -113,6 +113,11 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Explorer" }, patches.Where(patch => patch.IsActive).Select(patch => patch.PatchTitle.value.Value));
 			Assert.Equal("Explorer", GameObject.Find("ScreenPausePatches").transform.Find("ActivePatch/Title").GetComponent<UILabel>().text.Value);
 			Assert.False(Save.GetPatch("Explorer").IsNew);
+
+			// A second visit counts the earned patch once.
+			Click("ScreenPausePatchesBack");
+			Click("Patches");
+			Assert.Equal("1 of " + PatchesLibrary.Patches.Length + " patches", Label("PatchesAchieved"));
 		}
 
 		[Fact]

@@ -141,6 +141,9 @@ namespace Game.Tests
 			Click("Quit");
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap && Chapter == "Galaxymap_Home");
 			EngineLoop.RunFor(1f);
+			Transform window = UnityEngine.Object.FindObjectOfType<TutorialNotifier>().transform.Find("Window");
+			Assert.Equal("Home", window.Find("Title").GetComponent<UILabel>().localizedText);
+			Assert.NotEqual(Vector3.zero, window.localScale);
 			Application.logMessageReceived -= logged;
 			Assert.Empty(exceptions);
 			Assert.True(Hub.Game.IsTutorialCompleted("Gameplay"));
@@ -167,6 +170,27 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("RockPlanet_V1"));
 			Click("AddAsteroid");
 			Assert.Equal("Asteroid_V1", SolarSystemBuilderSelection.selectedBody.metaInfoId);
+		}
+
+		[Fact]
+		public void ATapBehindTheSkipPopupLeavesTheDesignerTutorialToBeSkipped()
+		{
+			GameScene.Build();
+			Register();
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
+			Input("tap", "640", "360");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			EngineLoop.RunFor(1f);
+			Click("Customize");
+			EngineLoop.RunFor(2f);
+
+			Click("SkipTutorial");
+			Input("tap", "RockPlanet_V1");
+			Assert.Null(SolarSystemBuilderSelection.selectedBody);
+			Click("PopupConfirmCancelConfirm");
+			Assert.True(Hub.Game.AllTutorialsCompleted);
 		}
 
 		[Fact]
