@@ -158,6 +158,8 @@ namespace Game.Tests
 		[Fact]
 		public void AfterTheSkippedFlightHomeIsTheDesignerOfTheOwnSystem()
 		{
+			// A layout of the own system with room for the asteroid's new ring outside the others.
+			UnityEngine.Random.seed = 1;
 			TapAnotherSystem();
 			Click("SkipTutorial");
 			Click("PopupConfirmCancelConfirm");
@@ -176,6 +178,7 @@ namespace Game.Tests
 		public void ATapBehindTheSkipPopupLeavesTheDesignerTutorialToBeSkipped()
 		{
 			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
 			Register();
 			EngineLoop.RunFor(0.5f);
 			Click("Play");
