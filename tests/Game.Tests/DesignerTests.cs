@@ -279,15 +279,7 @@ namespace Game.Tests
 		[Fact]
 		public void AfterTheDesignerTheNextStartGoesPastTheBigBangToTheSavedSystem()
 		{
-			GameScene.Build();
-			InterstellarProfileManager.Logout(true);
-			Register();
-			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
-			EngineLoop.RunFor(0.5f);
-			Do("tap", "640", "360");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayThroughTheBigBang();
 			EngineLoop.RunFor(0.2f);
 
 			// The designer's tutorial: a tap ends it.

@@ -87,6 +87,22 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// A newly registered player from the splash through the big bang into the own system.
+		/// </summary>
+		public static void PlayThroughTheBigBang()
+		{
+			GameScene.Build();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			EngineLoop.RunFor(0.5f);
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
+			EngineLoop.RunFor(0.5f);
+			Do("tap", "640", "360");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+		}
+
+		/// <summary>
 		/// A newly registered player with these research points, past the tutorials, in the
 		/// designer of their own system.
 		/// </summary>

@@ -177,14 +177,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATapBehindTheSkipPopupLeavesTheDesignerTutorialToBeSkipped()
 		{
-			GameScene.Build();
-			InterstellarProfileManager.Logout(true);
-			Register();
-			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
-			Input("tap", "640", "360");
-			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			PlayThroughTheBigBang();
 			EngineLoop.RunFor(1f);
 			Click("Customize");
 			EngineLoop.RunFor(2f);
