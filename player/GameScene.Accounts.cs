@@ -30,9 +30,6 @@ namespace Player
 				// It also stands in for the Game Localizer.
 				Configuration.LocalizationUrl = new UriBuilder(Configuration.LocalizationUrl) { Port = new Uri(Server.Url).Port }.Uri.ToString();
 			}
-			SaveOnApplicationQuit saver = new GameObject("SaveOnApplicationQuit").AddComponent<SaveOnApplicationQuit>();
-			Set(saver, "SaveOnQuit", true);
-			Set(saver, "SaveOnPause", true);
 		}
 
 		/// <summary>

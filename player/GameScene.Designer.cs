@@ -54,6 +54,12 @@ namespace Player
 			EventDelegate.Add(name.onSubmit, new EventDelegate(namer, "UpdateText"));
 
 			Set(screen.AddComponent<StartTutorialOnEnable>(), "tutorialIds", new[] { "Designer" });
+
+			// The saver comes after the designer in the scene's order, so that a quit lets go of an
+			// unbought body before the game is saved.
+			SaveOnApplicationQuit saver = new GameObject("SaveOnApplicationQuit").AddComponent<SaveOnApplicationQuit>();
+			Set(saver, "SaveOnQuit", true);
+			Set(saver, "SaveOnPause", true);
 		}
 	}
 }

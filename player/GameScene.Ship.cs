@@ -107,7 +107,25 @@ namespace Player
 			AddButton(screen, "LeaderboardPrevious", board.PreviousPage);
 			AddButton(screen, "LeaderboardNext", board.NextPage);
 			AddEventButton<PreviousScreenEvent>(screen, "LeaderboardBack", GUINodesMachineType.MAIN);
+			// The own rank row, the friends' and the global board's buttons and the page buttons show by the board's switches.
+			HideBy(board, screen, "LeaderboardYourRank", "DisplayingPlayerScore", false);
+			HideBy(board, screen, "LeaderboardFriends", "HasFriendLeaderboard", false);
+			HideBy(board, screen, "LeaderboardFriends", "DisplayingFriendLeaderboard", true);
+			HideBy(board, screen, "LeaderboardGlobal", "DisplayingFriendLeaderboard", false);
+			HideBy(board, screen, "LeaderboardPrevious", "HasPreviousPage", false);
+			HideBy(board, screen, "LeaderboardNext", "HasNextPage", false);
 			return screen;
+		}
+
+		/// <summary>
+		/// The screen's object of that name shows while the board's switch is on, or off with hideWhenTrue.
+		/// </summary>
+		private static void HideBy(UILeaderboard board, GameObject screen, string name, string switchName, bool hideWhenTrue)
+		{
+			SwitchableObjectHider hider = screen.transform.Find(name).gameObject.AddComponent<SwitchableObjectHider>();
+			Set(hider, "lookup", board);
+			Set(hider, "switchableName", switchName);
+			Set(hider, "hideWhenTrue", hideWhenTrue);
 		}
 
 		private static UILeaderboardEntry LeaderboardEntry(GameObject screen, string name)

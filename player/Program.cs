@@ -33,6 +33,7 @@ namespace Player
 			int researchPoints = PrintResearchPoints(0);
 			string menu = null;
 			string tutorial = string.Empty;
+			string patch = string.Empty;
 			string objectives = string.Empty;
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -56,6 +57,7 @@ namespace Player
 					researchPoints = PrintResearchPoints(researchPoints);
 					menu = PrintMenu(menu);
 					tutorial = PrintTutorial(tutorial);
+					patch = PrintPatch(patch);
 					objectives = GameScene.PrintObjectivesPanel(objectives);
 				}
 				catch (Exception e)
@@ -145,6 +147,22 @@ namespace Player
 			if (now != before)
 			{
 				Console.WriteLine(now == string.Empty ? "[TUTORIAL] closed" : now);
+			}
+			return now;
+		}
+
+		/// <summary>
+		/// Prints the patch notice when it shows, with its title and text, and when it closes.
+		/// </summary>
+		private static string PrintPatch(string before)
+		{
+			PatchNotifier notifier = UnityEngine.Object.FindObjectOfType<PatchNotifier>();
+			Transform window = notifier == null ? null : notifier.transform.Find("Window");
+			string now = window == null || window.localScale == Vector3.zero ? string.Empty
+				: "[PATCH] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find("Description").GetComponent<UILabel>().localizedText;
+			if (now != before)
+			{
+				Console.WriteLine(now == string.Empty ? "[PATCH] closed" : now);
 			}
 			return now;
 		}

@@ -82,6 +82,14 @@ public class DesignerSystemManager : MonoBehaviour
     }
 
     /// <summary>
+    /// A quit leaves the designer too, before the game is saved.
+    /// </summary>
+    private void OnApplicationQuit()
+    {
+        Leave();
+    }
+
+    /// <summary>
     /// The body panel takes a change of the selection only while it is shown.
     /// </summary>
     private IEnumerator UnselectOnceThePanelIsShown()
@@ -212,7 +220,7 @@ public class DesignerSystemManager : MonoBehaviour
     /// A moon goes on the ring of the selected planet, or of the planet whose ring is selected; a
     /// planet or an asteroid goes on the selected ring around the centre, or on a new ring
     /// outside the others. The new body is selected to be bought; the designer's limits refuse it,
-    /// and a moon waits until its new planet is bought.
+    /// and a moon waits until its new or replaced planet is bought.
     /// </summary>
     public void AddBody(string id)
     {
@@ -221,7 +229,7 @@ public class DesignerSystemManager : MonoBehaviour
         bool moon = info.type == SystemBodyLibrary.Type.Moon;
         SystemRingData selectedRing = SolarSystemBuilderSelection.selectedRing;
         SystemBodyData owner = !moon ? system.CenterBody : SolarSystemBuilderSelection.selectedBody ?? (selectedRing == null ? null : selectedRing.Owner);
-        if (owner == null || owner == unbought || moon && (owner.parentRing == null || owner.parentRing.Owner.parentRing != null))
+        if (owner == null || owner == unbought || owner == replaced || moon && (owner.parentRing == null || owner.parentRing.Owner.parentRing != null))
         {
             Debug.Log("[Designer] A moon needs a planet");
             return;

@@ -215,12 +215,12 @@ public class TutorialManager : MonoBehaviour
     IEnumerator SkipByInput(TutorialChapterBase chapter)
     {
         // Input is ignored for the first 0.5 s so the key press that ended the previous step does
-        // not skip this one.
+        // not skip this one, and while a popup takes it.
         Timer t = new Timer(0.5f, true);
 
         while (chapter != null && activeChapter == chapter)
         {
-            if (t.expired && Input.anyKeyDown)
+            if (t.expired && Input.anyKeyDown && !GUINodes.PopupState.PopupActive)
             {
                 chapter.Skip();
                 yield break;

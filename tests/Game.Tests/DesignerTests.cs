@@ -131,6 +131,13 @@ namespace Game.Tests
 			Assert.Equal(bodies + 1, JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count());
 			Click("GalaxyMapMySolarSystem");
 			Assert.Equal(bodies + 1, System.GetAllBodies().Count());
+
+			// Nor does the save made on quitting with one in the designer.
+			Click("Customize");
+			EngineLoop.RunFor(0.2f);
+			Click("AddAsteroid");
+			Application.Quit();
+			Assert.Equal(bodies + 1, JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count());
 		}
 
 		[Fact]
@@ -195,6 +202,9 @@ namespace Game.Tests
 			Click("BodyMetalMoon_V1");
 			Assert.Equal("GasPlanet_V1", rock.metaInfoId);
 			Assert.Equal(0f, Save.GetPatch("PlanetMaker").Progress);
+			// Nor does it take a moon before it is bought.
+			Click("AddMoon");
+			Assert.Same(rock, Selected);
 
 			// Bought, it is counted once.
 			Click("BodyAsteroid_V1");

@@ -183,6 +183,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGuestsLeaderboardShowsNoOwnRankRowAndNoFriendsButton()
+		{
+			PlayAsGuest();
+			Click("MySolarSystemGalaxyMap");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapLeaderboard");
+			UILeaderboard board = GameObject.Find("Leaderboard").GetComponent<UILeaderboard>();
+			Wait(() => !board.Loading);
+
+			Assert.Null(GameObject.Find("LeaderboardYourRank"));
+			Assert.False(GameScene.Click("LeaderboardFriends"));
+		}
+
+		[Fact]
 		public void AGuestsLaterStartContinuesTheDistanceSavedOnTheDevice()
 		{
 			PlayAsGuest();

@@ -44,6 +44,12 @@ namespace Game.Tests
 			Assert.False(moonMaker.IsLocked());
 			Assert.Equal(new[] { "MoonMaker" }, unlocked);
 			Assert.Equal(moonMaker.RequiredAmount, InterstellarProfileManager.CurrentSaveGame.GameData.GetPatch("MoonMaker").Progress);
+
+			// Its notice comes in, then goes after its delay.
+			Transform notice = Object.FindObjectOfType<PatchNotifier>().transform.Find("Window");
+			Assert.NotEqual(Vector3.zero, notice.localScale);
+			EngineLoop.RunFor(5f);
+			Assert.Equal(Vector3.zero, notice.localScale);
 		}
 	}
 }

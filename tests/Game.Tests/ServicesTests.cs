@@ -92,8 +92,11 @@ namespace Game.Tests
 
 			Localization.MeasurementHelper.UnitType unit = InterstellarUnits.CurrentUnitSystem == Localization.MeasurementHelper.SystemType.Metric
 				? Localization.MeasurementHelper.UnitType.Kilometers : Localization.MeasurementHelper.UnitType.Miles;
+			// The player's row: on the first page when the rank is there, else the own rank row below it.
+			string row = farEntry.Rank <= 5 ? "LeaderboardEntry" + farEntry.Rank : "LeaderboardYourRank";
+			Assert.Equal(farEntry.Rank > 5, GameObject.Find("LeaderboardYourRank") != null);
 			Assert.Equal(new[] { farEntry.Rank.ToString(), "Rigel", Mathf.FloorToInt(InterstellarUnits.DistanceFromGameUnits((int)far.GameData.DistanceTravelled, unit)).ToString() },
-				new[] { Label("LeaderboardYourRankRank"), Label("LeaderboardYourRankName"), Label("LeaderboardYourRankScore") });
+				new[] { Label(row + "Rank"), Label(row + "Name"), Label(row + "Score") });
 			Assert.DoesNotContain(logs, line => line.Contains("No default picture"));
 		}
 

@@ -184,7 +184,9 @@ namespace Game.Tests
 
 			Click("SkipTutorial");
 			Input("tap", "RockPlanet_V1");
+			EngineLoop.RunFor(2f);
 			Assert.Null(SolarSystemBuilderSelection.selectedBody);
+			Assert.False(Hub.Game.IsTutorialCompleted("Designer"));
 			Click("PopupConfirmCancelConfirm");
 			Assert.True(Hub.Game.AllTutorialsCompleted);
 		}
