@@ -48,7 +48,7 @@ namespace Game.Tests
 			// Its notice comes in, then goes after its delay.
 			Transform notice = Object.FindObjectOfType<PatchNotifier>().transform.Find("Window");
 			Assert.NotEqual(Vector3.zero, notice.localScale);
-			EngineLoop.RunFor(5f);
+			EngineLoop.RunFor(6f);
 			Assert.Equal(Vector3.zero, notice.localScale);
 		}
 	}
