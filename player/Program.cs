@@ -56,8 +56,8 @@ namespace Player
 					screens = PrintScreens(screens);
 					researchPoints = PrintResearchPoints(researchPoints);
 					menu = PrintMenu(menu);
-					tutorial = PrintTutorial(tutorial);
-					patch = PrintPatch(patch);
+					tutorial = PrintWindow<TutorialNotifier>("TUTORIAL", "Text", tutorial);
+					patch = PrintWindow<PatchNotifier>("PATCH", "Description", patch);
 					objectives = GameScene.PrintObjectivesPanel(objectives);
 				}
 				catch (Exception e)
@@ -129,16 +129,17 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Prints the tutorial window when what it shows changed: its title, its text and its buttons.
+		/// Prints the window of the notifier T (the tutorial window, the patch notice) when what it
+		/// shows changed: its title, its text (the label of that name) and its buttons, or that it closed.
 		/// </summary>
-		private static string PrintTutorial(string before)
+		private static string PrintWindow<T>(string name, string text, string before) where T : Component
 		{
-			TutorialNotifier notifier = UnityEngine.Object.FindObjectOfType<TutorialNotifier>();
+			T notifier = UnityEngine.Object.FindObjectOfType<T>();
 			Transform window = notifier == null ? null : notifier.transform.Find("Window");
 			string now = string.Empty;
 			if (window != null && window.localScale != Vector3.zero)
 			{
-				now = "[TUTORIAL] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find("Text").GetComponent<UILabel>().localizedText;
+				now = "[" + name + "] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find(text).GetComponent<UILabel>().localizedText;
 				foreach (UIButton button in window.GetComponentsInChildren<UIButton>())
 				{
 					now += " [" + button.name + "]";
@@ -146,23 +147,7 @@ namespace Player
 			}
 			if (now != before)
 			{
-				Console.WriteLine(now == string.Empty ? "[TUTORIAL] closed" : now);
-			}
-			return now;
-		}
-
-		/// <summary>
-		/// Prints the patch notice when it shows, with its title and text, and when it closes.
-		/// </summary>
-		private static string PrintPatch(string before)
-		{
-			PatchNotifier notifier = UnityEngine.Object.FindObjectOfType<PatchNotifier>();
-			Transform window = notifier == null ? null : notifier.transform.Find("Window");
-			string now = window == null || window.localScale == Vector3.zero ? string.Empty
-				: "[PATCH] " + window.Find("Title").GetComponent<UILabel>().localizedText + ": " + window.Find("Description").GetComponent<UILabel>().localizedText;
-			if (now != before)
-			{
-				Console.WriteLine(now == string.Empty ? "[PATCH] closed" : now);
+				Console.WriteLine(now == string.Empty ? "[" + name + "] closed" : now);
 			}
 			return now;
 		}

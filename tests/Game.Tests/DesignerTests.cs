@@ -128,7 +128,8 @@ namespace Game.Tests
 			Click("PauseButton");
 			Click("Quit");
 			Do("background");
-			Assert.Equal(bodies + 1, JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count());
+			Func<int> savedBodies = () => JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count();
+			Assert.Equal(bodies + 1, savedBodies());
 			Click("GalaxyMapMySolarSystem");
 			Assert.Equal(bodies + 1, System.GetAllBodies().Count());
 
@@ -137,7 +138,7 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.2f);
 			Click("AddAsteroid");
 			Application.Quit();
-			Assert.Equal(bodies + 1, JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count());
+			Assert.Equal(bodies + 1, savedBodies());
 		}
 
 		[Fact]
