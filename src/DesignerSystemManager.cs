@@ -62,18 +62,20 @@ public class DesignerSystemManager : MonoBehaviour
         {
             SolarSystemData system = InterstellarProfileManager.CurrentSaveGame.Profile.SolarSystem;
             Debug.Log("[Designer] " + system.Name + ", " + system.GetAllBodies().Count() + " bodies");
-            if (SolarSystemBuilderSelection.hasSelection)
-            {
-                StartCoroutine(UnselectOnceThePanelIsShown());
-            }
+            StartCoroutine(UnselectOnceThePanelIsShown());
         }
     }
 
     /// <summary>
-    /// Called as the designer's state is left: a new body is not kept past it unbought.
+    /// Called as the designer's state is left: the selected body's changes are cancelled, as a
+    /// tap away does, and a new body is not kept past it unbought.
     /// </summary>
     public void Leave()
     {
+        if (SolarSystemBuilderSelection.selectedBody != null)
+        {
+            bodyPanel.CancelChanges();
+        }
         if (unbought != null)
         {
             Remove(unbought);
@@ -90,7 +92,8 @@ public class DesignerSystemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The body panel takes a change of the selection only while it is shown.
+    /// The body panel takes a change of the selection only while it is shown; a cancel on leaving
+    /// came too late for it to close.
     /// </summary>
     private IEnumerator UnselectOnceThePanelIsShown()
     {

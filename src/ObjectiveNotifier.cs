@@ -245,7 +245,11 @@ public class ObjectiveNotifier : MonoBehaviour
         currentObjective = null;
 
         // Completed objectives take priority over queued new ones; each finished sequence starts
-        // at most one more.
+        // at most one more. A queued objective that has ended meanwhile is passed over.
+        while (objectiveStack.Count > 0 && !activeObjectives.Contains(objectiveStack.Peek()))
+        {
+            objectiveStack.Pop();
+        }
         if (objectiveCompletedStack.Count > 0)
         {
             ShowFinishedObjective(objectiveCompletedStack.Pop(), true);

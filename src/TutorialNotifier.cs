@@ -153,8 +153,8 @@ private IEnumerator ShowCompleted()
 	public void NexPressed()
 	{
 		// Guards against double presses; the flag is cleared so a second press cannot skip the
-		// next chapter too.
-		if( allowNextButton == true )
+		// next chapter too. A popup takes the press, as it takes the taps and keys behind it.
+		if( allowNextButton == true && !GUINodes.PopupState.PopupActive )
 		{
 			hideTimeStamp = Time.realtimeSinceStartup;
 			allowNextButton = false;

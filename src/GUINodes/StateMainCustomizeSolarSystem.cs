@@ -14,8 +14,9 @@ namespace GUINodes
 
         protected override void OnDeactivate()
         {
-            base.OnDeactivate();
+            // Left while the body panel is still shown, so that it takes the cancel.
             Hub.SolarSystem.DesignerManager.Leave();
+            base.OnDeactivate();
         }
     }
 }

@@ -262,6 +262,8 @@ namespace Game.Tests
 		[Fact]
 		public void ApplyBuysTheBodyWithTooFewPointsNothingChangesAndCancelRestores()
 		{
+			// The system drawn the same in every run.
+			UnityEngine.Random.seed = 1;
 			OpenDesigner(10);
 			SystemBodyData rock = Rock();
 			Do("tap", "RockPlanet_V1");
@@ -285,6 +287,27 @@ namespace Game.Tests
 			Assert.Equal("GasPlanet_V1", Instance(rock).name);
 			Assert.Equal(0.25f, rock.DesignValues["_Hue"]);
 			Assert.Equal(2, Save.Resources.ResearchPoints);
+
+			// Left through the pause menu, the changes not bought go with the designer, and the body
+			// panel opens on another body at the next visit.
+			Tap(Instance(rock).position);
+			Click("BodyRockPlanet_V1");
+			Do("slide", "Color_Hue", "0.75");
+			Click("PauseButton");
+			Click("Quit");
+			Do("background");
+			SystemBodyData saved = JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().ElementAt(System.GetAllBodies().ToList().IndexOf(rock));
+			Assert.Equal("GasPlanet_V1", saved.metaInfoId);
+			Assert.Equal(0.25f, saved.DesignValues["_Hue"]);
+			SystemBodyData gas = System.GetAllBodies().First(body => body != rock && body.metaInfoId == "GasPlanet_V1");
+			Click("GalaxyMapMySolarSystem");
+			Click("Customize");
+			EngineLoop.RunFor(0.2f);
+			Tap(Instance(gas).position);
+			Dictionary<string, float> values = new Dictionary<string, float>(gas.DesignValues);
+			Click("BodyRockPlanet_V1");
+			Click("BodyCancel");
+			Assert.Equal(values, gas.DesignValues);
 		}
 
 		[Fact]

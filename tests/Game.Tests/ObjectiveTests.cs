@@ -131,6 +131,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AQueuedObjectiveThatEndsBeforeItsTurnIsNotShown()
+		{
+			ExploreASharedSystem();
+			Transform notifier = GameObject.Find("ObjectiveNotifier").transform;
+			// In an orbit of the sun, two research objectives fail in turn behind the one shown.
+			Launch();
+			EngineLoop.RunFor(4f);
+			Tap(Vector2.zero);
+			EngineLoop.RunFor(4f + 2 * GameSettings.GetObjectiveOfType(typeof(ResearchPointsObjective)).Seconds + 1f);
+
+			Click("ObjectivesClose");
+			EngineLoop.RunFor(2.5f);
+			Click("ObjectivesClose");
+			EngineLoop.RunFor(2.5f);
+			Assert.Equal("Orbit the marked planet", notifier.Find("Panel/Description").GetComponent<UILabel>().localizedText);
+			Click("ObjectivesClose");
+			EngineLoop.RunFor(2.5f);
+			Assert.Equal(Vector3.zero, notifier.Find("Panel").localScale);
+		}
+
+		[Fact]
 		public void AnObjectiveNeedingMoreBodiesThanAreFreeIsNotChosen()
 		{
 			Explore("{}");

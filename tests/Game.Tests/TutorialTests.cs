@@ -175,7 +175,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ATapBehindTheSkipPopupLeavesTheDesignerTutorialToBeSkipped()
+		public void ATapOrNextBehindTheSkipPopupLeavesTheDesignerTutorialToBeSkipped()
 		{
 			PlayThroughTheBigBang();
 			EngineLoop.RunFor(1f);
@@ -184,6 +184,7 @@ namespace Game.Tests
 
 			Click("SkipTutorial");
 			Input("tap", "RockPlanet_V1");
+			Click("Next");
 			EngineLoop.RunFor(2f);
 			Assert.Null(SolarSystemBuilderSelection.selectedBody);
 			Assert.False(Hub.Game.IsTutorialCompleted("Designer"));
