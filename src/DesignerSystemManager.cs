@@ -68,18 +68,14 @@ public class DesignerSystemManager : MonoBehaviour
 
     /// <summary>
     /// Called as the designer's state is left: the selected body's changes are cancelled, as a
-    /// tap away does, and a new body is not kept past it unbought.
+    /// tap away does, and a new body not yet bought, which is always the one selected, goes as the
+    /// selection leaves it.
     /// </summary>
     public void Leave()
     {
         if (SolarSystemBuilderSelection.selectedBody != null)
         {
             bodyPanel.CancelChanges();
-        }
-        if (unbought != null)
-        {
-            Remove(unbought);
-            unbought = null;
         }
     }
 
