@@ -22,6 +22,14 @@ namespace Game.Tests
 
 		private static SystemBodyData Selected { get { return SolarSystemBuilderSelection.selectedBody; } }
 
+		/// <summary>
+		/// The bodies of the system in the save on the device.
+		/// </summary>
+		private static SystemBodyData[] SavedBodies()
+		{
+			return JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().ToArray();
+		}
+
 		private static SystemBody Instance(SystemBodyData body)
 		{
 			return Hub.SolarSystem.DesignerManager.GetSystemBody(body);
@@ -128,8 +136,7 @@ namespace Game.Tests
 			Click("PauseButton");
 			Click("Quit");
 			Do("background");
-			Func<int> savedBodies = () => JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().Count();
-			Assert.Equal(bodies + 1, savedBodies());
+			Assert.Equal(bodies + 1, SavedBodies().Length);
 			Click("GalaxyMapMySolarSystem");
 			Assert.Equal(bodies + 1, System.GetAllBodies().Count());
 
@@ -138,7 +145,7 @@ namespace Game.Tests
 			EngineLoop.RunFor(0.2f);
 			Click("AddAsteroid");
 			Application.Quit();
-			Assert.Equal(bodies + 1, savedBodies());
+			Assert.Equal(bodies + 1, SavedBodies().Length);
 		}
 
 		[Fact]
@@ -296,7 +303,7 @@ namespace Game.Tests
 			Click("PauseButton");
 			Click("Quit");
 			Do("background");
-			SystemBodyData saved = JSON.ToObject<SaveGame>(PlayerPrefs.GetString("SaveGame")).SystemData.GetAllBodies().ElementAt(System.GetAllBodies().ToList().IndexOf(rock));
+			SystemBodyData saved = SavedBodies()[System.GetAllBodies().ToList().IndexOf(rock)];
 			Assert.Equal("GasPlanet_V1", saved.metaInfoId);
 			Assert.Equal(0.25f, saved.DesignValues["_Hue"]);
 			SystemBodyData gas = System.GetAllBodies().First(body => body != rock && body.metaInfoId == "GasPlanet_V1");
