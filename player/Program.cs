@@ -32,8 +32,6 @@ namespace Player
 			string screens = PrintScreens(null);
 			int researchPoints = PrintResearchPoints(0);
 			string menu = null;
-			string tutorial = string.Empty;
-			string patch = string.Empty;
 			string objectives = string.Empty;
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -56,8 +54,7 @@ namespace Player
 					screens = PrintScreens(screens);
 					researchPoints = PrintResearchPoints(researchPoints);
 					menu = PrintMenu(menu);
-					tutorial = PrintWindow<TutorialNotifier>("TUTORIAL", "Text", tutorial);
-					patch = PrintWindow<PatchNotifier>("PATCH", "Description", patch);
+					PrintWindows();
 					objectives = GameScene.PrintObjectivesPanel(objectives);
 				}
 				catch (Exception e)
@@ -129,6 +126,21 @@ namespace Player
 		}
 
 		/// <summary>
+		/// What the tutorial window and the patch notice showed when they were printed last.
+		/// </summary>
+		private static string tutorial = string.Empty;
+		private static string patch = string.Empty;
+
+		/// <summary>
+		/// Prints the tutorial window and the patch notice when what they show changed.
+		/// </summary>
+		public static void PrintWindows()
+		{
+			tutorial = PrintWindow<TutorialNotifier>("TUTORIAL", "Text", tutorial);
+			patch = PrintWindow<PatchNotifier>("PATCH", "Description", patch);
+		}
+
+		/// <summary>
 		/// Prints the window of the notifier T (the tutorial window, the patch notice) when what it
 		/// shows changed: its title, its text (the label of that name) and its buttons, or that it closed.
 		/// </summary>
@@ -168,7 +180,12 @@ namespace Player
 			switch (words[0])
 			{
 				case "wait":
-					EngineLoop.RunFor(Number(words, 1, 1f));
+					// Frame by frame, so that a window that comes and goes within the wait is printed.
+					for (int frames = Mathf.RoundToInt(Number(words, 1, 1f) / EngineLoop.FrameTime); frames > 0; frames--)
+					{
+						EngineLoop.Step();
+						Program.PrintWindows();
+					}
 					return true;
 				case "tap":
 					float x;

@@ -41,29 +41,25 @@ public class DesignerSystemManager : MonoBehaviour
     private void Awake()
     {
         Hub.Input.TapDetected += OnTap;
-        Hub.Navigation.onGameModeChanged += OnGameModeChanged;
         SolarSystemBuilderSelection.BodySelectionChanged += OnBodySelected;
         SolarSystemBuilderSelection.RingSelectionChanged += OnRingSelected;
     }
 
     private void OnDestroy()
     {
-        Hub.Navigation.onGameModeChanged -= OnGameModeChanged;
         SolarSystemBuilderSelection.BodySelectionChanged -= OnBodySelected;
         SolarSystemBuilderSelection.RingSelectionChanged -= OnRingSelected;
     }
 
     /// <summary>
-    /// The designer opens on the player's system with nothing selected.
+    /// Called as the designer's state is entered, whatever the mode was before: it opens on the
+    /// player's system with nothing selected and the body panel closed.
     /// </summary>
-    private void OnGameModeChanged(NavigationHub.Mode mode)
+    public void Enter()
     {
-        if (mode == NavigationHub.Mode.CUSTOMIZER)
-        {
-            SolarSystemData system = InterstellarProfileManager.CurrentSaveGame.Profile.SolarSystem;
-            Debug.Log("[Designer] " + system.Name + ", " + system.GetAllBodies().Count() + " bodies");
-            StartCoroutine(UnselectOnceThePanelIsShown());
-        }
+        SolarSystemData system = InterstellarProfileManager.CurrentSaveGame.Profile.SolarSystem;
+        Debug.Log("[Designer] " + system.Name + ", " + system.GetAllBodies().Count() + " bodies");
+        StartCoroutine(UnselectOnceThePanelIsShown());
     }
 
     /// <summary>

@@ -117,11 +117,13 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A lost ship is launched again from the point it first started at in this system.
+    /// </summary>
     private void Respawn()
     {
         if (Hub.SolarSystem.ExitSpawner.SystemExitInstance != null)
         {
-            Hub.Ship.Spawner.PickSpawnPoint();
             Hub.Ship.Spawner.SpawnShip(CurrentMode, shipStartSpeed);
         }
     }

@@ -95,6 +95,12 @@ public class ObjectiveNotifier : MonoBehaviour
     {
         StopCoroutine("RunSequence");
 
+        // An objective on the panel that is still running is shown again as the screen comes back.
+        if (currentObjective != null && activeObjectives.Contains(currentObjective))
+        {
+            receivedWhenEnabled.Push(currentObjective);
+        }
+
         // Clearing this lets the next received objective start a fresh sequence instead of being
         // stacked behind one whose coroutine was just stopped.
         currentObjective = null;

@@ -43,6 +43,10 @@ public class TutorialManager : MonoBehaviour
             return;
         }
 
+        // The tutorial already running goes on as it is.
+        if (activeTutorial != null && activeTutorial.Id == tutorialName)
+            return;
+
         Debug.Log("[Tutorial] Start " + tutorialName);
 
         // The UI is created on first use and given a frame to initialise before the chapter

@@ -10,6 +10,7 @@ namespace GUINodes
             base.OnActivate();
             // Switches navigation to customizer mode on entry and leaves it unchanged on exit.
             Hub.Navigation.GameMode = NavigationHub.Mode.CUSTOMIZER;
+            Hub.SolarSystem.DesignerManager.Enter();
         }
 
         protected override void OnDeactivate()

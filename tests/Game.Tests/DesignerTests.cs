@@ -296,7 +296,7 @@ namespace Game.Tests
 			Assert.Equal(2, Save.Resources.ResearchPoints);
 
 			// Left through the pause menu, the changes not bought go with the designer, and the body
-			// panel opens on another body at the next visit.
+			// panel opens on another body at the next visit, straight from the map.
 			Tap(Instance(rock).position);
 			Click("BodyRockPlanet_V1");
 			Do("slide", "Color_Hue", "0.75");
@@ -307,13 +307,14 @@ namespace Game.Tests
 			Assert.Equal("GasPlanet_V1", saved.metaInfoId);
 			Assert.Equal(0.25f, saved.DesignValues["_Hue"]);
 			SystemBodyData gas = System.GetAllBodies().First(body => body != rock && body.metaInfoId == "GasPlanet_V1");
-			Click("GalaxyMapMySolarSystem");
-			Click("Customize");
+			Click("GalaxyMapCustomize");
+			Wait(() => GameScene.Main.Current is StateMainCustomizeSolarSystem);
 			EngineLoop.RunFor(0.2f);
 			Tap(Instance(gas).position);
 			Dictionary<string, float> values = new Dictionary<string, float>(gas.DesignValues);
 			Click("BodyRockPlanet_V1");
 			Click("BodyCancel");
+			Assert.Equal("GasPlanet_V1", gas.metaInfoId);
 			Assert.Equal(values, gas.DesignValues);
 		}
 

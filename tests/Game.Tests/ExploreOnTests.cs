@@ -153,11 +153,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADeathKeepsExploringTheSameSystem()
+		public void ADeathKeepsExploringTheSameSystemFromTheFirstStart()
 		{
+			UnityEngine.Random.seed = 1;
 			StartRegistered();
 			ExploreFromTheMap();
 			BasicSolarSystemData system = Explored;
+			Vector2 start = Ship.shipPhysics.position;
 			Launch(Vector2.zero);
 			ZoomOut();
 			ShipHandle ship = Ship;
@@ -172,6 +174,7 @@ namespace Game.Tests
 			Assert.IsType<StateMainGame>(GameScene.Main.Current);
 			Assert.Same(system, Explored);
 			Assert.True(Ship.shipObject.activeInHierarchy);
+			Assert.True(Vector2.Distance(start, Ship.shipPhysics.position) < 50f);
 		}
 
 		[Fact]

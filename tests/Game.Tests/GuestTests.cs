@@ -66,9 +66,7 @@ namespace Game.Tests
 		/// </summary>
 		private static float LeaveForTheMap()
 		{
-			Click("PauseButton");
-			Click("Quit");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			QuitToTheMap();
 			Assert.True(Profile.GameData.DistanceTravelled > 0);
 			return Profile.GameData.DistanceTravelled;
 		}

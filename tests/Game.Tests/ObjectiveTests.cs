@@ -107,11 +107,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheObjectivesPanelFoldsInAndOutWithItsButtons()
+		public void TheObjectivesPanelFoldsInAndOutWithItsButtonsAlsoAfterAVisitToTheMap()
 		{
 			ExploreASharedSystem();
 			Transform notifier = GameObject.Find("ObjectiveNotifier").transform;
 			Func<string, Vector3> scale = name => notifier.Find(name).localScale;
+			QuitToTheMap();
+			EngineLoop.RunFor(2f);
+			Click("GalaxyMapBack");
+			Wait(() => GameScene.Main.Current is StateMainGame);
+			EngineLoop.RunFor(2f);
 			Assert.Equal(Vector3.one, scale("Panel"));
 			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
 

@@ -120,6 +120,16 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// Leaves the game or the designer for the galaxy map through the pause menu.
+		/// </summary>
+		public static void QuitToTheMap()
+		{
+			Click("PauseButton");
+			Click("Quit");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+		}
+
+		/// <summary>
 		/// What a new process would find: only the save on the device and a splash that has not
 		/// yet tried to sign in.
 		/// </summary>

@@ -64,9 +64,7 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f);
 			Launch();
 			EngineLoop.RunFor(seconds);
-			Click("PauseButton");
-			Click("Quit");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			QuitToTheMap();
 			EngineLoop.RunFor(0.5f);
 			return Profile;
 		}

@@ -193,6 +193,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDesignerTutorialStartedAgainWhileItRunsGoesOnAndItsTapEndsIt()
+		{
+			PlayThroughTheBigBang();
+			EngineLoop.RunFor(1f);
+			Click("Customize");
+			EngineLoop.RunFor(2f);
+			QuitToTheMap();
+			EngineLoop.RunFor(2f);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
+			EngineLoop.RunFor(2f);
+			Click("Customize");
+			EngineLoop.RunFor(2f);
+
+			Input("tap", "640", "10");
+			EngineLoop.RunFor(2f);
+			Assert.True(Hub.Game.IsTutorialCompleted("Designer"));
+			// Its window has gone with it, the skip button too.
+			Assert.False(GameScene.Click("SkipTutorial"));
+		}
+
+		[Fact]
 		public void SkippingAsksFirstThenCompletesEveryTutorialAndTheMapLeadsToAGame()
 		{
 			TapAnotherSystem("Designer");
