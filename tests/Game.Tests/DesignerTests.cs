@@ -133,8 +133,7 @@ namespace Game.Tests
 
 			// Left through the pause menu, a new body goes with the designer: no save on the device holds it.
 			Click("AddAsteroid");
-			Click("PauseButton");
-			Click("Quit");
+			QuitToTheMap();
 			Do("background");
 			Assert.Equal(bodies + 1, SavedBodies().Length);
 			Click("GalaxyMapMySolarSystem");
@@ -300,8 +299,7 @@ namespace Game.Tests
 			Tap(Instance(rock).position);
 			Click("BodyRockPlanet_V1");
 			Do("slide", "Color_Hue", "0.75");
-			Click("PauseButton");
-			Click("Quit");
+			QuitToTheMap();
 			Do("background");
 			SystemBodyData saved = SavedBodies()[System.GetAllBodies().ToList().IndexOf(rock)];
 			Assert.Equal("GasPlanet_V1", saved.metaInfoId);
