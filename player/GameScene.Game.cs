@@ -28,11 +28,11 @@ namespace Player
 				{
 					return;
 				}
-				// MAIN leaves the tutorial state at once, before the tutorial chained to it starts;
-				// a state being left already stops its tutorial.
+				// MAIN leaves the tutorial state at once when the tutorial that state starts ends (and is
+				// recorded), before the tutorial chained to it starts; a state being left already stops its tutorial.
 				Hub.TutorialManager.TutorialCompleted += () =>
 				{
-					if (Main.Current.IsActive)
+					if (Main.Current.IsActive && Hub.Game.IsTutorialCompleted("Gameplay"))
 					{
 						Main.SendEvent(new TutorialCompletedEvent());
 					}

@@ -50,21 +50,26 @@ public class BlackholeGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the game: reaching the open exit finishes it, leaving before cancels it.
+    /// Reaching the open exit finishes the game.
+    /// </summary>
+    public void FinishGame()
+    {
+        if (running)
+        {
+            running = false;
+            BlackholeMinigameFinished();
+        }
+    }
+
+    /// <summary>
+    /// Leaving the game before its exit was reached gives it up, also once the exit has opened.
     /// </summary>
     public void StopGame()
     {
         if (running)
         {
             running = false;
-            if (ExitSpawned)
-            {
-                BlackholeMinigameFinished();
-            }
-            else
-            {
-                BlackholeMinigameCancelled();
-            }
+            BlackholeMinigameCancelled();
         }
     }
 

@@ -75,7 +75,7 @@ public class BlackholeShipSpawner : MonoBehaviour
         else if (gameManager.ExitSpawned && Hub.SolarSystem.ExitSpawner.SystemExitInstance == null)
         {
             Hub.SolarSystem.ExitSpawner.SpawnExit(gamePath.EndPoint);
-            Hub.SolarSystem.ExitSpawner.SystemExitInstance.onExitActivated += gameManager.StopGame;
+            Hub.SolarSystem.ExitSpawner.SystemExitInstance.onExitActivated += gameManager.FinishGame;
         }
     }
 }

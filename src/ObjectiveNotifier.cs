@@ -148,6 +148,7 @@ public class ObjectiveNotifier : MonoBehaviour
             // The counter shows this index plus one, e.g. the third of three active objectives
             // reads "3/3".
             displayedMissionIndex = activeObjectives.IndexOf(objective);
+            RefreshObjectiveProgressionText();
             hideWhenNewObjectiveGraphic.SetActive(false);
             showWhenNewObjectiveGraphic.SetActive(true);
             // A new objective stays on screen until the player closes it; only completed

@@ -10,6 +10,8 @@ namespace GUINodes
             base.OnActivate();
             // Switches navigation to customizer mode on entry and leaves it unchanged on exit.
             Hub.Navigation.GameMode = NavigationHub.Mode.CUSTOMIZER;
+            // The ship stays hidden in the designer, also when the map's way in has just built the system.
+            Hub.Game.PauseGame();
             Hub.SolarSystem.DesignerManager.Enter();
         }
 

@@ -185,6 +185,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDesignerEnteredFromTheMapHasTheShipHidden()
+		{
+			RegisterOnTheMap(0);
+			Click("GalaxyMapCustomize");
+			Wait(() => GameScene.Main.Current is StateMainCustomizeSolarSystem);
+			EngineLoop.RunFor(1f);
+
+			ShipPhysics ship = Hub.Ship.Instance.shipPhysics;
+			Assert.False(ship.gameObject.activeInHierarchy);
+			Vector2 position = ship.position;
+			Launch();
+			EngineLoop.RunFor(2f);
+			Assert.Equal(position, ship.position);
+		}
+
+		[Fact]
 		public void ABodyBecomesAnotherOfItsTypeButNotALockedOne()
 		{
 			OpenDesigner(4);
@@ -352,14 +368,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheChosenStyleAndUpgradesShowOnTheShipInTheMenuAndInFlight()
 		{
-			GameScene.Build();
-			InterstellarProfileManager.Logout(true);
-			Register();
-			Save.Resources.ResearchPoints = 50;
-			Save.TutorialsCompleted = new[] { "Designer", "Gameplay" };
-			EngineLoop.RunFor(0.5f);
-			Click("Play");
-			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			RegisterOnTheMap(50);
 			Click("GalaxyMapShip");
 			Wait(() => GameScene.Main.Current is StateMainShipMenu);
 			// The viewer shows the ship from the menu's first visit.

@@ -282,6 +282,21 @@ namespace Game.Tests
 			Click("GalaxyMapBack");
 			Assert.IsType<StateMainBlackholeMinigame>(GameScene.Main.Current);
 			Assert.True(Hub.Ship.BlackholeShipInstance.shipObject.activeInHierarchy);
+
+			// Left once its exit has opened, it is given up all the same, with no reward.
+			GameData game = InterstellarProfileManager.CurrentSaveGame.GameData;
+			int researchPoints = game.Resources.ResearchPoints;
+			// A drag far enough behind the ship at the black hole's zoom launches it, and it is held still.
+			EngineLoop.RunFor(1f);
+			Hold((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 100f).x0y(), 0.5f);
+			Ship.shipPhysics.ApplyForceOnce(-Ship.shipPhysics.velocity);
+			Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
+			QuitToTheMap();
+			Assert.Equal(0, game.Stats.NumberOfBlackholesCompleted);
+			Assert.Equal(researchPoints, game.Resources.ResearchPoints);
+			Assert.Equal(1, journey.Progress);
+			Click("GalaxyMapBack");
+			Assert.IsType<StateMainBlackholeMinigame>(GameScene.Main.Current);
 		}
 	}
 }

@@ -112,6 +112,7 @@ namespace Game.Tests
 			ExploreASharedSystem();
 			Transform notifier = GameObject.Find("ObjectiveNotifier").transform;
 			Func<string, Vector3> scale = name => notifier.Find(name).localScale;
+			Func<string> counter = () => notifier.Find("Panel/Index").GetComponent<UILabel>().localizedText;
 			QuitToTheMap();
 			EngineLoop.RunFor(2f);
 			Click("GalaxyMapBack");
@@ -119,11 +120,13 @@ namespace Game.Tests
 			EngineLoop.RunFor(2f);
 			Assert.Equal(Vector3.one, scale("Panel"));
 			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
+			Assert.Equal("2/2", counter());
 
 			// The objective received first shows once the last one is closed.
 			Click("ObjectivesClose");
 			EngineLoop.RunFor(2.5f);
 			Assert.Equal(Vector3.one, scale("Panel"));
+			Assert.Equal("1/2", counter());
 			Click("ObjectivesClose");
 			EngineLoop.RunFor(2.5f);
 			Assert.Equal(Vector3.zero, scale("Panel"));

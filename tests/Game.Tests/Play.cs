@@ -103,10 +103,10 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// A newly registered player with these research points, past the tutorials, in the
-		/// designer of their own system.
+		/// A newly registered player with these research points, past the tutorials, from the splash
+		/// on the galaxy map.
 		/// </summary>
-		public static void OpenDesigner(int researchPoints)
+		public static void RegisterOnTheMap(int researchPoints)
 		{
 			GameScene.Build();
 			InterstellarProfileManager.Logout(true);
@@ -114,7 +114,18 @@ namespace Game.Tests
 			InterstellarProfileManager.CurrentSaveGame.GameData.Resources.ResearchPoints = researchPoints;
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
 			EngineLoop.RunFor(0.5f);
-			PlayToTheOwnSystem();
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+		}
+
+		/// <summary>
+		/// Such a player in the designer of their own system.
+		/// </summary>
+		public static void OpenDesigner(int researchPoints)
+		{
+			RegisterOnTheMap(researchPoints);
+			Click("GalaxyMapMySolarSystem");
+			Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
 			Click("Customize");
 			EngineLoop.RunFor(0.2f);
 		}

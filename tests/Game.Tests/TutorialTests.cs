@@ -23,6 +23,11 @@ namespace Game.Tests
 
 		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
 
+		/// <summary>
+		/// How the new player goes from the own system to the galaxy map.
+		/// </summary>
+		private Action toTheMap = () => Click("MySolarSystemGalaxyMap");
+
 		private static void Input(params string[] words)
 		{
 			Assert.True(Device.Apply(words), string.Join(" ", words));
@@ -62,7 +67,7 @@ namespace Game.Tests
 				Wait(() => GameScene.Main.Current is StateMainBigBangCutscene);
 				Input("tap", "640", "360");
 				Wait(() => GameScene.Main.Current is StateMainMySolarSystem);
-				Click("MySolarSystemGalaxyMap");
+				toTheMap();
 			}
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
 			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
@@ -122,6 +127,25 @@ namespace Game.Tests
 			EngineLoop.RunFor(1f);
 			Click("GalaxyMapHome");
 			Wait(() => Hub.Game.IsTutorialCompleted("Galaxymap"));
+		}
+
+		[Fact]
+		public void TheDesignerTutorialEndingAsTheGameplayOneIsEnteredLeavesTheGameplayTutorialRunning()
+		{
+			// The Designer tutorial is left running by the pause menu's Quit; the tap on the other system ends it.
+			toTheMap = () =>
+			{
+				EngineLoop.RunFor(1f);
+				Click("Customize");
+				EngineLoop.RunFor(2f);
+				QuitToTheMap();
+			};
+			TapAnotherSystem();
+			EngineLoop.RunFor(1f);
+			Assert.True(Hub.Game.IsTutorialCompleted("Designer"));
+			Assert.IsType<StateTutorial>(GameScene.Main.Current);
+			Launch();
+			Wait(() => Chapter == "Gameplay_SlowDown");
 		}
 
 		[Fact]
