@@ -28,8 +28,9 @@ namespace Player
 				{
 					return;
 				}
-				// MAIN leaves the tutorial state at once when the tutorial that state starts ends (and is
-				// recorded), before the tutorial chained to it starts; a state being left already stops its tutorial.
+				// MAIN leaves the tutorial state at once when the tutorial that state starts (Gameplay, as the
+				// interface sets it) ends and is recorded, not when another tutorial running beside it ends,
+				// before the tutorial chained to it starts; a state being left already stops its tutorial.
 				Hub.TutorialManager.TutorialCompleted += () =>
 				{
 					if (Main.Current.IsActive && Hub.Game.IsTutorialCompleted("Gameplay"))
