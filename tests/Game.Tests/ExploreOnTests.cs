@@ -286,9 +286,9 @@ namespace Game.Tests
 			// Left once its exit has opened, it is given up all the same, with no reward.
 			GameData game = InterstellarProfileManager.CurrentSaveGame.GameData;
 			int researchPoints = game.Resources.ResearchPoints;
-			// A drag far enough behind the ship at the black hole's zoom launches it, and it is held still.
+			// Launched straight on at the black hole's zoom, the ship is held still.
 			EngineLoop.RunFor(1f);
-			Hold((Ship.shipPhysics.position - Ship.shipPhysics.velocity.normalized * 100f).x0y(), 0.5f);
+			Launch(Ship.shipPhysics.position + Ship.shipPhysics.velocity);
 			Ship.shipPhysics.ApplyForceOnce(-Ship.shipPhysics.velocity);
 			Wait(() => Hub.SolarSystem.ExitSpawner.SystemExitInstance != null);
 			QuitToTheMap();
