@@ -90,6 +90,12 @@ public class ObjectiveNotifier : MonoBehaviour
         {
             ShowNewObjectiveReceived(receivedWhenEnabled.Pop());
         }
+
+        // A panel the player opened, still waiting for its close when the screen went, opens again.
+        if (currentObjective == null && closeTimeStamp == float.MaxValue)
+        {
+            ShowActiveObjectives();
+        }
     }
     void OnDisable()
     {

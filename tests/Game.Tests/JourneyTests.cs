@@ -23,6 +23,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Application.logMessageReceived -= Logged;
+			JourneyManager.CancelJourney();
 			InterstellarProfileManager.Logout(true);
 		}
 

@@ -113,29 +113,38 @@ namespace Game.Tests
 			Transform notifier = GameObject.Find("ObjectiveNotifier").transform;
 			Func<string, Vector3> scale = name => notifier.Find(name).localScale;
 			Func<string> counter = () => notifier.Find("Panel/Index").GetComponent<UILabel>().localizedText;
-			QuitToTheMap();
-			EngineLoop.RunFor(2f);
-			Click("GalaxyMapBack");
-			Wait(() => GameScene.Main.Current is StateMainGame);
-			EngineLoop.RunFor(2f);
+			Action visitTheMap = () =>
+			{
+				QuitToTheMap();
+				EngineLoop.RunFor(2f);
+				Click("GalaxyMapBack");
+				Wait(() => GameScene.Main.Current is StateMainGame);
+				EngineLoop.RunFor(2f);
+			};
+			// A button pressed, then the panel and the fold-out button each shown or folded in.
+			Action<string, bool> press = (button, panelShown) =>
+			{
+				Click(button);
+				EngineLoop.RunFor(2.5f);
+				Assert.Equal(panelShown ? Vector3.one : Vector3.zero, scale("Panel"));
+				Assert.Equal(panelShown ? Vector3.zero : Vector3.one, scale("ObjectivesShow"));
+			};
+			visitTheMap();
 			Assert.Equal(Vector3.one, scale("Panel"));
 			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
 			Assert.Equal("2/2", counter());
 
 			// The objective received first shows once the last one is closed.
-			Click("ObjectivesClose");
-			EngineLoop.RunFor(2.5f);
-			Assert.Equal(Vector3.one, scale("Panel"));
+			press("ObjectivesClose", true);
 			Assert.Equal("1/2", counter());
-			Click("ObjectivesClose");
-			EngineLoop.RunFor(2.5f);
-			Assert.Equal(Vector3.zero, scale("Panel"));
-			Assert.Equal(Vector3.one, scale("ObjectivesShow"));
+			press("ObjectivesClose", false);
+			press("ObjectivesShow", true);
 
-			Click("ObjectivesShow");
-			EngineLoop.RunFor(2.5f);
+			// The panel so opened is open again after a visit to the map, and its Close folds it.
+			visitTheMap();
 			Assert.Equal(Vector3.one, scale("Panel"));
-			Assert.Equal(Vector3.zero, scale("ObjectivesShow"));
+			press("ObjectivesClose", false);
+			press("ObjectivesShow", true);
 		}
 
 		[Fact]
