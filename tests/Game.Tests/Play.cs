@@ -37,6 +37,8 @@ namespace Game.Tests
 			LoginResult result = null;
 			InterstellarProfileManager.RegisterEmail(email ?? Guid.NewGuid().ToString("N") + "@example.com", Password, name, (error, login) => result = login);
 			Wait(() => result != null);
+			// The new account's own saves land before the caller's next save can overtake them.
+			EngineLoop.Step();
 		}
 
 		/// <summary>
