@@ -24,6 +24,8 @@ namespace Game.Tests
 		private static void PlayAsGuest(string otherEmail = null)
 		{
 			GameScene.Build();
+			// The other player's system is drawn the same in every run.
+			UnityEngine.Random.seed = 1;
 			InterstellarProfileManager.Logout(true);
 			Register(otherEmail);
 			InterstellarProfileManager.Logout(true);
@@ -142,8 +144,13 @@ namespace Game.Tests
 		[Fact]
 		public void AGuestLoggingInChoosesTheDevicesProgressInTheConflictPopup()
 		{
+			// A service of its own, so the map offers the other player's system alone; its pickups
+			// and the ship's start are drawn the same in every run.
+			GameScene.Server = GameServer.Start(0);
+			Configuration.WebServiceUrl = GameScene.Server.Url;
 			string email = Guid.NewGuid().ToString("N") + "@example.com";
 			PlayAsGuest(email);
+			Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 1;
 			ExploreAnotherSystem();
 			// The ship is launched and flies to a planet, whose pickups give experience.
 			Launch();
