@@ -105,8 +105,8 @@ public static class BraroLinPatchSyncer {
 
     private static void MarkAsSynced(PatchUnlockable[] unlockables) {
         for (int i = 0; i < unlockables.Length; i++) {
-            // Marks by PatchId even for score patches, so a patch found without a matching saved
-            // PatchId leaves patch null here.
+            // Marks by PatchId even for score patches; GetPatch adds the saved entry when there is
+            // none, so every patch is marked.
             var patch = InterstellarProfileManager.CurrentSaveGame.GameData.GetPatch(unlockables[i].PatchId);
             patch.AddEnvironment(ENVIRONMENT_ID);
         }

@@ -22,13 +22,14 @@ public class EncryptedPrefs
 	
 
 	/// <summary>
-	/// Only the stored entries are deleted; the in-memory dictionary and the loaded flag stay, so
-	/// later reads still see old values and the next Save writes them back.
+	/// Deletes the stored entries and empties the in-memory dictionary, so later reads and the next
+	/// Save see no old values.
 	/// </summary>
 	public static void Clear()
 	{
 		PlayerPrefs.DeleteKey(CONTENT_KEY);
 		PlayerPrefs.DeleteKey(SIGNATURE_KEY);
+		content.Clear();
 	}
 
 	/// <summary>

@@ -30,12 +30,14 @@ public class FacebookWebFriendLoader : FacebookFriendLoader
 	{
 		Debug.Log (string.Format ("Received Facebook Javascript SDK response:\n{0}", req.result));
 		req.onComplete -= OnLoadFriendsRequestComplete;
+		string[] friends;
 		try {
-			ArrayList friends = JSON.JsonDecode (req.result) as ArrayList;
-			loadCallback (null, friends.Cast<string> ().ToArray ());
+			friends = (JSON.JsonDecode (req.result) as ArrayList).Cast<string> ().ToArray ();
 		} catch (Exception ex) {
 			Debug.Log (string.Format ("Unable to load friends from Facebook response.\n{0}", ex.ToString ()));
 			loadCallback (WebErrorLookup.ErrorFromCode (WebError.ErrorCode.InsufficientPermissions), null);
+			return;
 		}
+		loadCallback (null, friends);
 	}
 }

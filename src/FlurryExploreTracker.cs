@@ -34,6 +34,19 @@ public class FlurryExploreTracker : MonoBehaviour
 
 		GameEvents.Unsubscribe<GUINodes.StatePauseWait.PauseEvent>(OnGamePause);
 	}
+
+	/// <summary>
+	/// A ship still flying lets go of the tracker's handlers when the tracker is destroyed.
+	/// </summary>
+	protected void OnDestroy()
+	{
+		if (shipCargo != null)
+		{
+			shipCollision.onCollision	-= OnShipCollided;
+			shipCargo.Fuel.onDepleted	-= OnResourceDepleted;
+			shipCargo.Solar.onDepleted	-= OnResourceDepleted;
+		}
+	}
 	#endregion
 
 	#region Private Fields
@@ -42,6 +55,8 @@ public class FlurryExploreTracker : MonoBehaviour
 	private bool				isExploring;
 	private Timer				exploreTimer;
 	private CollisionInfo		lastCollision;
+	private ShipCollision		shipCollision;
+	private ShipCargo			shipCargo;
 	#endregion
 
 	#region Private Methods
@@ -51,10 +66,10 @@ public class FlurryExploreTracker : MonoBehaviour
 	/// </summary>
 	private void OnExploreStarted()
 	{
-		// A second start during an active session is ignored, keeping the first timer and orbit
-		// tracker.
-		if (isExploring) return;
+		// A second start during an active session ends that session first.
+		OnExploreStopped();
 		isExploring = true;
+		systemsPlayedThisSession++;
 
 		// The timer is replaced on every new session, so the out-of-power times are measured from
 		// the latest start.
@@ -91,11 +106,13 @@ public class FlurryExploreTracker : MonoBehaviour
 	private void OnShipSpawned()
 	{
 		var shipObject = Hub.Ship.Instance.shipObject;
-		// Handlers are added on each spawn and never removed here, so repeated spawns on the same
-		// ship objects add handlers again.
-		shipObject.GetComponentInChildren<ShipCollision>().onCollision += OnShipCollided;
-		Hub.Ship.Instance.shipCargo.Fuel.onDepleted		+= OnResourceDepleted;
-		Hub.Ship.Instance.shipCargo.Solar.onDepleted	+= OnResourceDepleted;
+		// Each spawn makes a new ship, whose handlers go with it; the ship kept here lets go of
+		// them if the tracker goes first.
+		shipCollision = shipObject.GetComponentInChildren<ShipCollision>();
+		shipCargo = Hub.Ship.Instance.shipCargo;
+		shipCollision.onCollision += OnShipCollided;
+		shipCargo.Fuel.onDepleted		+= OnResourceDepleted;
+		shipCargo.Solar.onDepleted	+= OnResourceDepleted;
 	}
 
 	private void OnShipCollided(CollisionInfo info)

@@ -49,6 +49,11 @@ public class FlurryStatTracker : MonoBehaviour
 		Hub.Game.onTutorialPartCompleted		+= OnTutorialCompleted;
 		GameEvents.Subscribe<PatchUnlockedEvent>(OnPatchUnlocked);
 		InterstellarProfileManager.onUserProfileChanged	+= OnUserProfileChanged;
+		// Enabled again, the tracker follows the profile that is current now.
+		if (currentProfile != null)
+		{
+			OnUserProfileChanged(InterstellarProfileManager.CurrentSaveGame.Profile);
+		}
 	}
 	
 	/// <summary>
@@ -59,6 +64,10 @@ public class FlurryStatTracker : MonoBehaviour
 		Hub.Game.onTutorialPartCompleted		-= OnTutorialCompleted;
 		GameEvents.Unsubscribe<PatchUnlockedEvent>(OnPatchUnlocked);
 		InterstellarProfileManager.onUserProfileChanged	-= OnUserProfileChanged;
+		if (currentProfile != null)
+		{
+			currentProfile.GameData.Resources.onResourceAmountChanged -= OnResourcesChanged;
+		}
 	}
 	
 	/// <summary>
@@ -126,6 +135,8 @@ public class FlurryStatTracker : MonoBehaviour
 		if (currentProfile != null)
 		{
 			currentProfile.GameData.Resources.onResourceAmountChanged += OnResourcesChanged;
+			// Thresholds go on from the new profile's distance.
+			lastThreshold = Mathf.Floor(currentProfile.GameData.DistanceTravelled / DISTANCE_THRESHOLD) * DISTANCE_THRESHOLD;
 		}
 	}
 	

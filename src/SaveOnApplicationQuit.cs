@@ -57,8 +57,8 @@ public class SaveOnApplicationQuit : MonoBehaviour
 	/// <param name="focusStatus">If set to <c>true</c> focus status.</param>
 	private void OnApplicationFocus( bool focusStatus )
 	{
-		// Saves only when focusStatus is true. A false focus event never saves.
-		if( focusStatus && SaveOnFocus )
+		// Saves when the focus is lost. Regaining it does nothing.
+		if( !focusStatus && SaveOnFocus )
 		{
 			// Save the game
 			InterstellarProfileManager.SaveGameData( InterstellarProfileManager.CurrentSaveGame.Profile, null );

@@ -19,6 +19,7 @@ public class UpsightPlacementContainer : MonoBehaviour {
 
 	private Timer timeoutTimer;
 	private bool hasPreloaded;
+	private bool displaying;
 	private float alpha;
 
 	private static Material _backgroundMaterial;
@@ -45,6 +46,19 @@ public class UpsightPlacementContainer : MonoBehaviour {
 
 	protected void Awake() {
 		if (autoPreloadNext) { Preload(); }
+	}
+
+	/// <summary>
+	/// A placement still pending or shown when the container goes lets go of the shared events and
+	/// of the active flag, so later placements can show.
+	/// </summary>
+	protected void OnDestroy() {
+		if (displaying) {
+			UpsightManager.contentDismissedEvent -= OnPlacementClosed;
+			UpsightManager.contentRequestFailedEvent -= OnPlacementClosed;
+			UpsightManager.contentWillDisplayEvent -= OnContentDisplaying;
+			placementActive = false;
+		}
 	}
 
 	#region UI Drawing
@@ -97,6 +111,7 @@ public class UpsightPlacementContainer : MonoBehaviour {
 
 		// Set before the popup wait so a second TryDisplay during the wait is refused.
 		placementActive = true;
+		displaying = true;
 
 		// Wait until no popup is active before sending the content request.
 		while (GUINodes.PopupState.PopupActive) { yield return null; }
@@ -129,6 +144,7 @@ public class UpsightPlacementContainer : MonoBehaviour {
 		FadeOutBackground();
 
 		placementActive = false;
+		displaying = false;
 		// Restarting both timers starts the cooldowns: 5 seconds for all placements and the
 		// serialized timeout for this one.
 		globalTimeoutTimer = new Timer(GLOBAL_TIMEOUT, true);

@@ -201,27 +201,32 @@ namespace UserData
 		}
 
 		/// <summary>
-		/// An unsupported URL or a failed download copies the default icon pixels into picture. The
-		/// sizes match because picture was created with the default icon's dimensions.
+		/// An unsupported URL or a failed download copies the default icon pixels into the private
+		/// texture, first sized back to the default icon's dimensions, which a download changes.
 		/// </summary>
 		private IEnumerator Download (string url)
 		{
+			// Downloads write into the user's own texture, never into the shared default icon that
+			// picture returns while public user content is disabled.
+			if (_picture == null) {
+				picture = CreateUniqueIcon ();
+			}
 			if (IsSupportedImage (url)) {
 				WWW download = new WWW (url);
 				yield return download;
 
 				if (string.IsNullOrEmpty (download.error)) {
-					// Replaces the private texture's contents with the downloaded image. Reading
-					// picture here creates that texture if it does not exist yet.
-					download.LoadImageIntoTexture (picture);
+					// Replaces the private texture's contents with the downloaded image.
+					download.LoadImageIntoTexture (_picture);
 					yield break;
 				} else {
 					Debug.LogError (string.Format ("[SocialUser] Error downloading picture for user '{0}' ({1}).", name, url));
 				}
 			} 
 			
-			picture.SetPixels32 (defaultIcon.GetPixels32 ());
-			picture.Apply ();
+			_picture.Resize (defaultIcon.width, defaultIcon.height);
+			_picture.SetPixels32 (defaultIcon.GetPixels32 ());
+			_picture.Apply ();
 		}
 
 		public override string ToString ()

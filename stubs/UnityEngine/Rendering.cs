@@ -29,7 +29,7 @@ namespace UnityEngine {
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
 		// A texture asset read by Resources: a blank one-pixel placeholder.
 		Texture2D() : this(1, 1) { }
-		void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
+		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; image = null; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		// Reads from the active render target, which holds no drawing: the pixels read are clear.

@@ -178,6 +178,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASecondSystemExploredTimesItsOutOfPowerFromItsOwnStart()
+		{
+			// A service of its own, so the map offers this test's systems alone, drawn the same in
+			// every run, as are the ship's starts.
+			GameScene.Server = GameServer.Start(0, null, 1);
+			Configuration.WebServiceUrl = GameScene.Server.Url;
+			UnityEngine.Random.seed = 1;
+			StartRegistered();
+			InterstellarProfileManager.Logout(true);
+			Register();
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+			Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 1;
+			ExploreFromTheMap();
+			BasicSolarSystemData first = Explored;
+			EngineLoop.RunFor(10f);
+			QuitToTheMap();
+			GalaxyMapSpawner spawner = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			EngineLoop.RunFor(1.5f);
+			float started = Time.realtimeSinceStartup;
+			Hold(spawner.SpawnedIcons.OfType<SystemGalaxyMapIcon>().First(icon => icon.Data != first).transform.position, 0.1f);
+			Wait(() => GameScene.Main.Current is StateMainGame && Explored != first);
+			EngineLoop.RunFor(1f);
+			string outOfPower = null;
+			Application.LogCallback logged = (text, trace, type) => { if (text.StartsWith("[Flurry] Explore Out of Solar Power")) outOfPower = text; };
+			Application.logMessageReceived += logged;
+			try
+			{
+				Launch(Vector2.zero);
+				Do("key", "UpArrow", "6");
+			}
+			finally
+			{
+				Application.logMessageReceived -= logged;
+			}
+
+			Assert.NotNull(outOfPower);
+			float time = float.Parse(outOfPower.Substring(outOfPower.IndexOf("Time=") + 5));
+			Assert.True(time <= Time.realtimeSinceStartup - started, outOfPower);
+		}
+
+		[Fact]
 		public void AfterAGameTheMapRunsItsTimeWithTheShipInertAndAFailedLoadOffersRetry()
 		{
 			StartRegistered();

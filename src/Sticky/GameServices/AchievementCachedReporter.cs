@@ -55,10 +55,15 @@ namespace Sticky.GameServices
             if (!highestProgressLookup.TryGetValue(data.Id, out achievementProgression) ||
                 achievementProgression < data.Progress)
             {
-                reporter.Progress(data.Progress, data.Id, ProgressReported);
-                // Recorded before the result arrives, so a failed report still blocks an equal or
-                // lower retry.
-                highestProgressLookup[data.Id] = data.Progress;
+                // Recorded once the report succeeds, so a failed one is sent again on the next call.
+                reporter.Progress(data.Progress, data.Id, success =>
+                {
+                    if (success)
+                    {
+                        highestProgressLookup[data.Id] = data.Progress;
+                    }
+                    ProgressReported(success);
+                });
             }
             else
             {

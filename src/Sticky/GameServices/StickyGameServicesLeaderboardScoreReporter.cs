@@ -49,7 +49,7 @@ namespace Sticky.GameServices
 		public void Post(long score, string leaderboardId, Action<bool> callback)
 		{
 			// The callback and score are stored before the id check; for an invalid id nothing is
-			// sent and the callback is never invoked.
+			// sent and the callback is told the post failed.
 			string userId = InterstellarProfileManager.CurrentSaveGame.Profile.Id;
 			finishedCallback = callback;
 			receivedScore = score;
@@ -63,6 +63,10 @@ namespace Sticky.GameServices
 				loadParameters["timestamp"] = currentTime.ToString();
 
 				SendLeaderboardScore(loadParameters);
+			}
+			else
+			{
+				callback(false);
 			}
 		}
 
