@@ -17,7 +17,7 @@ public class CameraHub {
 
     public CameraEvents Events {
         get {
-            return events ?? (events = Hierarchy.GetComponentWithTag<CameraEvents>("CameraSystem"));	
+            return events != null ? events : (events = Hierarchy.GetComponentWithTag<CameraEvents>("CameraSystem"));	
         }
     }
 }

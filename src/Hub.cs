@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Static hubs shared by the whole game, created when the class is first used; scene components are
-/// found by tag on first read and kept.
+/// found by tag on first read and kept while they live.
 /// </summary>
 public class Hub {
     public static CameraHub Camera = new CameraHub();
@@ -19,25 +19,25 @@ public class Hub {
 
     public static InputManager Input {
         get {
-            return input ?? (input = Hierarchy.GetComponentWithTag<InputManager>());
+            return input != null ? input : (input = Hierarchy.GetComponentWithTag<InputManager>());
         }
     }
 
     public static ZoomEvents ZoomEvents {
         get {
-            return zoomEvents ?? (zoomEvents = Hierarchy.GetComponentWithTag<ZoomEvents>());
+            return zoomEvents != null ? zoomEvents : (zoomEvents = Hierarchy.GetComponentWithTag<ZoomEvents>());
         }
     }
 
     public static TutorialManager TutorialManager {
         get {
-            return tutorialManager ?? (tutorialManager = Hierarchy.GetComponentWithTag<TutorialManager>());
+            return tutorialManager != null ? tutorialManager : (tutorialManager = Hierarchy.GetComponentWithTag<TutorialManager>());
         }
     }
 
     public static FlightTutorialSceneManager FlightTutorialSceneManager {
         get {
-            return flightTutorialSceneManager ?? (flightTutorialSceneManager = Hierarchy.GetComponentWithTag<FlightTutorialSceneManager>());
+            return flightTutorialSceneManager != null ? flightTutorialSceneManager : (flightTutorialSceneManager = Hierarchy.GetComponentWithTag<FlightTutorialSceneManager>());
         }
     }
 }

@@ -16,6 +16,7 @@ public class NebulaCustomizer : MonoBehaviour
     public void SetNebulaData(int seed)
     {
         nebulaData = new NebulaData ();
+        this.seed = seed;
 
         // Saves and restores Unity's global random state so seeding here does not change other
         // random sequences.

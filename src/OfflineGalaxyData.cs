@@ -75,8 +75,8 @@ public class OfflineGalaxyData : ScriptableObjectBase<OfflineGalaxyData> {
 			}
 
 			// Each journey picks 5 distinct files without replacement, so at least 5 files are
-			// needed. This check requires 6 or more.
-			if (dataFilesLength > 5) {
+			// needed.
+			if (dataFilesLength >= 5) {
 				mapData.journeys = new JourneyData[5];
 				for (int i = 0; i < mapData.journeys.Length; i++) {
 					JourneyData journeyData = new JourneyData();

@@ -1,6 +1,6 @@
 /// <summary>
-/// Spawners are found by tag on first use and kept; the upgrade and style hubs are created once
-/// with the ShipHub.
+/// Spawners are found by tag on first use and kept while they live; the upgrade and style hubs
+/// are created once with the ShipHub.
 /// </summary>
 public class ShipHub {
     private ShipSpawner spawner;
@@ -18,13 +18,13 @@ public class ShipHub {
 
     public ShipSpawner Spawner {
         get {
-            return spawner ?? (spawner = Hierarchy.GetComponentWithTag<ShipSpawner>());
+            return spawner != null ? spawner : (spawner = Hierarchy.GetComponentWithTag<ShipSpawner>());
         }
     }
 
     public BlackholeShipSpawner BlackholeShipSpawner {
         get {
-            return blackholeShipSpawner ?? (blackholeShipSpawner = Hierarchy.GetComponentWithTag<BlackholeShipSpawner>());
+            return blackholeShipSpawner != null ? blackholeShipSpawner : (blackholeShipSpawner = Hierarchy.GetComponentWithTag<BlackholeShipSpawner>());
         }
     }
 

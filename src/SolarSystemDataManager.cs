@@ -73,18 +73,21 @@ public static class SolarSystemDataManager {
 
 	/// <summary>
 	/// Each requested id present in the response replaces its cache entry; ids missing from the
-	/// response keep any older entry.
+	/// response keep any older entry, as do all on error.
 	/// </summary>
 	public static void LoadBasicSolarSystemData(string[] ids, Action<WebError, IEnumerable<BasicSolarSystemData>> callback = null)
 	{
 		WebService.WebServiceClient.LoadBasicSystemData(ids, (error, data) =>
 		{
-			foreach (var id in ids)
+			if (!error)
 			{
-				var sys = data.Where(bssd => bssd.Id == id).FirstOrDefault();
-				if (sys != null)
+				foreach (var id in ids)
 				{
-					loadedBasicData[id] = sys;
+					var sys = data.Where(bssd => bssd.Id == id).FirstOrDefault();
+					if (sys != null)
+					{
+						loadedBasicData[id] = sys;
+					}
 				}
 			}
 				

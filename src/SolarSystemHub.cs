@@ -10,19 +10,19 @@ public class SolarSystemHub {
 
     public SolarSystemSpawner Spawner {
         get {
-            return spawner ?? (spawner = Hierarchy.GetComponentWithTag<SolarSystemSpawner>());
+            return spawner != null ? spawner : (spawner = Hierarchy.GetComponentWithTag<SolarSystemSpawner>());
         }
     }
 
     public SystemExitSpawner ExitSpawner {
         get {
-            return exitSpawner ?? (exitSpawner = Hierarchy.GetComponentWithTag<SystemExitSpawner>());
+            return exitSpawner != null ? exitSpawner : (exitSpawner = Hierarchy.GetComponentWithTag<SystemExitSpawner>());
         }
     }
 
     public DesignerSystemManager DesignerManager {
         get {
-            return designerManager ?? (designerManager = Hierarchy.GetComponentWithTag<DesignerSystemManager>());
+            return designerManager != null ? designerManager : (designerManager = Hierarchy.GetComponentWithTag<DesignerSystemManager>());
         }
     }
 

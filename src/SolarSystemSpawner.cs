@@ -143,8 +143,9 @@ public class SolarSystemSpawner : MonoBehaviour
 			{
 				foreach (var subBody in ring.Bodies)
 				{
-					SystemBody systemBody = SolarSystemInstance.bodies.Where(b => b.data == subBody).First();
-					systemBody.orbitParent = body;
+					// Children added with this body come after it and find it as they are made.
+					SystemBody systemBody = SolarSystemInstance.bodies.Where(b => b.data == subBody).FirstOrDefault();
+					if (systemBody != null) systemBody.orbitParent = body;
 				}
 			}
 		}

@@ -184,6 +184,6 @@ public class SystemBody : MonoBehaviour
 
 	public void DisplayCreationEffect()
 	{
-		creationTime = Time.time;
+		creationTime = Time.realtimeSinceStartup;
 	}
 }

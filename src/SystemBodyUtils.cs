@@ -41,7 +41,6 @@ public static class SystemBodyUtils
     /// </summary>
     public static bool AreRingsIntersecting(float ringARadius, float ringAWidth, float ringBRadius, float ringBWidth)
     {
-        // Equal radii always return false, even for wide rings that overlap completely.
         if (ringARadius > ringBRadius)
         {
             // A at 10 width 2 and B at 7 width 2: 10-2=8 < 7+2=9, so they intersect.
@@ -58,7 +57,7 @@ public static class SystemBodyUtils
             }
         }
 
-        return false;
+        return ringARadius == ringBRadius;
     }
 
 	/// <summary>

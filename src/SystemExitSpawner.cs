@@ -68,11 +68,10 @@ public class SystemExitSpawner : MonoBehaviour
 		}
 		else
 		{
-		    // Only points more than 200 units from the ship's spawn point qualify. The test uses
-		    // Vector2 on 3D points, so only x and y count and z is dropped. If none qualify, the
-		    // index becomes -1 and the lookup fails.
+		    // Only points more than 200 units from the ship's spawn point qualify. If none qualify,
+		    // the index becomes -1 and the lookup fails.
 		    var spawnPosition = spawnPointPositions.Where(
-		        t => Vector2.Distance(Hub.Ship.Spawner.shipSpawnLocation, t) > 200).Random();
+		        t => Vector3.Distance(Hub.Ship.Spawner.shipSpawnLocation, t) > 200).Random();
 		    
 			SystemExitInstance = SpawnExit(transform, spawnPointPositions.IndexOf(spawnPosition));
         }

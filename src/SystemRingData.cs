@@ -36,15 +36,14 @@ public class SystemRingData
 		get{ return radius; }
     }
     /// <summary>
-    /// Radius includes the ellipse width, and the setter stores the base radius using the current
-    /// width.
+    /// Radius includes the ellipse width, and the setter stores the base radius that gives it.
     /// </summary>
     public float Radius
     {
         get { return radius + EllipseWidth; }
         set
         {
-            radius = value - EllipseWidth;
+            radius = value / (1 + GameSettings.MaxEllipseFrac * Ellipseness);
         }
     }
 

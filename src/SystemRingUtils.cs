@@ -196,8 +196,8 @@ public static class SystemRingUtils
 	{
 		SystemBodyData parentBody = ring.Owner;
 		
-		// Recursion needs a parentRing at each level; a single-ring body with none fails here.
-		if (parentBody.ringCount > 1)
+		// A top body with a single ring gives that ring, which has no siblings.
+		if (parentBody.ringCount > 1 || parentBody.parentRing == null)
 		{
 			return ring;
 		}

@@ -202,6 +202,14 @@ namespace Game.Tests
 				Assert.IsType<StatePopupConfirmCancel>(GameScene.Popup.Current);
 				Assert.False(ship.shipObject.activeSelf);
 				Assert.Equal(position, ship.shipPhysics.position);
+
+				// The retry finds the map, but no service for the map's systems: retry is offered again.
+				PopupScreen retry = ((PopupState)GameScene.Popup.Current).Screen;
+				PopupRequest first = retry.Request;
+				Configuration.WebServiceUrl = service;
+				UICamera.Click(GameObject.Find("PopupConfirmCancelConfirm"));
+				Configuration.WebServiceUrl = "http://127.0.0.1:9/";
+				Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel && retry.Request != first);
 			}
 			finally
 			{
