@@ -174,6 +174,7 @@ public class ObjectiveNotifier : MonoBehaviour
     private void ShowFinishedObjective(ObjectiveBase objective, bool success)
     {
         activeObjectives.Remove(objective);
+        RefreshObjectiveProgressionText();
         if (activeObjectives.Count == 0)
         {
             HideFoldoutButton();
@@ -184,8 +185,9 @@ public class ObjectiveNotifier : MonoBehaviour
             hideWhenOneObjective[i].SetActive(activeObjectives.Count > 1);
         }
 
-        // Failed objectives are only removed from the list and get no pop-up.
-        if (success)
+        // Failed objectives, and those finished while this object is inactive (where no sequence
+        // can start), are only removed from the list and get no pop-up.
+        if (success && gameObject.activeInHierarchy)
         {
             if (currentObjective == null)
             {
@@ -296,6 +298,7 @@ public class ObjectiveNotifier : MonoBehaviour
             displayedMissionIndex = activeObjectives.Count - 1;
         }
         RefreshObjectiveProgressionText();
+        DecorateTextField();
     }
 
     public void ShowNextObjective()
@@ -310,6 +313,7 @@ public class ObjectiveNotifier : MonoBehaviour
         // zero.
         displayedMissionIndex %= activeObjectives.Count;
         RefreshObjectiveProgressionText();
+        DecorateTextField();
     }
 
     public void HideActiveObjectives()

@@ -141,9 +141,11 @@ public class Objectives
                 //If not, start a new objective
                 else
                 {
-                    // First assumes at least one candidate is yielded; if there are too few bodies
-                    // the sequence is empty and this throws.
-                    StartObjective(GetObjectiveTypes(1).First());
+                    // Starts nothing when no candidate is yielded, as when there are too few bodies.
+                    foreach (var objData in GetObjectiveTypes(1))
+                    {
+                        StartObjective(objData);
+                    }
                 }
             }
             else
@@ -250,12 +252,13 @@ public class Objectives
         //If there aren't enough bodies to randomize through, redo randomization
         if (availableBodies.Count < count)
         {
-            // Not enough unused bodies: fall back to the oldest used bodies, which sit at the
-            // front because new ones are appended.
-            if ((usedBodies.Count >= count))
+            // Not enough unused bodies: fall back to the oldest used bodies that no active objective
+            // reserves, which sit at the front because new ones are appended.
+            List<SystemBody> freeUsedBodies = usedBodies.Where(b => bodies.Contains(b)).ToList();
+            if ((freeUsedBodies.Count >= count))
             {
                 //Use the least used bodies and use those to fill any gap in count
-                availableBodies = new List<SystemBody>(usedBodies.GetRange(0, count));
+                availableBodies = new List<SystemBody>(freeUsedBodies.GetRange(0, count));
             }
             else
             {

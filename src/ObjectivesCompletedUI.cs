@@ -23,8 +23,8 @@ public class ObjectivesCompletedUI : MonoBehaviour
 
     private void OnObjectivesCompleted(ObjectivesCompletedEvent evt)
     {
-        // Started by name without stopping, so a second event during the 5 s can hide the message
-        // early.
+        // A second event during the 5 s starts the display again instead of running beside it.
+        StopCoroutine("ShowMessage");
         StartCoroutine("ShowMessage");
     }
 

@@ -363,7 +363,7 @@ public class TutorialGameplayFlyToPlanetFromOrbit : TutorialChapterBase
         base.Cleanup();
 
         if (Hub.Ship.Instance != null)
-            Hub.Ship.Instance.shipOrbitting.RemoveOverrideOrbitSettings(targetBody);
+            Hub.Ship.Instance.shipOrbitting.RemoveOverrideOrbitSettings(Hub.SolarSystem.Instance.bodies.First());
 
         if (spriteMarker != null)
             GameObject.DestroyImmediate(spriteMarker.gameObject);

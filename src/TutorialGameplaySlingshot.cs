@@ -76,7 +76,7 @@ public class TutorialGameplaySlingshot : TutorialChapterBase {
 				// Moves the marker far off-screen to hide it once the player starts adjusting.
 				spriteMarker.position = new Vector3(-999999, -999999, -999999);
 			}
-			else
+			else if (Hub.Ship.Instance != null)
 			{
 				//ship speed direction is cross
 				ShipHandle ship = Hub.Ship.Instance;

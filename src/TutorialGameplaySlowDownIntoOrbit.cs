@@ -131,4 +131,14 @@ public class TutorialGameplaySlowDownIntoOrbit : TutorialChapterBase {
 			yield return null;
 		}
 	}
+	
+	protected override void Cleanup()
+	{
+		base.Cleanup();
+		
+		if (spriteMarker != null)
+		{
+			GameObject.Destroy(spriteMarker.gameObject);
+		}
+	}
 }

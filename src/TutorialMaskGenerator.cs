@@ -148,14 +148,14 @@ public class TutorialMaskGenerator : TutorialSystemBase
 
 		Collider coll;
 		// Compares the topmost UI hit at the mask centre with the bound button; any other collider
-		// there ends the chapter.
+		// there fails the chapter.
 		if( maskData != null && maskData.FailTutorialOnButtonObstructed == true && buttonToContinue != null && TryGetCenterCollider(out coll) == true && coll != buttonToContinue.collider )
 		{
 			UnRegisterCenterButton();
-			tutorial.Skip();
+			tutorial.ExternalForceFail();
 		}
 
-		if( maskData != null && buttonToContinue != null && maskData.FailTutorialOnMaskLookupHide == true && TryGetCenterCollider(out coll) == true && coll != buttonToContinue.collider )
+		if( maskData != null && maskData.FailTutorialOnMaskLookupHide == true && transformLookup.ContainsKey(maskData.MaskTopLeftId) && transformLookup[maskData.MaskTopLeftId].gameObject.activeInHierarchy == false )
 		{
 			UnRegisterCenterButton();
 			tutorial.ExternalForceFail();

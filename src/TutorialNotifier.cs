@@ -41,6 +41,7 @@ public class TutorialNotifier : TutorialSystemBase
 	private bool isCompleteWindowVisible;
 	private bool allowNextButton;
 	private float hideTimeStamp;
+	private TutorialChapterBase completedTutorial;
 	private TutorialNotifierData notifierData;
 
 	protected override void ReceivedTutorial()
@@ -52,6 +53,7 @@ public class TutorialNotifier : TutorialSystemBase
 	{
 		// Ends the wait loop in ShowWindow so the window starts hiding.
 		hideTimeStamp = Time.realtimeSinceStartup;
+		completedTutorial = tutorial;
 		if (success == true)
 		{
 			if (notifierData.ShowCompletedPopup == true)
@@ -70,6 +72,7 @@ public class TutorialNotifier : TutorialSystemBase
 
 	private IEnumerator ShowWindow()
 	{
+		TutorialChapterBase shownTutorial = tutorial;
 		// Waits for the previous chapter's window and popup to finish before this chapter's window
 		// reuses the same labels.
 		while(isCompleteWindowVisible == true || isTutWindowVisible == true)
@@ -95,8 +98,11 @@ public class TutorialNotifier : TutorialSystemBase
 			nextLabel.text = notifierData.NextButtonText;
 
 		// Keeps the window open until CompletedTutorial or NexPressed sets the stamp to the
-		// current time.
-		hideTimeStamp = float.MaxValue;
+		// current time; a chapter that completed while this waited keeps its stamp.
+		if( completedTutorial != shownTutorial )
+		{
+			hideTimeStamp = float.MaxValue;
+		}
 		isTutWindowVisible = true;
 		if( notifierData.AnimateIn == true )
 		{

@@ -106,6 +106,8 @@ namespace Game.Tests
 			Wait(() => Vector2.Dot(Ship.shipPhysics.position.normalized, planet.normalized) > 0.9f);
 			Input("tap", "RockPlanet_V1");
 			Wait(() => Chapter == "Gameplay_Exit");
+			// The ship that flew to the planet may orbit the first body again.
+			Assert.True(Ship.shipOrbitting.GetOrbitSettings(Hub.SolarSystem.Instance.bodies.First()).AllowAutoOrbit);
 
 			// The planet nearest the exit brings it in reach; zoomed in, a drag towards it flies through.
 			Input("tap", "TerraPlanet_V1");
@@ -120,6 +122,8 @@ namespace Game.Tests
 				Hold(Ship.shipPhysics.position + (exit.position - Ship.shipPhysics.position).normalized * 50f, 2f);
 			}
 			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			// The chapters' markers have gone with them.
+			Assert.Null(GameObject.Find("TargetBodyMarker"));
 
 			Assert.Equal(new[] { "Gameplay_Slingshot", "Gameplay_SlowDown", "Gameplay_Orbit", "Gameplay_Target", "Gameplay_Planet", "Gameplay_Pickup", "Gameplay_Exit", "Gameplay_Wormhole" }, chapters.Distinct().Take(8));
 			Assert.Equal(new[] { "Gameplay" }, InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted);
