@@ -78,9 +78,9 @@ public class CargoUI : ShipUI
     
     protected void Update()
     {
-        // cargoInfo and blipToggles are set only when the ship spawns, so nothing runs before
-        // that.
-        if(!ShipSpawned)
+        // cargoInfo and blipToggles are set only when the ship spawns with a capped cargo, so
+        // nothing runs before that.
+        if(!ShipSpawned || !cargoInfo.Cap.HasValue)
             return;
         
         if(cargoInfo.Active)

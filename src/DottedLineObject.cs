@@ -35,9 +35,8 @@ public class DottedLineObject : MonoBehaviour
         GL.PushMatrix ();
         GL.MultMatrix (transform.localToWorldMatrix);
 
-        // The transform's matrix is already applied, yet the ellipse centre is also the world
-        // position, so a non-origin object is offset twice.
-        GLUtils.DrawDottedEllipse(new Math2D.Ellipse((Vector2)transform.position, size, size, 0f), dotsPerMeter, dotWidth, dotLength, new Color(color.r ,color.g, color.b, color.a));	
+        // The transform's matrix places the ellipse, so its centre is the local origin.
+        GLUtils.DrawDottedEllipse(new Math2D.Ellipse(Vector2.zero, size, size, 0f), dotsPerMeter, dotWidth, dotLength, new Color(color.r ,color.g, color.b, color.a));	
         
         GL.PopMatrix ();
     }

@@ -107,12 +107,13 @@ public class FloatersUI : MonoBehaviour
     protected void OnDestroy()
     {
         Hub.Ship.Spawner.onShipSpawned -= OnShipSpawned;
+        if(Hub.Ship.Instance != null)
+            Hub.Ship.Instance.shipResourceCollector.ResourceGathered -= OnResourceGathered;
     }
 
     private void OnShipSpawned()
     {
-        // Added on every spawn and never removed, so the collector of each spawned ship raises
-        // this handler.
+        // Added on every spawn and removed from the ship there is when this UI is destroyed.
         Hub.Ship.Instance.shipResourceCollector.ResourceGathered += OnResourceGathered;
     }
 

@@ -17,6 +17,8 @@ public class GradientMultiplier : MonoBehaviour {
             // Rebuilds the texture only when colours, size or the texture itself changed since the
             // last build.
             if (top != _gt || bottom != _gb || _grad == null || _gs != gradientSize) {
+                if (_grad != null)
+                    DestroyImmediate(_grad);
                 _grad = new Texture2D (1, gradientSize, TextureFormat.ARGB32, false);
                 var colors = new Color[gradientSize];
                 for (var i = 0; i < gradientSize; i++) {

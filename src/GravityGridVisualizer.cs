@@ -91,6 +91,8 @@ public class GravityGridVisualizer : MonoBehaviour
         cells = mobileCells;
 		if (!LowEndSettings.IsFeatureSupported(LowEndSettings.GraphicalFeature.ExcessiveGeometry))
 			cells = lowEndDeviceCells;
+		if (mesh != null)
+			DestroyImmediate(mesh);
 		mesh = new Mesh();
 		mf.mesh = mesh;
 

@@ -25,10 +25,9 @@ public class LookAtCameraBehaviour : CameraBehaviour {
 	/// </summary>
 	public override CameraPositioning GetPositionAndOrientation(CameraPositioning currentPositioning) {
 		if(Target != null) {
-			// The look direction is taken from the incoming position before that position may be
-			// replaced by the transform's position.
-			currentPositioning.rotation = Quaternion.LookRotation(Target.position - currentPositioning.position);
+			// The look direction is taken from the position the camera is put at.
 			currentPositioning.position = useTransformPos ? trans.position : currentPositioning.position;
+			currentPositioning.rotation = Quaternion.LookRotation(Target.position - currentPositioning.position);
 			currentPositioning.fieldOfView = fov;
 		}
 		return currentPositioning;

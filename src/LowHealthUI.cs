@@ -42,6 +42,8 @@ public class LowHealthUI : MonoBehaviour
     protected void OnDestroy()
     {
         Hub.Ship.Spawner.onShipSpawned -= OnShipSpawned;
+        if(Hub.Ship.Instance != null)
+            Hub.Ship.Instance.shipHealth.ShipTakeDamage -= OnShipTakeDamage;
     }
 
     protected void LateUpdate()

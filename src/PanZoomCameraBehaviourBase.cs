@@ -122,10 +122,9 @@ public class PanZoomCameraBehaviourBase : CameraBehaviour, IZoomBehaviour {
 	private void UpdatePan() {
 		//Stretch limit behaviour
 		PanLimit panLimit = PanningLimit;
-		if(panLimit != null && panLimit.Enabled) {
-			// This assigns through the PanOffset setter, which stops any running pan animation
-			// while the limit is enabled.
-			PanOffset = Math.Lerp(PanOffset, panLimit.Clamp(PanOffset, max: false), panLimit.StretchStrength * DeltaTime);
+		if(panLimit != null && panLimit.Enabled && !blockPan) {
+			// Writes the field, so a running pan animation goes on; a blocking one is left alone.
+			panOffset = Math.Lerp(PanOffset, panLimit.Clamp(PanOffset, max: false), panLimit.StretchStrength * DeltaTime);
 		}
 		panned = false;
 	}
@@ -141,9 +140,8 @@ public class PanZoomCameraBehaviourBase : CameraBehaviour, IZoomBehaviour {
 		currentPositioning.position = Math.Lerp(FarLimit.Position, NearLimit.Position, blend) + PanOffset;
 		currentPositioning.rotation = Quaternion.Slerp(FarLimit.Rotation, NearLimit.Rotation, blend);
 		currentPositioning.position = trans.TransformPoint(currentPositioning.position);
-		// This multiplies the local rotation on the right, so it is applied in this transform's
-		// rotated frame.
-		currentPositioning.rotation *= trans.rotation;
+		// The local rotation is turned by this transform's rotation, as the position is.
+		currentPositioning.rotation = trans.rotation * currentPositioning.rotation;
 		if(UseFieldOfView) {
 			currentPositioning.fieldOfView = Mathf.Lerp(FarLimit.FieldOfView, NearLimit.FieldOfView, ZoomLevel);
 		}

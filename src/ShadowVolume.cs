@@ -25,14 +25,15 @@ public class ShadowVolume : MonoBehaviour {
 	private Vector4 lightPosition;
 
 	/// <summary>
-	/// Each failed check only sets enabled to false and does not return, so a missing shader still
-	/// reaches the isSupported check and the material creation below.
+	/// A missing shader disables the script and ends Start there; the other failed checks only set
+	/// enabled to false.
 	/// </summary>
 	void Start()	{
 		// Run sanity checks - If all of our scripts/shaders are available
 		if( !shadowVolumeExtrusionShader )	{
 			Debug.LogWarning( "No shadow casting shader set, disabling script" );
 			enabled = false;
+			return;
 		}
 		if( !shadowVolumeExtrusionShader.isSupported )		{
 			Debug.LogWarning( "Volume shadows not supported on device, disabling script" );
@@ -41,6 +42,7 @@ public class ShadowVolume : MonoBehaviour {
 		if( !shadowVolumeSetAlphaShader )	{
 			Debug.LogWarning( "No shadow casting shader set, disabling script" );
 			enabled = false;
+			return;
 		}
 		if( !shadowVolumeSetAlphaShader.isSupported )		{
 			Debug.LogWarning( "Volume shadows not supported on device, disabling script" );
@@ -72,6 +74,8 @@ public class ShadowVolume : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		GameEvents.Unsubscribe<ShadowVolumeEvents> (AddToList);
+		GameEvents.Unsubscribe<ShadowVolumeEvents> (AddLight);
 	}
 
 	// Add a transform to our list
@@ -179,14 +183,14 @@ public class ShadowVolume : MonoBehaviour {
 	/// </summary>
 	static void DrawQuad() {
 		GL.Begin( GL.QUADS );
-		GL.Vertex3( 0.0f, 0.0f, 0.1f );
 		GL.TexCoord3( 0, 0.0f, 0.1f );
-		GL.Vertex3( 1.0f, 0.0f, 0.1f );
+		GL.Vertex3( 0.0f, 0.0f, 0.1f );
 		GL.TexCoord3( 1, 0.0f, 0.1f );
-		GL.Vertex3( 1.0f, 1.0f, 0.1f );
+		GL.Vertex3( 1.0f, 0.0f, 0.1f );
 		GL.TexCoord3( 1, 1, 0.1f );
-		GL.Vertex3( 0.0f, 1.0f, 0.1f );
+		GL.Vertex3( 1.0f, 1.0f, 0.1f );
 		GL.TexCoord3( 0, 1, 0.1f );
+		GL.Vertex3( 0.0f, 1.0f, 0.1f );
 		GL.End();
 	}
 }

@@ -156,12 +156,12 @@ public class ShipDecorator : MonoBehaviour
 			if (!this.excludeFromStyles.Contains(renderers[i]) && renderers[i] != null)
 			{
 				// Every material slot on the renderer is replaced by the one style material.
-				Material[] materials = renderers[i].materials;
+				Material[] materials = renderers[i].sharedMaterials;
 				for (int j = 0; j < materials.Length; j++)
 				{
 					materials[j] = styleMaterial;
 				}
-				renderers[i].materials = materials;
+				renderers[i].sharedMaterials = materials;
 			}
 		}
 	}

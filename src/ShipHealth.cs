@@ -34,6 +34,7 @@ public class ShipHealth : MonoBehaviour {
 	}
 
 	public void TakeDamage(Vector2 position, float damage) {
+		if(health <= 0) return;
 		health -= damage;
 		// Low health latches once at a quarter of the cap and is never cleared here.
 		if(health <= healthCap / 4) lowHealth = true;

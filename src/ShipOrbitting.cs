@@ -33,6 +33,8 @@ public class ShipOrbitting : MonoBehaviour
 		/// </summary>
 		public float MinOrbitRadius { get { return MiddleOrbitRadius - OrbitWidth / 2f; } }
 		public float MaxOrbitRadius { get { return MiddleOrbitRadius + OrbitWidth / 2f; } }
+		public float UnscaledMinOrbitRadius { get { return minOrbitRadius; } }
+		public float UnscaledMaxOrbitRadius { get { return maxOrbitRadius; } }
 		public float TargettingRadius { get { return targettingRadius; } }
 		public float Scale { get { return scale; } }
 		public bool AllowAutoOrbit { get { return allowAutoOrbit; } }
@@ -201,8 +203,8 @@ public class ShipOrbitting : MonoBehaviour
 		overrideOrbitSettings[body] = 
 		    new AutoOrbitSettings (
     	        timeForOrbit.HasValue ? timeForOrbit.Value : defaultOrbitSettings.OrbitTime,
-                minOrbitRadius.HasValue ? minOrbitRadius.Value : defaultOrbitSettings.MinOrbitRadius,
-                maxOrbitRadius.HasValue ? maxOrbitRadius.Value : defaultOrbitSettings.MaxOrbitRadius,
+                minOrbitRadius.HasValue ? minOrbitRadius.Value : defaultOrbitSettings.UnscaledMinOrbitRadius,
+                maxOrbitRadius.HasValue ? maxOrbitRadius.Value : defaultOrbitSettings.UnscaledMaxOrbitRadius,
                 targettingRadius.HasValue ? targettingRadius.Value : defaultOrbitSettings.TargettingRadius,
                 scale.HasValue ? scale.Value : defaultOrbitSettings.Scale,
                 allowAutoOrbit.HasValue ? allowAutoOrbit.Value : defaultOrbitSettings.AllowAutoOrbit

@@ -107,7 +107,7 @@ public class ShipPredictionLine : MonoBehaviour
                     {
                         // Aims for the middle of the allowed orbit band; for radii 10 and 20 the
                         // target radius is 15.
-                        float desiredRadius = (orbitting.CurrentOrbitSettings.MinOrbitRadius + orbitting.CurrentOrbitSettings.MaxOrbitRadius) / 2f;
+                        float desiredRadius = (orbitting.GetOrbitSettings(controller.TravelTargetBody).MinOrbitRadius + orbitting.GetOrbitSettings(controller.TravelTargetBody).MaxOrbitRadius) / 2f;
                         Vector2 desiredPosition = ShipUtils.GetPositionForOrbitting(controller.TravelTargetBody, position, velocity, desiredRadius);
                         return navigation.MoveTowardsDirection(position, velocity, desiredPosition, controller.AutoTravelSpeed);
                     });
@@ -286,6 +286,7 @@ public class ShipPredictionLine : MonoBehaviour
 
             GLUtils.DrawCircle(new Math2D.Circle(hit, configuration.shipRadius), 0.05f, Color.red);
             GLUtils.DrawDiamond(hit.x0y(), 1f, Color.red);
+            lineMaterial.SetPass(0);
         }
     }
 }

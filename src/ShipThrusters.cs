@@ -87,7 +87,8 @@ public class ShipThrusters : MonoBehaviour
         // Without a power source the ship is treated as solar powered.
         if (engine.energy == null || engine.energy.SolarPower > 0f)
         {
-            mainThrusterFlare.startColor = solarThrusterColor;
+            if (mainThrusterFlare != null)
+                mainThrusterFlare.startColor = solarThrusterColor;
             mainThruster.startColor = solarThrusterColor;
             // Clearing the flag lets the fuel switch burst play again the next time solar power
             // runs out.
@@ -95,7 +96,8 @@ public class ShipThrusters : MonoBehaviour
         }
         else
         {
-            mainThrusterFlare.startColor = fuelThrusterColor;
+            if (mainThrusterFlare != null)
+                mainThrusterFlare.startColor = fuelThrusterColor;
             mainThruster.startColor = fuelThrusterColor;
             showFuelSwitchEffect();
         }

@@ -145,6 +145,7 @@ namespace UnityEngine {
 			set { m_Materials = new Material[] { value }; }
 		}
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
+		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 

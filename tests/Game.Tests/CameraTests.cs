@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -76,6 +77,37 @@ namespace Game.Tests
 			director.gameObject.SetActive(false);
 			EngineLoop.RunFor(1f);
 			Near(flightView, Camera.main.transform.position);
+		}
+
+		[Fact]
+		public void GalaxyMapCameraTurnsWithItsRigAndEndsAPanInsideItsLimit()
+		{
+			GameScene.Build();
+			EngineLoop.Step();
+			GalaxyMapCameraDirector director = ((GameObject)Object.Instantiate(Resources.Load("Cameras/GalaxyMapCamera"))).GetComponent<GalaxyMapCameraDirector>();
+			director.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+			director.PanningLimit.Enabled = true;
+
+			director.PanAnimated(new Vector3(20f, 0f, 10f));
+			EngineLoop.RunFor(1.5f);
+
+			Near(new Vector3(20f, 0f, 10f), director.PanOffset);
+			Near(director.transform.TransformDirection(director.NearLimit.Rotation * Vector3.forward), Camera.main.transform.forward);
+		}
+
+		[Fact]
+		public void ShadowVolumeWithoutShadersOnlyTurnsItselfOff()
+		{
+			GameScene.Build();
+			List<string> exceptions = new List<string>();
+			Application.LogCallback logged = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+			Application.logMessageReceived += logged;
+			ShadowVolume shadows = Camera.main.gameObject.AddComponent<ShadowVolume>();
+			EngineLoop.Step();
+			Application.logMessageReceived -= logged;
+
+			Assert.Empty(exceptions);
+			Assert.False(shadows.enabled);
 		}
 	}
 }

@@ -214,6 +214,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TwoHitsInOneFrameDestroyTheShipOnce()
+		{
+			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
+			Play.Launch();
+			ShipHandle ship = Ship;
+			int destroyed = 0;
+			ship.shipHealth.ShipDestroyed += () => destroyed++;
+
+			ship.shipHealth.TakeDamage(ship.shipPhysics.position, 1000f);
+			ship.shipHealth.TakeDamage(ship.shipPhysics.position, 1000f);
+			EngineLoop.RunFor(0.5f);
+
+			Assert.Equal(1, destroyed);
+			Assert.True(ship.shipObject == null);
+		}
+
+		[Fact]
 		public void ReachingTheExitFinishesTheGame()
 		{
 			Hub.Game.InstantiateGame(Seed(), GameManager.Mode.Normal);
