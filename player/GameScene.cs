@@ -23,8 +23,6 @@ namespace Player
 			}
 			// Time held by the objects of the scene before is let go.
 			((IDictionary)typeof(TimeManager).GetField("modifiers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			// So are the profile's listeners: the galaxy map never lets its listener go, and each one left would load the map again.
-			typeof(InterstellarProfileManager).GetField("onUserProfileChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, (Action<InterstellarProfile>)(profile => { }));
 			// The build's version, which a device build stores at its start for the About page.
 			PlayerPrefs.SetString("version", typeof(VersionLabel).Assembly.GetName().Version.ToString(3));
 			BuildInterface();

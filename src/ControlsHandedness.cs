@@ -12,9 +12,14 @@ public class ControlsHandedness : MonoBehaviour {
 
     protected void Start()
     {
-        // The handler is added in Start and never removed, so option changes still reach this
-        // object while it is disabled.
+        // The handler is added in Start and removed at OnDestroy, so option changes still reach
+        // this object while it is disabled.
         Options.Manager.Get<Options.HandedOptions>().onValueChanged += CheckHandControls;
+    }
+
+    protected void OnDestroy()
+    {
+        Options.Manager.Get<Options.HandedOptions>().onValueChanged -= CheckHandControls;
     }
 
     protected void OnEnable()

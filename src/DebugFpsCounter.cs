@@ -33,7 +33,7 @@ public class DebugFpsCounter : MonoBehaviour
         while (true)
         {
             // Capture frame-per-second
-            StoreFps(1.0f / (Time.deltaTime / Time.timeScale));
+            StoreFps(1.0f / Time.unscaledDeltaTime);
             yield return null;
         }
     }
@@ -52,7 +52,9 @@ public class DebugFpsCounter : MonoBehaviour
 
     void StoreFps(float frames)
     {
-        // This list gains one entry every frame and is never read or trimmed here.
+        // This list keeps the last smoothingSteps entries, as the ring buffer does.
+        if (frameRate.Count >= smoothingSteps)
+            frameRate.RemoveAt(0);
         frameRate.Add(frames);
 
         fps[fpsIndex] = frames;

@@ -54,6 +54,8 @@ public class DebugMenu : UnitySingleton<DebugMenu> {
         set {
             if (value != _showMenu) {
                 _showMenu = value;
+                // A slide still running gives way to the new one, which goes on from where the menu is.
+                StopAllCoroutines();
                 if (_showMenu) {
                     TimeManager.AddPauseTimeModifier(this);
                     StartCoroutine(MoveTo(1.0f));

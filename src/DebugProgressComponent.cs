@@ -65,6 +65,12 @@ public class DebugProgressComponent : DebugMenuComponent
 		// communication
 		DrawServerCommunication(profile);
 
+		// separator
+		Separator();
+
+		// log
+		DrawLog();
+
 		GUILayout.EndVertical();
 	}
 
@@ -159,8 +165,9 @@ public class DebugProgressComponent : DebugMenuComponent
 				profile,
 				(WebError code) =>
 				{
-					// Cleared whatever the error code is; the result is not reported.
+					// Cleared whatever the error code is; the result shows in the log.
 					this.busy = false;
+					this.Log((code == WebError.None) ? "Save successful!" : "Save failed: " + code);
 				});
 		}
 

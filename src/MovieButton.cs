@@ -65,11 +65,16 @@ public class MovieButton : MonoBehaviour {
 
 	private MovieButtonData data;
 	private Vector2 maxImageSize;
+	private Texture2D shownImage;
 	
 	void Start() {
 		// Refreshes on every localization reload as well as once at start.
 		Localization.onLocalizationLoaded += StartButtonUpdate;
 		StartButtonUpdate();
+	}
+
+	void OnDestroy() {
+		Localization.onLocalizationLoaded -= StartButtonUpdate;
 	}
 	
 	private void StartButtonUpdate() {
@@ -197,6 +202,9 @@ public class MovieButton : MonoBehaviour {
 			if(hasImage) {
 				var image = new Texture2D(4, 4, TextureFormat.ARGB32, false);
 				if(image.LoadImage(Convert.FromBase64String(PlayerPrefs.GetString(data.ImageUrl)))) {
+					// The image of an earlier decoration is let go, so the textures don't pile up.
+					Destroy(shownImage);
+					shownImage = image;
 					texture.mainTexture = image;
 					// Fits within the box while keeping the aspect ratio: a 200x100 image in a
 					// 100x100 box becomes 100x50.

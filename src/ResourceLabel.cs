@@ -55,12 +55,19 @@ public class ResourceLabel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The instantly flag is never read, so every refresh animates.
+	/// Instantly shows the resource's value at once; otherwise the label counts to it.
 	/// </summary>
 	void Refresh(bool instantly = false)
 	{
 		// Stopping first keeps only one count running when the value changes mid-count.
 		StopCoroutine("RefreshAnim");
+		if(instantly)
+		{
+			prevValue = newValue = Hub.Resources.GetResource(resource);
+			stringItem.text = newValue.ToString();
+			label.text = stringItem;
+			return;
+		}
 		StartCoroutine("RefreshAnim");
 	}
 
@@ -68,7 +75,8 @@ public class ResourceLabel : MonoBehaviour
 	{
 		Timer t = new Timer(COUNT_DURATION, true);
 
-		int from = prevValue;
+		// The count goes on from the number shown, also when an earlier count was cut short.
+		int from = int.Parse(stringItem.text);
 		int to = newValue;
 
 		while(t)

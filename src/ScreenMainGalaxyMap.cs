@@ -25,8 +25,18 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
     {
         base.Awake();
         dataLoader.onLoadingFinished += OnDataLoaderFinished;
-        InterstellarProfileManager.onUserProfileChanged += (profile) => Load();
+        InterstellarProfileManager.onUserProfileChanged += OnUserProfileChanged;
         this.Load();
+    }
+
+    protected void OnDestroy()
+    {
+        InterstellarProfileManager.onUserProfileChanged -= OnUserProfileChanged;
+    }
+
+    private void OnUserProfileChanged(InterstellarProfile profile)
+    {
+        Load();
     }
 
     protected void OnEnable()
@@ -63,6 +73,11 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
         // Cancelling the pending invoke stops a quick disable after enable from setting
         // reallyEnabled while the screen is disabled.
         this.CancelInvoke("DelayedEnable");
+        // The overlay of a load still running goes with the screen; DelayedEnable shows it again.
+        if (this.reallyEnabled && dataLoader.IsLoading)
+        {
+            HideOverlay();
+        }
         this.reallyEnabled = false;
     }
 

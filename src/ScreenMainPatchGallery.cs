@@ -35,6 +35,7 @@ public class ScreenMainPatchGallery : ScreenInterstellar
     #region fields
     private Dictionary<GameObject, PatchData> patches = new Dictionary<GameObject, PatchData>();
     private int patchesAchieved;
+    private Action<InterstellarProfile> onUserProfileChanged;
     #endregion
 
     #region Getters & Setters
@@ -49,7 +50,7 @@ public class ScreenMainPatchGallery : ScreenInterstellar
 
         // On a profile change, every patch object is destroyed and rebuilt so the gallery matches
         // the new save.
-        InterstellarProfileManager.onUserProfileChanged += (obj) =>
+        onUserProfileChanged = (obj) =>
         {
             foreach(var patch in patches)
             {
@@ -59,8 +60,15 @@ public class ScreenMainPatchGallery : ScreenInterstellar
             patchesAchieved = 0;
             CreatePatches();
         };
+        InterstellarProfileManager.onUserProfileChanged += onUserProfileChanged;
 
         CreatePatches();
+    }
+
+    protected void OnDestroy()
+    {
+        GameEvents.Unsubscribe<CheckedPatchEvent>(OnPatchChecked);
+        InterstellarProfileManager.onUserProfileChanged -= onUserProfileChanged;
     }
 	
     protected override void OnEnable ()

@@ -94,14 +94,10 @@ public class ScreenMainRateApp : ScreenInterstellar
     {
         var popupEventSystem = UnitySingleton<GUINodesMachineEventSystem>.Instance;
 
-        // The popup handlers call Continue again after this method has already called it, so
-        // NextScreenEvent can be sent twice.
+        // The popup handlers call Continue, so the screen moves on once the player answers.
         var popupEvent = new ConfirmCancelPopupRequest(null, popupDescription, PopupConfirmHandler, PopupCancelHandler, 1);
 
         popupEventSystem.InvokePopupEvent(popupEvent);
-
-        // Moves on right away without waiting for the popup answer.
-        Continue();
     }
 
     private void OnFeedbackSendClick()

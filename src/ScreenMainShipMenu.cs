@@ -35,7 +35,7 @@ public class ScreenMainShipMenu : ScreenMainShipMenuBase
     {
         base.Awake();
         
-        InterstellarProfileManager.onUserProfileChanged += (obj) => { patchesUI.ClearLatestPatches();  };
+        InterstellarProfileManager.onUserProfileChanged += OnUserProfileChanged;
 
         upgradesButton.onClick += delegate
 		{
@@ -67,6 +67,11 @@ public class ScreenMainShipMenu : ScreenMainShipMenuBase
 		};
     }
 
+    protected void OnDestroy()
+    {
+        InterstellarProfileManager.onUserProfileChanged -= OnUserProfileChanged;
+    }
+
     protected override void OnEnable()
     {
         base.OnEnable();
@@ -96,6 +101,11 @@ public class ScreenMainShipMenu : ScreenMainShipMenuBase
     #endregion
 
     #region Methods
+    private void OnUserProfileChanged(InterstellarProfile obj)
+    {
+        patchesUI.ClearLatestPatches();
+    }
+
     private void Refresh()
     {
         upgradesUI.Refresh();

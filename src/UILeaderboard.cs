@@ -190,10 +190,15 @@ public class UILeaderboard : MonoBehaviour
 	{
 		this.age = age;
 
-		// Only the leaderboard currently shown gets the new time type; age is also kept for
-		// leaderboards built later.
+		// The leaderboard shown gets the new time type, and so does the other one cached, which a
+		// switch redraws; age is also kept for leaderboards built later.
 		leaderboard.ResetPageNumber();
 		leaderboard.SetTimeType(age);
+		Leaderboard other = leaderboard == friendLeaderboard ? globalLeaderboard : friendLeaderboard;
+		if (other != null)
+		{
+			other.SetTimeType(age);
+		}
 
 		displayingAllTime.Value = age == Leaderboard.TimeType.AllTime;
 		displayingMonthly.Value = age == Leaderboard.TimeType.Monthly;

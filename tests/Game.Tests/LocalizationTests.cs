@@ -91,6 +91,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APrefixedLabelShowsItsTextOnceInTheLanguageChosenLastAndIsLeftAloneOnceGone()
+		{
+			GameScene.Build();
+			MovieButton movie = new GameObject("Movie").AddComponent<MovieButton>();
+			GameScene.Set(movie, "jsonUrl", new SerializedString());
+			UILabel label = new GameObject("Prefixed").AddComponent<UILabel>();
+			label.text = new Localization.LocalizedStringItem("text", "newaccount_errorpasswords", StringItem.Effect.NoEffect);
+			PostPrefixLocalizedString wrapper = label.gameObject.AddComponent<PostPrefixLocalizedString>();
+			GameScene.Set(wrapper, "prefix", "<");
+			GameScene.Set(wrapper, "postfix", ">");
+			Do("key", "I");
+			Do("press", "Localization");
+			Do("press", "German", "(Germany)");
+			Do("press", "English", "(USA)");
+			Assert.Equal("<" + Text("newaccount_errorpasswords").ToUpperInvariant() + ">", label.localizedText);
+
+			// A label and a movie button gone with their scene are left alone: the button no longer
+			// clears the cached text of its kind.
+			string shown = label.localizedText;
+			UnityEngine.Object.Destroy(label.gameObject);
+			UnityEngine.Object.Destroy(movie.gameObject);
+			EngineLoop.Step();
+			PlayerPrefs.SetString("MovieButtonJSON", "{}");
+			Do("press", "German", "(Germany)");
+			bool cached = PlayerPrefs.HasKey("MovieButtonJSON");
+			PlayerPrefs.DeleteKey("MovieButtonJSON");
+			Assert.Equal(shown, label.localizedText);
+			Assert.True(cached);
+		}
+
+		[Fact]
 		public void TheHudShowsMissionTimeAndDistanceInTheUnitsOfTheLanguageChosenInTheDebugMenu()
 		{
 			GameScreenTests.TapASystem("Designer", "Gameplay");

@@ -52,6 +52,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLoadingOverlayGoesWithTheGalaxyMapLeftWhileItLoads()
+		{
+			StartRegistered("Designer", "Gameplay");
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			EngineLoop.RunFor(1f);
+
+			// The player logs out: the map loads again under the overlay, and is left at once.
+			InterstellarProfileManager.Logout(true);
+			Click("GalaxyMapLeaderboard");
+			Assert.IsType<StateMainLeaderboard>(GameScene.Main.Current);
+			EngineLoop.RunFor(1f);
+			Assert.Null(GameObject.Find("ScreenMainOverlay"));
+		}
+
+		[Fact]
+		public void AGalaxyMapOfAnEarlierSceneLoadsNothingForALaterPlayer()
+		{
+			StartRegistered("Designer", "Gameplay");
+			Click("Play");
+			GalaxyMapSpawner earlier = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
+			Wait(() => earlier.HasIcons);
+
+			GameScene.Build();
+			Register();
+			EngineLoop.RunFor(1f);
+			Assert.True(earlier.SpawnedIcons.All(icon => icon == null));
+		}
+
+		[Fact]
+		public void RatingTheAppLeavesItsScreenOnceThePopupIsAnswered()
+		{
+			StartRegistered("Designer", "Gameplay");
+			Click("Play");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Click("GalaxyMapRateApp");
+			Click("RateAppYes");
+			Wait(() => GameScene.Popup.Current is StatePopupConfirmCancel);
+			Assert.IsType<StateMainRateApp>(GameScene.Main.Current);
+
+			Click("PopupConfirmCancelCancel");
+			Wait(() => GameScene.Main.Current is StateMainGalaxyMap);
+			Assert.Equal(1, PlayerPrefs.GetInt(ScreenMainRateApp.PLAYERPREFS_RATED_KEY));
+		}
+
+		[Fact]
 		public void ANewPlayerSeesTheBigBangThenTheirOwnSystem()
 		{
 			GameScene.Build();

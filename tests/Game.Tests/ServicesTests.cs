@@ -164,6 +164,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATimeRangeChosenOnTheFriendsBoardHoldsOnTheGlobalBoard()
+		{
+			// A service of its own that holds a score of ten days ago.
+			string store = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			File.WriteAllText(store, "{\"Users\": [{\"Id\": \"1\", \"Name\": \"Old\", \"Platform\": \"email\"}], \"Scores\": [{\"UserId\": \"1\", "
+				+ "\"Board\": \"distance\", \"Value\": 5000, \"Time\": " + DateTimeOffset.Now.AddDays(-10).ToUnixTimeSeconds() + "}]}");
+			GameScene.Server = GameServer.Start(0, store);
+			Configuration.WebServiceUrl = GameScene.Server.Url;
+			SignInWithAFriend();
+			Click("GalaxyMapLeaderboard");
+			Wait(() => BoardNames().Contains("Old"));
+			Click("LeaderboardFriends");
+			Wait(() => BoardNames().SequenceEqual(new[] { "Friend", "Me" }));
+
+			Click("LeaderboardWeekly");
+			Click("LeaderboardGlobal");
+			EngineLoop.RunFor(1f);
+			Assert.Equal(new[] { "Friend", "Me", "Stranger" }, BoardNames());
+		}
+
+		[Fact]
 		public void AFacebookPlayerIsSignedInAgainOnALaterStart()
 		{
 			FacebookCombo.sessionFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

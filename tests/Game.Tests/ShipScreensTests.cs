@@ -121,6 +121,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePatchGalleryOfAnEarlierSceneShowsNoPatchCheckedLater()
+		{
+			GameScene.Build();
+			Register("Ann");
+			PatchesLibrary.GetPatch("Explorer").Unlock();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Patches");
+			UILabel earlier = GameObject.Find("ScreenPausePatches").transform.Find("ActivePatch/Title").GetComponent<UILabel>();
+
+			GameScene.Build();
+			Register("Bea");
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Patches");
+			Assert.NotEqual("Explorer", Label("Title"));
+			Assert.Equal("Explorer", earlier.text.Value);
+		}
+
+		[Fact]
 		public void TheChosenHandIsKeptInPlayerPrefs()
 		{
 			GameScene.Build();
@@ -136,6 +156,26 @@ namespace Game.Tests
 
 			Click("SettingsRightHanded");
 			Assert.Equal(0, PlayerPrefs.GetInt("rightlefthanded"));
+		}
+
+		[Fact]
+		public void AHandChosenAfterASceneChangeLeavesTheEarlierScenesControlsAlone()
+		{
+			GameScene.Build();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Settings");
+			Click("SettingsRightHanded");
+			GameObject earlierLeft = GameObject.Find("Handedness").transform.Find("LeftHandedChosen").gameObject;
+
+			GameScene.Build();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Settings");
+			Click("SettingsLeftHanded");
+			bool shown = earlierLeft.activeSelf;
+			Click("SettingsRightHanded");
+			Assert.False(shown);
 		}
 	}
 }
