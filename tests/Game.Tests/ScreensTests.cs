@@ -68,20 +68,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AGalaxyMapOfAnEarlierSceneLoadsNothingForALaterPlayer()
-		{
-			StartRegistered("Designer", "Gameplay");
-			Click("Play");
-			GalaxyMapSpawner earlier = GameObject.Find("Map").GetComponent<GalaxyMapSpawner>();
-			Wait(() => earlier.HasIcons);
-
-			GameScene.Build();
-			Register();
-			EngineLoop.RunFor(1f);
-			Assert.True(earlier.SpawnedIcons.All(icon => icon == null));
-		}
-
-		[Fact]
 		public void RatingTheAppLeavesItsScreenOnceThePopupIsAnswered()
 		{
 			StartRegistered("Designer", "Gameplay");

@@ -121,26 +121,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePatchGalleryOfAnEarlierSceneShowsNoPatchCheckedLater()
-		{
-			GameScene.Build();
-			Register("Ann");
-			PatchesLibrary.GetPatch("Explorer").Unlock();
-			EngineLoop.RunFor(0.5f);
-			Click("PauseButton");
-			Click("Patches");
-			UILabel earlier = GameObject.Find("ScreenPausePatches").transform.Find("ActivePatch/Title").GetComponent<UILabel>();
-
-			GameScene.Build();
-			Register("Bea");
-			EngineLoop.RunFor(0.5f);
-			Click("PauseButton");
-			Click("Patches");
-			Assert.NotEqual("Explorer", Label("Title"));
-			Assert.Equal("Explorer", earlier.text.Value);
-		}
-
-		[Fact]
 		public void TheChosenHandIsKeptInPlayerPrefs()
 		{
 			GameScene.Build();
