@@ -137,5 +137,25 @@ namespace Game.Tests
 			Click("SettingsRightHanded");
 			Assert.Equal(0, PlayerPrefs.GetInt("rightlefthanded"));
 		}
+
+		[Fact]
+		public void AHandChosenAfterASceneChangeLeavesTheEarlierScenesControlsAlone()
+		{
+			GameScene.Build();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Settings");
+			Click("SettingsRightHanded");
+			GameObject earlierLeft = GameObject.Find("Handedness").transform.Find("LeftHandedChosen").gameObject;
+
+			GameScene.Build();
+			EngineLoop.RunFor(0.5f);
+			Click("PauseButton");
+			Click("Settings");
+			Click("SettingsLeftHanded");
+			bool shown = earlierLeft.activeSelf;
+			Click("SettingsRightHanded");
+			Assert.False(shown);
+		}
 	}
 }
