@@ -141,7 +141,7 @@ public class ShipController : MonoBehaviour {
 						} else {
 							// Aims for the middle of the allowed orbit band, e.g. radii 10 and 20
 							// give 15.
-							var radius = (shipOrbiting.GetOrbitSettings(TravelTargetBody).MinOrbitRadius + shipOrbiting.GetOrbitSettings(TravelTargetBody).MaxOrbitRadius) / 2;
+							var radius = shipOrbiting.GetOrbitSettings(TravelTargetBody).MiddleOrbitRadius;
 							var basePos = ShipUtils.GetPositionForOrbitting(TravelTargetBody, shipPhysics.position, shipPhysics.velocity, radius);
 							instruction = shipNavigation.MoveTowardsDirection(shipPhysics.position, shipPhysics.velocity, basePos, autoTravelSpeed);
 						}

@@ -107,7 +107,7 @@ public class ShipPredictionLine : MonoBehaviour
                     {
                         // Aims for the middle of the allowed orbit band; for radii 10 and 20 the
                         // target radius is 15.
-                        float desiredRadius = (orbitting.GetOrbitSettings(controller.TravelTargetBody).MinOrbitRadius + orbitting.GetOrbitSettings(controller.TravelTargetBody).MaxOrbitRadius) / 2f;
+                        float desiredRadius = orbitting.GetOrbitSettings(controller.TravelTargetBody).MiddleOrbitRadius;
                         Vector2 desiredPosition = ShipUtils.GetPositionForOrbitting(controller.TravelTargetBody, position, velocity, desiredRadius);
                         return navigation.MoveTowardsDirection(position, velocity, desiredPosition, controller.AutoTravelSpeed);
                     });

@@ -44,6 +44,25 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// As StartRegistered, with more players after the first, in a service of its own whose
+		/// systems are drawn the same in every run.
+		/// </summary>
+		private static void StartRegisteredInAServiceOfItsOwn(int morePlayers)
+		{
+			GameScene.Server = GameServer.Start(0, null, 1);
+			Configuration.WebServiceUrl = GameScene.Server.Url;
+			UnityEngine.Random.seed = 1;
+			StartRegistered();
+			for (int i = 0; i < morePlayers; i++)
+			{
+				InterstellarProfileManager.Logout(true);
+				Register();
+			}
+			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
+			EngineLoop.RunFor(0.5f);
+		}
+
+		/// <summary>
 		/// Registers a new player whose game data, saved, has this experience and so its level.
 		/// </summary>
 		private static string RegisterWithExperience(int experience)
@@ -180,16 +199,8 @@ namespace Game.Tests
 		[Fact]
 		public void ASecondSystemExploredTimesItsOutOfPowerFromItsOwnStart()
 		{
-			// A service of its own, so the map offers this test's systems alone, drawn the same in
-			// every run, as are the ship's starts.
-			GameScene.Server = GameServer.Start(0, null, 1);
-			Configuration.WebServiceUrl = GameScene.Server.Url;
-			UnityEngine.Random.seed = 1;
-			StartRegistered();
-			InterstellarProfileManager.Logout(true);
-			Register();
-			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
-			EngineLoop.RunFor(0.5f);
+			// The map offers this test's systems alone, as are the ship's starts.
+			StartRegisteredInAServiceOfItsOwn(1);
 			Hub.SolarSystem.Spawner.SolarSystemSpawned += (data, owner) => UnityEngine.Random.seed = 1;
 			ExploreFromTheMap();
 			BasicSolarSystemData first = Explored;
@@ -288,19 +299,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheMapResumesAJourneyAtItsOverviewAndALeftBlackHole()
 		{
-			// A service of its own, so the journey holds this test's systems alone, drawn the same
-			// in every run, as are their layouts.
-			GameScene.Server = GameServer.Start(0, null, 1);
-			Configuration.WebServiceUrl = GameScene.Server.Url;
-			UnityEngine.Random.seed = 1;
-			StartRegistered();
-			for (int i = 0; i < 4; i++)
-			{
-				InterstellarProfileManager.Logout(true);
-				Register();
-			}
-			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = new[] { "Designer", "Gameplay" };
-			EngineLoop.RunFor(0.5f);
+			// The journey holds this test's systems alone, as are their layouts.
+			StartRegisteredInAServiceOfItsOwn(4);
 			PlayToTheMap();
 			Click("GalaxyMapRandomJourney");
 			Wait(() => GameScene.Main.Current is StateMainJourneyOverview);
