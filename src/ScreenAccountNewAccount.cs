@@ -88,28 +88,25 @@ public class ScreenAccountNewAccount : ScreenInterstellar
 	{
 		Debug.Log($"[{displayNameInput.value}] [{emailInput.value}]");
 		// Null and empty both count as missing, so whitespace-only values pass this check.
-		bool flag = string.IsNullOrEmpty(displayNameInput.value);
-		bool flag2 = string.IsNullOrEmpty(emailInput.value);
-		bool flag3 = string.IsNullOrEmpty(passwordInput.value);
-		bool flag4 = string.IsNullOrEmpty(passwordCheckInput.value);
-		if (flag || flag2 || flag3 || flag4)
+		bool displayNameMissing = string.IsNullOrEmpty(displayNameInput.value);
+		bool emailMissing = string.IsNullOrEmpty(emailInput.value);
+		bool passwordMissing = string.IsNullOrEmpty(passwordInput.value);
+		bool passwordCheckMissing = string.IsNullOrEmpty(passwordCheckInput.value);
+		if (displayNameMissing || emailMissing || passwordMissing || passwordCheckMissing)
 		{
-			InfoPopupRequest popupRequest = new InfoPopupRequest(null, errorEmtpyFields);
-			OpenPopup(popupRequest);
+			OpenPopup(new InfoPopupRequest(null, errorEmtpyFields));
 			return false;
 		}
 		if (displayNameInput.value.Contains("*"))
 		{
-			InfoPopupRequest popupRequest2 = new InfoPopupRequest(null, errorIllegalCharacters);
-			OpenPopup(popupRequest2);
+			OpenPopup(new InfoPopupRequest(null, errorIllegalCharacters));
 			return false;
 		}
 		// Compared before the password rules, so a mismatch is reported even when the password is
 		// also invalid.
 		if (passwordInput.value != passwordCheckInput.value)
 		{
-			InfoPopupRequest popupRequest3 = new InfoPopupRequest(null, errorPasswords);
-			OpenPopup(popupRequest3);
+			OpenPopup(new InfoPopupRequest(null, errorPasswords));
 			return false;
 		}
 		InterstellarValidationUtils.PasswordValidity passwordValidity = InterstellarValidationUtils.ValidatePassword(passwordInput.value);
@@ -144,8 +141,7 @@ public class ScreenAccountNewAccount : ScreenInterstellar
 			// The success popup is deferred so that a login conflict is settled before it appears.
 			Action onResolved = delegate
 			{
-				InfoPopupRequest popupRequest = new InfoPopupRequest(null, successServer, SuccessPopupResonseHandler);
-				OpenPopup(popupRequest);
+				OpenPopup(new InfoPopupRequest(null, successServer, SuccessPopupResonseHandler));
 			};
 			if (result.HasConflict)
 			{
@@ -158,8 +154,7 @@ public class ScreenAccountNewAccount : ScreenInterstellar
 		}
 		else if (error.code == 1)
 		{
-			InfoPopupRequest popupRequest = new InfoPopupRequest(null, errorServerOrEmail);
-			OpenPopup(popupRequest);
+			OpenPopup(new InfoPopupRequest(null, errorServerOrEmail));
 		}
 		else
 		{
