@@ -50,7 +50,7 @@ public class FacebookDialog
 		{
 			// The plugin's code and message are only logged. The callback always receives the
 			// generic code 1 error.
-			closeCallback( WebErrorLookup.ErrorFromCode( 1 ) );
+			closeCallback( WebErrorLookup.ErrorFromCode( WebError.ErrorCode.GenericError ) );
 		}
 	}
 

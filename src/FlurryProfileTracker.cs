@@ -83,14 +83,14 @@ public class FlurryProfileTracker : MonoBehaviour
 		string desc = "unkown error";
 		if (error != null)
 		{
-			if (error.code == 1)
+			if (error.code == WebErrorLookup.CODE_INTERNAL_ERROR)
 			{
 				if (platform != UserData.SocialPlatformId.email)
 				{
 					desc = "Facebook login failed (plugin error)";
 				}
 			}
-			else if (error.code == 3 || error.code == 2)
+			else if (error.code == WebErrorLookup.CODE_UNABLE_TO_CONNECT_TO_SERVER || error.code == WebErrorLookup.CODE_NO_NETWORK_CONNECTION)
 			{
 				desc = "Unable to connect to server";
 			}

@@ -152,7 +152,7 @@ public class ScreenAccountNewAccount : ScreenInterstellar
 				onResolved();
 			}
 		}
-		else if (error.code == 1)
+		else if (error.code == WebErrorLookup.CODE_INTERNAL_ERROR)
 		{
 			OpenPopup(new InfoPopupRequest(null, errorServerOrEmail));
 		}

@@ -32,9 +32,9 @@ public class StateMainInitFromToken : GUINodes.State
         else
         {
             // Error code 1 is replaced by the lookup for code 60 before the popup is shown.
-            if (error.code == 1)
+            if (error.code == WebErrorLookup.CODE_INTERNAL_ERROR)
             {
-                error = WebErrorLookup.ErrorFromCode(60);
+                error = WebErrorLookup.ErrorFromCode(WebErrorLookup.CODE_DOWNLOAD_ERROR);
             }
             ScreenInterstellar.ShowWebErrorRetryPopup(error, LoadSystemFromToken, () => ScreenInterstellar.Redirect(null));
         }

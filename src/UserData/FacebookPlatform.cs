@@ -68,7 +68,7 @@ namespace UserData
 			}
 			else
 			{
-				callback( WebErrorLookup.ErrorFromCode( 1 ), null );
+				callback( WebErrorLookup.ErrorFromCode( WebError.ErrorCode.GenericError ), null );
 			}
 		}
 	}
