@@ -139,7 +139,7 @@ public static class InterstellarProfileManager
 	/// </summary>
 	public static void Logout(bool clearProgress)
 	{
-		foreach (SocialPlatform platform in SocialPlatformManager.AvaialblePlatforms)
+		foreach (SocialPlatform platform in SocialPlatformManager.AvailablePlatforms)
 		{
 			if (platform.Session.IsActive)
 			{

@@ -37,7 +37,7 @@ namespace UserData
 		/// List available (supported and enabled) social platforms on the current application.
 		/// </summary>
 		/// <value>The available platforms.</value>
-		public static IEnumerable<SocialPlatform> AvaialblePlatforms
+		public static IEnumerable<SocialPlatform> AvailablePlatforms
 		{
 			get
 			{
@@ -126,7 +126,7 @@ namespace UserData
 		public static void AutoLogin (Action<SocialPlatform> callback = null)
 		{
 			// Tries every available platform in turn, sharing one enumerator.
-			TryLogin (AvaialblePlatforms.GetEnumerator (), callback);
+			TryLogin (AvailablePlatforms.GetEnumerator (), callback);
 		}
 
 		/// <summary>

@@ -146,9 +146,9 @@ namespace UserData
 			return createdUsers.TryGetValue (userKey, out user) ? user : null;
 		}
 
-		private static string GetUserKey (SocialPlatformId socialPlatform, string socialID, string email, string name, string pictureUrl)
+		private static string GetUserKey (SocialPlatformId socialPlatform, string name, string socialID, string email, string pictureUrl)
 		{
-			return string.Format ("{0}_{1}_{2}_{3}_{4}", socialPlatform, (name), socialID, email, pictureUrl);
+			return string.Format ("{0}_{1}_{2}_{3}_{4}", socialPlatform, email, name, socialID, pictureUrl);
 		}
 
 		private static Texture2D LoadDefaultIcon ()

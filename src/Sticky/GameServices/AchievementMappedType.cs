@@ -17,7 +17,7 @@ namespace Sticky.GameServices
         /// This is the reporter class chosen in the inspector. Achievements creates it with its
         /// parameterless constructor.
         /// </summary>
-        public Type ScorePosterType
+        public Type ReporterType
         {
             get { return reporter.SelectedType; }
         }

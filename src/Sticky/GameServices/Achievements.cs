@@ -32,7 +32,7 @@ namespace Sticky.GameServices
 
             for (int i = 0; i < group.ImplementationGroups.Length; i++)
             {
-                Type type = group.ImplementationGroups[i].ScorePosterType;
+                Type type = group.ImplementationGroups[i].ReporterType;
 
                 string platformSpecificId = group.ImplementationGroups[i].Id;
                 AchievementCachedReporter reporter;

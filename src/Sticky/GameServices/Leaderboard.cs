@@ -149,10 +149,10 @@ namespace Sticky.GameServices
 			return convertSuccess && userId >= 0;
 		}
 
-		private void SetError(WebError type, string textParam = "")
+		private void SetError(WebError error, string textParam = "")
 		{
 			status = Status.Error;
-			error = type;
+			this.error = error;
 		}
 
 		public static void Post(long score, string leaderboardId)

@@ -36,10 +36,10 @@ namespace Sticky.GameServices
 			get
 			{
 				long oldTime;
-				bool loadCurSuccess = long.TryParse(PlayerPrefs.GetString(CACHED_LEADERBOARD_TIME_NAME, "0"), out oldTime);
+				bool oldTimeParsed = long.TryParse(PlayerPrefs.GetString(CACHED_LEADERBOARD_TIME_NAME, "0"), out oldTime);
 				// True only when the last cached post was more than 1 second and less than 86400
 				// seconds ago; a missing entry reads as 0, which falls outside the window.
-				return loadCurSuccess && currentTime - oldTime < MAX_CACHED_TIME_DIFFERENCE && currentTime - oldTime > MIN_CACHED_TIME_DIFFERENCE;
+				return oldTimeParsed && currentTime - oldTime < MAX_CACHED_TIME_DIFFERENCE && currentTime - oldTime > MIN_CACHED_TIME_DIFFERENCE;
 			}
 		}
 
