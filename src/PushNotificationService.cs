@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Asks the device for push notifications and registers the device's token with the game's web
-/// service. The device's push service is a stand-in: it hands out a token of its own at once.
+/// service. The device's token is made at once, on the device.
 /// </summary>
 public static class PushNotificationService
 {
