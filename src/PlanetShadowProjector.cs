@@ -22,9 +22,9 @@ public class PlanetShadowProjector : MonoBehaviour
 		// The Z axis should face the light:
 		Quaternion offset = Quaternion.Euler(rotationOffset);
 		// The light is taken to sit at the world origin.
-		Vector3 λ = LightPosition - trans.position;
+		Vector3 toLight = LightPosition - trans.position;
 		// Guards LookRotation against a near-zero direction when the object sits on the light.
-		Quaternion q = λ.sqrMagnitude > 1e-5f ? Quaternion.LookRotation(λ) : Quaternion.identity;
+		Quaternion q = toLight.sqrMagnitude > 1e-5f ? Quaternion.LookRotation(toLight) : Quaternion.identity;
 
 		// Removing the offset after aiming lets a model whose facing axis is not +Z still point at
 		// the light.

@@ -101,7 +101,7 @@ public class ScreenMainShipMenu : ScreenMainShipMenuBase
     #endregion
 
     #region Methods
-    private void OnUserProfileChanged(InterstellarProfile obj)
+    private void OnUserProfileChanged(InterstellarProfile profile)
     {
         patchesUI.ClearLatestPatches();
     }

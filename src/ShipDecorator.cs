@@ -132,15 +132,15 @@ public class ShipDecorator : MonoBehaviour
 	{
 		for (int i = 0; i < this.upgrades.Length; i++)
 		{
-			int num = Hub.Ship.Upgrades.GetCurrentLevel(this.upgrades[i].Upgrade);
-			num++;
+			int level = Hub.Ship.Upgrades.GetCurrentLevel(this.upgrades[i].Upgrade);
+			level++;
 			// A current level of 2 becomes 3, so the objects show only if VisibleAtLevels lists 3.
-			bool flag = this.upgrades[i].VisibleAtLevels.Contains(num);
+			bool visible = this.upgrades[i].VisibleAtLevels.Contains(level);
 			for (int j = 0; j < this.upgrades[i].Objects.Length; j++)
 			{
 				if (this.upgrades[i].Objects[j] != null)
 				{
-					this.upgrades[i].Objects[j].SetActive(flag);
+					this.upgrades[i].Objects[j].SetActive(visible);
 				}
 			}
 		}

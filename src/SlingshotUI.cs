@@ -78,8 +78,8 @@ public class SlingshotUI : MonoBehaviour
         float sampleRes = 0.3f / flightInput.Scale;
 
         lineMaterial.SetPass(0);
-        int num = Mathf.CeilToInt(Vector2.Distance(from, to) * sampleRes);
-        GLUtils.DrawDottedLine(from, to, num, baseWidth, halfWidth, inputColor);
+        int dotCount = Mathf.CeilToInt(Vector2.Distance(from, to) * sampleRes);
+        GLUtils.DrawDottedLine(from, to, dotCount, baseWidth, halfWidth, inputColor);
     }
 
     void DrawInputSphere(Vector2 center, float radius)
