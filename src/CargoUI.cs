@@ -98,10 +98,10 @@ public class CargoUI : ShipUI
 
             // With 10 blips and progress 0.25, it is ceil(2.5) = 3, so blips 0 to 2 are on; any
             // amount above zero lights at least one blip.
-            int maxEmptyBlip = Mathf.CeilToInt(progress*blipToggles.Length);
+            int litBlipCount = Mathf.CeilToInt(progress*blipToggles.Length);
             for(int i = 0; i < blipToggles.Length; i++)
             {
-                if(i <= maxEmptyBlip-1)
+                if(i <= litBlipCount-1)
                     blipToggles[i].TurnOn();
                 else
                     blipToggles[i].TurnOff();

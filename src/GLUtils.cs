@@ -12,17 +12,17 @@ public static class GLUtils
 		// that order.
 		Vector2 start = position + Vector2.up * size.y - Vector2.right * size.x;
 		Vector2 toRight = position + Vector2.up * size.y + Vector2.right * size.x;
-		Vector2 toBottomRight = position - Vector2.up * size.y - Vector2.right * size.x;
-		Vector2 toBottomLeft = position - Vector2.up * size.y + Vector2.right * size.x;
+		Vector2 toBottomLeft = position - Vector2.up * size.y - Vector2.right * size.x;
+		Vector2 toBottomRight = position - Vector2.up * size.y + Vector2.right * size.x;
 
 		float dotOffset = dotWidth * 0.5f;
 
 		// Each side gets two dots, one per corner. The ends are pushed out by half a dot width so
 		// the dots meet at the corners.
 		DrawDottedLine(start - Vector2.right * dotOffset, toRight + Vector2.right * dotOffset, 2, dotWidth, dotLenght, color);
-		DrawDottedLine(toRight + Vector2.up * dotOffset, toBottomLeft - Vector2.up * dotOffset, 2, dotWidth, dotLenght, color);
-		DrawDottedLine(toBottomRight - Vector2.right * dotOffset, toBottomLeft + Vector2.right * dotOffset, 2, dotWidth, dotLenght, color);
-		DrawDottedLine(start + Vector2.up * dotOffset, toBottomRight - Vector2.up * dotOffset, 2, dotWidth, dotLenght, color);
+		DrawDottedLine(toRight + Vector2.up * dotOffset, toBottomRight - Vector2.up * dotOffset, 2, dotWidth, dotLenght, color);
+		DrawDottedLine(toBottomLeft - Vector2.right * dotOffset, toBottomRight + Vector2.right * dotOffset, 2, dotWidth, dotLenght, color);
+		DrawDottedLine(start + Vector2.up * dotOffset, toBottomLeft - Vector2.up * dotOffset, 2, dotWidth, dotLenght, color);
 	}
 
 	public static void DrawDottedEllipse(Math2D.Ellipse ellipse, float dotsPerMeter, float dotWidth, float dotLenght, Color? color = null)

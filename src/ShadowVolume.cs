@@ -121,17 +121,17 @@ public class ShadowVolume : MonoBehaviour {
 		// (Need to renormalize all three so the vector maths works when they're all in the same coordinate 
 		// frame. Unity doesn't want to give us object space lights.)
 		if( shadowLight.type == LightType.Directional )	{
-			Vector3 dColor = -shadowLight.transform.forward;
-			dColor	= transform.InverseTransformDirection( dColor );
+			Vector3 lightVector = -shadowLight.transform.forward;
+			lightVector	= transform.InverseTransformDirection( lightVector );
 			// The w of 0 marks a direction and z is negated into the shader's frame; a directional
 			// light's vector must stay normalized for the shader.
-			lightPosition = new Vector4( dColor.x, dColor.y, -dColor.z, 0.0f );
+			lightPosition = new Vector4( lightVector.x, lightVector.y, -lightVector.z, 0.0f );
 		}	else	{ // also used for spots, which aren't supported since I use a single vec4 to represent the light type
-			Vector3 dColor = shadowLight.transform.position;
-			dColor = transform.InverseTransformPoint( dColor ); // Should use the inverse of the model-view, but this is faster and works well enough
+			Vector3 lightVector = shadowLight.transform.position;
+			lightVector = transform.InverseTransformPoint( lightVector ); // Should use the inverse of the model-view, but this is faster and works well enough
 			// The w of 1 marks a position; spot lights take this branch too and are treated as
 			// point lights.
-			lightPosition = new Vector4( dColor.x, dColor.y, -dColor.z, 1.0f );
+			lightPosition = new Vector4( lightVector.x, lightVector.y, -lightVector.z, 1.0f );
 		}
 
 		// Set our params
