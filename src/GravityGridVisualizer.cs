@@ -201,7 +201,7 @@ public class GravityGridVisualizer : MonoBehaviour
 					var sqrDistance = (body.position-pos).sqrMagnitude;
 					// The distance is floored at the body's radius so gravity stays finite at the
 					// centre.
-					float grav = (0.00667384f*body.mass)/Mathf.Max(sqrDistance, body.sqrRadius); // F = (G*m1*m2)/r^2
+					float grav = (GravityUtils.GRAVITATIONALCONSTANT*body.mass)/Mathf.Max(sqrDistance, body.sqrRadius); // F = (G*m1*m2)/r^2
 					const float mult = 1.2f;
 					// Inside the body the pull grows toward its centre, up to 1.2 times the
 					// surface value.

@@ -24,7 +24,6 @@ public class LightColorFromMaterial : MonoBehaviour
 	{
 		// Reads only the first material; blendAmount 0 gives white and 1 gives the material
 		// colour.
-		Color col = Color.Lerp(Color.white, materialRenderer.materials[0].GetColor(propertyName), blendAmount);
-		light.color = col;
+		light.color = Color.Lerp(Color.white, materialRenderer.materials[0].GetColor(propertyName), blendAmount);
 	}
 }

@@ -50,7 +50,7 @@ public class SlingshotUI : MonoBehaviour
             Vector2 direction = Hub.Ship.Instance.shipPhysics.velocity.normalized;
 
             float lenght = flightInput.SLINGSHOT_INPUT_MAXDIST;
-            float angle = 95f;
+            float angle = FlightInput.SLINGSHOT_INPUT_MAXANGLE;
 
             // The cone opens opposite the ship's velocity, and the angle is passed as a fraction
             // of a full turn, so 95 degrees becomes about 0.264.
