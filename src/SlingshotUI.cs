@@ -50,7 +50,7 @@ public class SlingshotUI : MonoBehaviour
             Vector2 direction = Hub.Ship.Instance.shipPhysics.velocity.normalized;
 
             float lenght = flightInput.SLINGSHOT_INPUT_MAXDIST;
-            float angle = 95f;
+            float angle = FlightInput.SLINGSHOT_INPUT_MAXANGLE;
 
             // The cone opens opposite the ship's velocity, and the angle is passed as a fraction
             // of a full turn, so 95 degrees becomes about 0.264.
@@ -78,8 +78,8 @@ public class SlingshotUI : MonoBehaviour
         float sampleRes = 0.3f / flightInput.Scale;
 
         lineMaterial.SetPass(0);
-        int num = Mathf.CeilToInt(Vector2.Distance(from, to) * sampleRes);
-        GLUtils.DrawDottedLine(from, to, num, baseWidth, halfWidth, inputColor);
+        int dotCount = Mathf.CeilToInt(Vector2.Distance(from, to) * sampleRes);
+        GLUtils.DrawDottedLine(from, to, dotCount, baseWidth, halfWidth, inputColor);
     }
 
     void DrawInputSphere(Vector2 center, float radius)
