@@ -114,8 +114,8 @@ public class JourneyOverview : MonoBehaviour {
         Vector2 center = point + direction.normalized * lenght;
 
         mat.SetPass(0);
-        // Mode 1 is GL.LINES, so vertices are taken in pairs.
-        GL.Begin(1);
+        // GL.LINES takes the vertices in pairs.
+        GL.Begin(GL.LINES);
         GL.Color(Color.gray);
         GL.Vertex3(point.x, point.y, 0f);
         GL.Vertex3(center.x, center.y, 0f);
@@ -128,9 +128,8 @@ public class JourneyOverview : MonoBehaviour {
 
     void DrawSquare(Rect rect, Color color) {
         mat.SetPass(0);
-        // Mode 7 is GL.QUADS: a filled square first, then a white outline drawn as four line pairs
-        // over it.
-        GL.Begin(7);
+        // A filled square first, then a white outline drawn as four line pairs over it.
+        GL.Begin(GL.QUADS);
         GL.Color(color);
         GL.Vertex3(rect.x, rect.y, 0f);
         GL.Vertex3(rect.x + rect.width, rect.y, 0f);
@@ -138,7 +137,7 @@ public class JourneyOverview : MonoBehaviour {
         GL.Vertex3(rect.x, rect.y + rect.height, 0f);
         GL.End();
 
-        GL.Begin(1);
+        GL.Begin(GL.LINES);
         GL.Color(Color.white);
         GL.Vertex3(rect.x, rect.y, 0f);
         GL.Vertex3(rect.x + rect.width, rect.y, 0f);

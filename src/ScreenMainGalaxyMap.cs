@@ -118,10 +118,10 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
         }
         else if (this.reallyEnabled)
         {
-            // Error code 1 is replaced by the lookup of code 60 before it is shown.
-            if (error.code == 1)
+            // An internal error is shown as a download error.
+            if (error.code == WebErrorLookup.CODE_INTERNAL_ERROR)
             {
-                error = WebErrorLookup.ErrorFromCode(60);
+                error = WebErrorLookup.ErrorFromCode(WebErrorLookup.CODE_DOWNLOAD_ERROR);
             }
 
             ShowWebErrorRetryPopup(error, this.Load, () =>

@@ -60,7 +60,7 @@ public class SolarSystemHandle
 				float mag = Mathf.Sqrt(sqrMag);
 				// Distance is clamped to the body radius, so the pull stops growing inside the
 				// surface.
-				float magnitudeSqr = 0.00667384f * b.mass / Mathf.Max(sqrMag, b.sqrRadius);
+				float magnitudeSqr = GravityUtils.GRAVITATIONALCONSTANT * b.mass / Mathf.Max(sqrMag, b.sqrRadius);
 				// Game gravity fades out between 2 and 2.5 radii from the centre; for radius 10 it
 				// is full below 20 and zero beyond 25.
 				if (!realGravity)

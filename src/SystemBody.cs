@@ -174,7 +174,7 @@ public class SystemBody : MonoBehaviour
 		Vector2 normal = (time == 0.0f ? position : GetPosition(time)) - comB;
 		float sqrMag = normal.sqrMagnitude;
 		float mag = Mathf.Sqrt(sqrMag);
-		float magnitudeSqr = 0.00667384f * mass / Mathf.Max(sqrMag, sqrRadius);
+		float magnitudeSqr = GravityUtils.GRAVITATIONALCONSTANT * mass / Mathf.Max(sqrMag, sqrRadius);
 
 		if (!realGravity) magnitudeSqr = Mathf.Lerp(magnitudeSqr, 0.0f, EasingFunction.easeInOut.Ease(Mathf.InverseLerp(radius * 2, radius * 2.5f, mag)));
 
