@@ -272,7 +272,7 @@ public class ScreenMainGalaxyMap : ScreenInterstellar
             var journeyIcon = icon as GalaxyMapIcon<JourneyData>;
             if (journeyIcon != null)
             {
-                this.StartJourney(journeyIcon as GalaxyMapIcon<JourneyData>);
+                this.StartJourney(journeyIcon);
             }
             else
             {

@@ -82,7 +82,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 	{
 		yield return null;
 		Timer t = new Timer(0.5f, resetOnConsecutiveStart: true);
-		while ((bool)t)
+		while (t)
 		{
 			yield return null;
 		}
@@ -109,7 +109,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		bool markerInitialized = false;
 		// With previousIndex 2 this is 2/4 = 0.5, so the marker animation starts when the line is
 		// half drawn.
-		float initMarkerProgress = (float)previousIndex / (float)(NumberOfSystems - 1);
+		float initMarkerProgress = (float)previousIndex / (NumberOfSystems - 1);
 		while (horizontalLinePlayer.playing)
 		{
 			if (!markerInitialized && horizontalLinePlayer.progress >= initMarkerProgress)
@@ -136,8 +136,8 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		JourneyData.JourneyEntry? data = JourneyManager.currentJourney.GetEntry(index);
 		// Spaces the entries over the line animation; with a duration of 2 seconds the wait is 0.5
 		// seconds, so entry 3 appears after 1.5 seconds.
-		float waitTime = horizontalLineAnimation.duration / (float)(NumberOfSystems - 1);
-		Timer t = new Timer(waitTime * (float)index, resetOnConsecutiveStart: true);
+		float waitTime = horizontalLineAnimation.duration / (NumberOfSystems - 1);
+		Timer t = new Timer(waitTime * index, resetOnConsecutiveStart: true);
 		bool even = index % 2 == 0;
 		// Even and odd entries take different vertical offsets; black holes stay on the line.
 		int verticalOffset = ((!data.Value.isBlackHole) ? (even ? pixelOffsetEven : pixelOffsetUneven) : 0);
@@ -163,7 +163,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		}
 		// Added before waiting, so CleanUp can destroy the entry even if it is not shown yet.
 		entries.Add(entryUI);
-		while ((bool)t)
+		while (t)
 		{
 			yield return null;
 		}
@@ -171,7 +171,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		// Parented only after its delay, so the entry is not laid out under entriesRoot before
 		// then.
 		entry.transform.parent = entriesRoot.transform;
-		entry.transform.localPosition = Vector3.zero + Vector3.right * horizontalOffset + Vector3.up * (float)verticalOffset;
+		entry.transform.localPosition = Vector3.zero + Vector3.right * horizontalOffset + Vector3.up * verticalOffset;
 		entry.transform.localScale = Vector3.one;
 		UIPanel panel = entry.GetComponent<UIPanel>();
 		if (panel != null)
@@ -185,7 +185,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 	{
 		Timer t = new Timer(yellowMarkerDuration, resetOnConsecutiveStart: true);
 		Vector3 currentPos = yellowMarker.transform.localPosition;
-		while ((bool)t)
+		while (t)
 		{
 			float easedProgress = Easing.EaseInOutCubic(0f, 1f, t.progress);
 			yellowMarker.transform.localPosition = Vector3.Lerp(currentPos, finalPos, easedProgress);
@@ -211,7 +211,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 	{
 		// Index over 4 maps to a fraction of the line width; index 1 on a 400 pixel line gives
 		// 100.
-		float lerpValue = (float)index / (float)(NumberOfSystems - 1);
+		float lerpValue = (float)index / (NumberOfSystems - 1);
 		return Mathf.Lerp(0f, originalLineWidth, lerpValue);
 	}
 
@@ -228,7 +228,7 @@ public class ScreenMainJourneyOverview : ScreenInterstellar
 		}
 		StartCoroutine("AnimateScreenOut");
 		Timer t = new Timer(CalculatedTransitionTime, resetOnConsecutiveStart: true);
-		while ((bool)t)
+		while (t)
 		{
 			yield return null;
 		}

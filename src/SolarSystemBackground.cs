@@ -11,8 +11,7 @@ public class SolarSystemBackground : MonoBehaviour {
         // The nebula look comes from the owner ID's hash, so the same owner gets the same nebula
         // within a run; string hash codes are not guaranteed stable across runtimes.
         spawner.SolarSystemSpawned += delegate (SolarSystemData system, string ownerID) {
-            int randomNumber = ownerID.GetHashCode();
-            nebula.SetNebulaData(randomNumber);
+            nebula.SetNebulaData(ownerID.GetHashCode());
         };
 	}
 

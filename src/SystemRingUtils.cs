@@ -105,10 +105,8 @@ public static class SystemRingUtils
     /// </summary>
     public static bool IsIntersecting(this SystemRingData data, float posA, float widthA, float posB, float widthB) {
         Vector3 deltaBodyPos = data.GetPosition(posA) - data.GetPosition(posB);
-        float deltaBodyPos_sqrMagnitude = deltaBodyPos.sqrMagnitude;
-
         // Squared on both sides to avoid a square root.
-        return deltaBodyPos_sqrMagnitude < (widthA + widthB) * (widthA + widthB);
+        return deltaBodyPos.sqrMagnitude < (widthA + widthB) * (widthA + widthB);
     }
 
 	/// <summary>
