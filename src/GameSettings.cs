@@ -33,14 +33,14 @@ public class GameSettings : ScriptableObject
     
     private static void Load()
     {
-        var obj = Resources.Load(DEFAULT_FILENAME, typeof(GameSettings)) as GameSettings;
+        var settings = Resources.Load(DEFAULT_FILENAME, typeof(GameSettings)) as GameSettings;
         
-        if (obj == null)
+        if (settings == null)
         {
             throw new Exception("Can't find a 'GameSettings' in a resources folder");
         }
 
-        instance = obj;
+        instance = settings;
     }
 
     /// <summary>

@@ -73,10 +73,9 @@ public struct IntRect
 	}
 
 	/// <summary>
-	/// Actually returns the overlap of this rect with all given rects, or null as soon as one does
-	/// not overlap.
+	/// The overlap of this rect with all given rects, or null as soon as one does not overlap.
 	/// </summary>
-	public IntRect? Union(params IntRect[] rects)
+	public IntRect? Intersect(params IntRect[] rects)
 	{
 		IntRect me = new IntRect(this);
 

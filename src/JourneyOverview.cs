@@ -68,24 +68,24 @@ public class JourneyOverview : MonoBehaviour {
         } else {
             GUI.Label(new Rect(0f, Screen.height / 2f - 150f, Screen.width, 50f), "-Journey overview-", titleStyle);
 
-            int num = JourneyManager.currentJourney.NumberOfSystems;
+            int count = JourneyManager.currentJourney.NumberOfSystems;
 
             float middleX = Screen.width / 2f;
             float addX = 45f;
 
             // Total row width: each box is 90 wide with 20 between boxes. For 3 systems, 90*3 +
             // 20*2 = 310.
-            float startX = (90f * num) + (20f * (num - 1));
+            float rowWidth = (90f * count) + (20f * (count - 1));
 
-            for(int i = 0; i < num; ++i) {
+            for(int i = 0; i < count; ++i) {
                 // Box centres step by 110 (90 + 20); subtracting half the row width and adding
                 // half a box (45) centres the row. For 3 systems the centres sit at middleX -110,
                 // middleX and middleX +110.
-                Rect rect = new Rect(0f, 0f, 90f, 90f).SetCenter(new Vector2(middleX + 110f * i - (startX / 2f) + addX, Screen.height / 2f));
+                Rect rect = new Rect(0f, 0f, 90f, 90f).SetCenter(new Vector2(middleX + 110f * i - (rowWidth / 2f) + addX, Screen.height / 2f));
                 DrawMission(rect, JourneyManager.currentJourney.GetEntry(i).Value);
                 
                 // Arrows go only between boxes, so the last box gets none.
-                if(i < num - 1) {
+                if(i < count - 1) {
                     DrawArrow(new Vector2(rect.x + rect.width, rect.y + (rect.height / 2f)), Vector2.right, 20f);
                 }
             }

@@ -159,7 +159,7 @@ public static class SolarSystemDataManager {
 			{
 				foreach (var id in ids)
 				{
-					var sys = data.Where(sswd => sswd.SolarSystemId == id).FirstOrDefault();
+					var sys = data.Where(response => response.SolarSystemId == id).FirstOrDefault();
 					if (sys.Configuration != null)
 					{
 						loadedData[id] = sys.Configuration;

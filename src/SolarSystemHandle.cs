@@ -60,16 +60,16 @@ public class SolarSystemHandle
 				float mag = Mathf.Sqrt(sqrMag);
 				// Distance is clamped to the body radius, so the pull stops growing inside the
 				// surface.
-				float magnitudeSqr = GravityUtils.GRAVITATIONALCONSTANT * b.mass / Mathf.Max(sqrMag, b.sqrRadius);
+				float pull = GravityUtils.GRAVITATIONALCONSTANT * b.mass / Mathf.Max(sqrMag, b.sqrRadius);
 				// Game gravity fades out between 2 and 2.5 radii from the centre; for radius 10 it
 				// is full below 20 and zero beyond 25.
 				if (!realGravity)
 				{
-					magnitudeSqr *= Easing.EaseInOutQuad(1.0f, 0.0f, Mathf.InverseLerp(b.radius * 2, b.radius * 2.5f, mag));
+					pull *= Easing.EaseInOutQuad(1.0f, 0.0f, Mathf.InverseLerp(b.radius * 2, b.radius * 2.5f, mag));
 				}
 
 				Vector2 normal = d / mag;
-				acc += normal * magnitudeSqr;
+				acc += normal * pull;
 			}
 		}
 		return acc;
@@ -106,10 +106,10 @@ public class SolarSystemHandle
 				Vector2 contactPoint = p - normal * b.radius;
 				// Push-out vector whose length equals the overlap depth, pointing away from the
 				// body.
-				Vector2 velocityIn = -normal * ((b.radius + radius) - mag);
+				Vector2 pushOut = -normal * ((b.radius + radius) - mag);
 				Vector2 bodyVelocity = GravityUtils.GetBodyVelocity(b);
 
-				return new CollisionInfo(b, contactPoint, normal, velocityIn, velocity - bodyVelocity);
+				return new CollisionInfo(b, contactPoint, normal, pushOut, velocity - bodyVelocity);
 			}
 		}
 		return null;

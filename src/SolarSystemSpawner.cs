@@ -86,9 +86,9 @@ public class SolarSystemSpawner : MonoBehaviour
 	private SystemBody Instantiate(Transform parent, SystemBodyData data)
 	{
 		SystemBody body = InstantiateGraphic(parent, data);
-		foreach (var rings in data.rings)
+		foreach (var ring in data.rings)
 		{
-			foreach (var childData in rings.Bodies)
+			foreach (var childData in ring.Bodies)
 			{
 				Instantiate(parent, childData);
 			}

@@ -174,12 +174,12 @@ public class SystemBody : MonoBehaviour
 		Vector2 normal = (time == 0.0f ? position : GetPosition(time)) - comB;
 		float sqrMag = normal.sqrMagnitude;
 		float mag = Mathf.Sqrt(sqrMag);
-		float magnitudeSqr = GravityUtils.GRAVITATIONALCONSTANT * mass / Mathf.Max(sqrMag, sqrRadius);
+		float pull = GravityUtils.GRAVITATIONALCONSTANT * mass / Mathf.Max(sqrMag, sqrRadius);
 
-		if (!realGravity) magnitudeSqr = Mathf.Lerp(magnitudeSqr, 0.0f, EasingFunction.easeInOut.Ease(Mathf.InverseLerp(radius * 2, radius * 2.5f, mag)));
+		if (!realGravity) pull = Mathf.Lerp(pull, 0.0f, EasingFunction.easeInOut.Ease(Mathf.InverseLerp(radius * 2, radius * 2.5f, mag)));
 
 		normal /= mag;
-		return normal * magnitudeSqr;
+		return normal * pull;
 	}
 
 	public void DisplayCreationEffect()
