@@ -6,10 +6,10 @@ using System.Collections;
 public class LevelUpTracker : BaseTracker {
 
 	public override void StartTracking() {
-		Coroutines.Run(TrackDistance());
+		Coroutines.Run(TrackLevel());
 	}
 
-	IEnumerator TrackDistance()  {
+	IEnumerator TrackLevel()  {
 		while(UnityEngine.Application.isPlaying) {
 			var t = new Timer(5);
 			while(t) {

@@ -54,7 +54,7 @@ public class ObjectiveNotifier : MonoBehaviour
     /// Objectives that arrive while this object is inactive; OnEnable pops and shows them all, so
     /// the last one received is offered first.
     /// </summary>
-    private Stack<ObjectiveBase> receivedWhenEnabled = new Stack<ObjectiveBase>();
+    private Stack<ObjectiveBase> showOnEnable = new Stack<ObjectiveBase>();
     private List<ObjectiveBase> activeObjectives = new List<ObjectiveBase>();
     private ObjectiveBase currentObjective = null;
     private float closeTimeStamp;
@@ -86,9 +86,9 @@ public class ObjectiveNotifier : MonoBehaviour
 
     void OnEnable()
     {
-        while (receivedWhenEnabled.Count > 0)
+        while (showOnEnable.Count > 0)
         {
-            ShowNewObjectiveReceived(receivedWhenEnabled.Pop());
+            ShowNewObjectiveReceived(showOnEnable.Pop());
         }
 
         // A panel the player opened, still waiting for its close when the screen went, opens again.
@@ -104,7 +104,7 @@ public class ObjectiveNotifier : MonoBehaviour
         // An objective on the panel that is still running is shown again as the screen comes back.
         if (currentObjective != null && activeObjectives.Contains(currentObjective))
         {
-            receivedWhenEnabled.Push(currentObjective);
+            showOnEnable.Push(currentObjective);
         }
 
         // Clearing this lets the next received objective start a fresh sequence instead of being
@@ -142,7 +142,7 @@ public class ObjectiveNotifier : MonoBehaviour
         }
         else
         {
-            receivedWhenEnabled.Push(evt.Objective);
+            showOnEnable.Push(evt.Objective);
         }
     }
 

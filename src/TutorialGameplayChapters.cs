@@ -348,12 +348,12 @@ public class TutorialGameplayFlyToPlanetFromOrbit : TutorialChapterBase
     private void PlaceShipInOrbit()
     {
         var ship = Hub.Ship.Instance;
-        var targetBody = Hub.SolarSystem.Instance.bodies.First();
-        var position = targetBody.position + Vector2.right * (targetBody.radius + targetBody.radius * ORBIT_HEIGHT);
+        var orbitedBody = Hub.SolarSystem.Instance.bodies.First();
+        var position = orbitedBody.position + Vector2.right * (orbitedBody.radius + orbitedBody.radius * ORBIT_HEIGHT);
 
         ship.shipPhysics.Translate(position - ship.shipPhysics.position);
-        ship.shipPhysics.ApplyForceOnce(Vector2.up * GravityUtils.CaluculateSpeedForOrbit(targetBody, targetBody.radius * ORBIT_HEIGHT));
-        ship.shipOrbitting.AutoOrbit(targetBody);
+        ship.shipPhysics.ApplyForceOnce(Vector2.up * GravityUtils.CaluculateSpeedForOrbit(orbitedBody, orbitedBody.radius * ORBIT_HEIGHT));
+        ship.shipOrbitting.AutoOrbit(orbitedBody);
 
         Hub.FlightTutorialSceneManager.FlightCameraBehaviour.ResetCamera();
     }

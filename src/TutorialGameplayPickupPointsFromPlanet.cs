@@ -91,11 +91,11 @@ public class TutorialGameplayPickupPointsFromPlanet : TutorialChapterBase
 			yield return null;
 
 
-			// Despite its name, this is true while any pickup around the planet still exists; the
-			// tutorial completes once none remain.
-			bool allCollected = Hub.Game.GameManager.PickupSpawner.GetPickupsAroundBody(planet).Where(g => g != null).Any();
+			// True while any pickup around the planet still exists; the tutorial completes once
+			// none remain.
+			bool pickupsLeft = Hub.Game.GameManager.PickupSpawner.GetPickupsAroundBody(planet).Where(g => g != null).Any();
 
-			if (!allCollected)
+			if (!pickupsLeft)
 			{
 				CompleteTutorial();
 				break;

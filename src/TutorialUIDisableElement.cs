@@ -9,7 +9,7 @@ public class TutorialUIDisableElement : MonoBehaviour
 
 	private void Awake()
 	{
-		GameEvents.Subscribe<RequestTutorialUIDisableEvent>(RequestTransformLookup);
+		GameEvents.Subscribe<RequestTutorialUIDisableEvent>(RequestTutorialUIDisable);
 		// Registers straight away as well, in case the disabler is already listening.
 		GameEvents.Invoke( new TutorialUIDisableEvent(uiType, this));
 	}
@@ -27,10 +27,10 @@ public class TutorialUIDisableElement : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		GameEvents.Unsubscribe<RequestTutorialUIDisableEvent>(RequestTransformLookup);
+		GameEvents.Unsubscribe<RequestTutorialUIDisableEvent>(RequestTutorialUIDisable);
 	}
 
-	private void RequestTransformLookup(RequestTutorialUIDisableEvent evt)
+	private void RequestTutorialUIDisable(RequestTutorialUIDisableEvent evt)
 	{
 		GameEvents.Invoke( new TutorialUIDisableEvent(uiType, this));
 	}
