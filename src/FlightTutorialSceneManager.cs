@@ -88,10 +88,10 @@ public class FlightTutorialSceneManager : MonoBehaviour
 
         // Each objective removes itself from the list when it finishes, which is why Cleanup walks
         // the list backwards.
-        objective.FinishedCallback += (ObjectiveBase obj, bool succes) =>
+        objective.FinishedCallback += (ObjectiveBase finishedObjective, bool success) =>
         {
             Debug.Log("OBJECTIVE SCENE MANAGER COMPELTE1!!");
-            _activeObjectives.Remove(obj);
+            _activeObjectives.Remove(finishedObjective);
         };
     }
 

@@ -222,10 +222,10 @@ public class ObjectiveNotifier : MonoBehaviour
         }
 
         ObjectiveBase objective = activeObjectives[displayedMissionIndex];
-        var obj = GameSettings.GetObjectiveOfType(objective.GetType());
-        descriptionLabel.text = obj.Description;
-        descriptionLabel.SetParameter("amount", new UnlocalizedStringItem(obj.Amount.ToString(), StringItem.Effect.NoEffect));
-        descriptionLabel.SetParameter("seconds", new UnlocalizedStringItem(obj.Seconds.ToString(), StringItem.Effect.NoEffect));
+        var objectiveData = GameSettings.GetObjectiveOfType(objective.GetType());
+        descriptionLabel.text = objectiveData.Description;
+        descriptionLabel.SetParameter("amount", new UnlocalizedStringItem(objectiveData.Amount.ToString(), StringItem.Effect.NoEffect));
+        descriptionLabel.SetParameter("seconds", new UnlocalizedStringItem(objectiveData.Seconds.ToString(), StringItem.Effect.NoEffect));
 
         if (objective.Dependencies != null && objective.Dependencies.Length > 0)
         {
