@@ -23,8 +23,7 @@ public class PatchUnlockable : BraroLinUnlockable {
 	/// Creates the instance.
 	/// </summary>
 	public static PatchUnlockable Create() {
-		var i = ScriptableObject.CreateInstance<PatchUnlockable>();
-		return i;
+		return ScriptableObject.CreateInstance<PatchUnlockable>();
 	}
 
 	/// <summary>

@@ -144,8 +144,7 @@ public class TutorialGameplayFlyToExit : TutorialChapterBase
 
         while (spriteMarker != null)
         {
-            var markerWorldPos = markerWorldPosition;
-            var markerScreenPos = Camera.main.WorldToScreenPoint(markerWorldPos).xy();
+            var markerScreenPos = Camera.main.WorldToScreenPoint(markerWorldPosition).xy();
 
             var screenMargin = new Vector2(Screen.width * 0.13f, Screen.height * 0.13f);
             var clampedScreenPos = new Vector2(
