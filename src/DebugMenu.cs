@@ -85,7 +85,7 @@ public class DebugMenu : UnitySingleton<DebugMenu> {
         get {
             // Screen.dpi is 0 when the platform cannot report it, so a fallback keeps the
             // multiplier above zero.
-            return (Screen.dpi > 0) ? (float)Screen.dpi : Application.isEditor ? editorDPI : baseDPI;
+            return (Screen.dpi > 0) ? Screen.dpi : Application.isEditor ? editorDPI : baseDPI;
         }
     }
 

@@ -112,8 +112,7 @@ public class InterstellarAnimatable : UIAnimation {
 		foreach (var widgetPair in widgetColors) {
 
 			// lerp the alpha
-			var alpha =  Mathf.Lerp(0, widgetPair.Value.a, t);
-			widgetPair.Key.alpha = alpha;
+			widgetPair.Key.alpha = Mathf.Lerp(0, widgetPair.Value.a, t);
 			
 		}
 
@@ -124,8 +123,7 @@ public class InterstellarAnimatable : UIAnimation {
 			Initialize();
 		}
 
-		float easedT = 0;
-		easedT = Easing.EaseOutQuart(0, 1, t);
+		float easedT = Easing.EaseOutQuart(0, 1, t);
 
 		// Ease-out quartic makes most of the travel happen early, e.g. t = 0.5 gives about 0.94 of
 		// the way.

@@ -67,8 +67,7 @@ public class InterstellarButtonColorBehaviour : UIWidgetContainer {
 		if (w != null)
 		{
 			// Alpha is forced to 1 so the captured normal colour is always fully opaque.
-			Color col = new Color(w.color.r,w.color.g,w.color.b, 1f);
-			mColor = col;
+			mColor = new Color(w.color.r,w.color.g,w.color.b, 1f);
 		}
 		else
 		{

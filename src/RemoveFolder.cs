@@ -23,9 +23,7 @@ public class RemoveFolder : MonoBehaviour
 
     private void Start() 
     {
-        RuntimePlatform runtimePlatform = Application.platform;
-
-        bool use = System.Array.IndexOf( useOn, runtimePlatform ) >= 0;
+        bool use = System.Array.IndexOf( useOn, Application.platform ) >= 0;
 
         if ( use && Directory.Exists( path ) )
         {

@@ -34,8 +34,8 @@ public class ScreenMainBigBangCutscene : ScreenInterstellar
 	protected override void Awake()
 	{
 		base.Awake();
-		startBigBangButton.SetActive(value: false);
-		hintObject.SetActive(value: false);
+		startBigBangButton.SetActive(false);
+		hintObject.SetActive(false);
 	}
 
 	protected override void OnEnable()
@@ -50,7 +50,7 @@ public class ScreenMainBigBangCutscene : ScreenInterstellar
 		StopCoroutine("Run");
 		StopCoroutine("FadeGrid");
 		cutscene.Stop();
-		startBigBangButton.SetActive(value: false);
+		startBigBangButton.SetActive(false);
 		// Restores the grid that Run hid, even if the screen closes mid-sequence.
 		gridVisualizer.Alpha = 1f;
 		camLayer.CrossFade(null, 0f);
@@ -63,22 +63,22 @@ public class ScreenMainBigBangCutscene : ScreenInterstellar
 		// The grid stays hidden until OnDisable restores it.
 		gridVisualizer.Alpha = 0f;
 		SpawnSolarSystem();
-		startBigBangButton.SetActive(value: true);
+		startBigBangButton.SetActive(true);
 		StartCoroutine("ShowHint");
 		// Any key down starts the sequence, not only the start button.
 		while (!Input.anyKeyDown)
 		{
 			yield return null;
 		}
-		startBigBangButton.SetActive(value: false);
+		startBigBangButton.SetActive(false);
 		// Stopped so a hint timer still running cannot show the hint after the key press.
 		StopCoroutine("ShowHint");
-		hintObject.SetActive(value: false);
+		hintObject.SetActive(false);
 		cutscene.Play(camFadeFirst: true);
 		Timer t = new Timer(solarSystemSpawnDelay);
 		// Shows the system after solarSystemSpawnDelay seconds, or sooner if the cutscene ends
 		// first.
-		while ((bool)t && cutscene.IsPlaying)
+		while (t && cutscene.IsPlaying)
 		{
 			yield return null;
 		}
@@ -94,11 +94,11 @@ public class ScreenMainBigBangCutscene : ScreenInterstellar
 	private IEnumerator ShowHint()
 	{
 		Timer t = new Timer(hintDelay);
-		while ((bool)t)
+		while (t)
 		{
 			yield return null;
 		}
-		hintObject.SetActive(value: true);
+		hintObject.SetActive(true);
 	}
 
 	private void SpawnSolarSystem()

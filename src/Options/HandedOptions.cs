@@ -40,8 +40,7 @@ namespace Options
 			// A missing key reads as 0, which is the first value GetValues yields, so RIGHT is the
 			// default.
 			int index = PlayerPrefs.GetInt(this.Identifier, 0);
-			HandedOptions.Hand hand = this.AllValues[index];
-			base.Value = hand;
+			base.Value = this.AllValues[index];
 			return this.AllValues[index];
 		}
 		

@@ -20,10 +20,9 @@ public abstract class UITweener : MonoBehaviour
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		UITweener tweener = comp;
-		tweener.duration = duration;
-		tweener.mFactor = 0f;
-		tweener.enabled = true;
+		comp.duration = duration;
+		comp.mFactor = 0f;
+		comp.enabled = true;
 		return comp;
 	}
 }
