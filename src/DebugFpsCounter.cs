@@ -85,20 +85,20 @@ public class DebugFpsCounter : MonoBehaviour
         GUI.Label(box, ConvertToString(GetFps(), 1), style);
     }
 
-    private string ConvertToString(float num, int decimalPlace)
+    private string ConvertToString(float value, int decimalPlace)
     {
-        bool preNeg = num < 0;
-        num = Mathf.Abs(num);
+        bool preNeg = value < 0;
+        value = Mathf.Abs(value);
 
         // With one decimal place, 59.87 becomes 598, so the text is "59.8"; the value is
         // truncated, not rounded.
-        int tmp = Mathf.FloorToInt(num * Mathf.Pow(10, decimalPlace));
-        string deci = tmp.ToString();
+        int scaled = Mathf.FloorToInt(value * Mathf.Pow(10, decimalPlace));
+        string deci = scaled.ToString();
         if (deci.Length <= decimalPlace)
             deci = new string('0', decimalPlace - deci.Length) + deci;
         var retval = deci.Insert(deci.Length - decimalPlace, ".");
         // Adds the leading zero, so 0.5 shows as "0.5" instead of ".5".
-        if (Mathf.FloorToInt(num) == 0)
+        if (Mathf.FloorToInt(value) == 0)
             retval = "0" + retval;
 
         if (preNeg)

@@ -150,10 +150,10 @@ public class DebugProgressComponent : DebugMenuComponent
 
 		GUILayout.Label("Server options:", GUILayout.Width(this.columnWidth));
 
-		bool enabled = GUI.enabled;
+		bool wasEnabled = GUI.enabled;
 		// Disables the save button until the save callback clears busy, so only one save runs at a
 		// time.
-		GUI.enabled = enabled && this.busy == false;
+		GUI.enabled = wasEnabled && this.busy == false;
 
 		// save
 		if (GUILayout.Button("Save data", GUILayout.MinHeight(35)))
@@ -171,7 +171,7 @@ public class DebugProgressComponent : DebugMenuComponent
 				});
 		}
 
-		GUI.enabled = enabled;
+		GUI.enabled = wasEnabled;
 
 		GUILayout.EndHorizontal();
 	}

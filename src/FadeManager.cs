@@ -133,10 +133,10 @@ public class FadeManager : MonoBehaviour
 
 	public class FadeHandle
 	{
-		private InternalFadeHandle mc;
-		public FadeHandle(InternalFadeHandle col)
+		private InternalFadeHandle fade;
+		public FadeHandle(InternalFadeHandle handle)
 		{
-			mc=col;
+			fade=handle;
 		}
 
 		/// <summary>
@@ -148,12 +148,12 @@ public class FadeManager : MonoBehaviour
 			// if you loose all the references to the handle it'll fade out
             // automatically. This is to protect people who fade out, but
             // don't keep the reference to the handle.
-            mc.orphan = true;
+            fade.orphan = true;
 		}
 
 		public void Release(float d)
 		{
-			mc.Release(d);
+			fade.Release(d);
 		}
 
         public Coroutine WaitforFadeIn()
@@ -168,7 +168,7 @@ public class FadeManager : MonoBehaviour
 
         IEnumerator WaitforFadeInImpl()
         {
-            while (mc.fadingIn)
+            while (fade.fadingIn)
             {
                 yield return null;
             }
@@ -176,7 +176,7 @@ public class FadeManager : MonoBehaviour
 
         IEnumerator WaitforFadeOutImpl()
         {
-            while (!mc.expired)
+            while (!fade.expired)
             {
                 yield return null;
             }

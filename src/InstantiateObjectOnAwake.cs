@@ -16,9 +16,9 @@ public class InstantiateObjectOnAwake : MonoBehaviour
 	void Awake() 
 	{
 		// The prefab must be assigned. A new child is spawned on every Awake.
-		GameObject temp = (GameObject)Instantiate(prefab);
-		temp.transform.parent = this.transform;
-		temp.transform.Reset();
+		GameObject instance = (GameObject)Instantiate(prefab);
+		instance.transform.parent = this.transform;
+		instance.transform.Reset();
 	}
 
 	#endregion

@@ -32,7 +32,7 @@ public class SceneLoader
 
         for ( int i = 0; i < scenesToLoad.Length; ++i )
         {
-            float tempProgress = progress;
+            float startProgress = progress;
 
             subProgress = 0.0f;
             Coroutines.Run( LoadScene( scenesToLoad[i] ) );
@@ -40,10 +40,10 @@ public class SceneLoader
             // the next scene.
             while ( subProgress < 1.0f )
             {
-                progress = tempProgress + step * subProgress;
+                progress = startProgress + step * subProgress;
                 yield return null;
             }
-            progress = tempProgress + step;
+            progress = startProgress + step;
         }
 
         progress = 1.0f;

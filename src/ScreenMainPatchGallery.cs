@@ -50,7 +50,7 @@ public class ScreenMainPatchGallery : ScreenInterstellar
 
         // On a profile change, every patch object is destroyed and rebuilt so the gallery matches
         // the new save.
-        onUserProfileChanged = (obj) =>
+        onUserProfileChanged = (profile) =>
         {
             foreach(var patch in patches)
             {
@@ -87,16 +87,16 @@ public class ScreenMainPatchGallery : ScreenInterstellar
         for (int i = 0; i < Hub.Game.NewPatches.Length; i++)
         {
             PatchData save = InterstellarProfileManager.CurrentSaveGame.GameData.GetPatch(Hub.Game.NewPatches[i].PatchId);
-            foreach(var obj in patches)
+            foreach(var entry in patches)
             {
                 // Patches are matched by comparing PatchData references, not by id.
-                if(save != obj.Value)
+                if(save != entry.Value)
                 {
                     continue;
                 }
                 // we found the patch, check for new status and active
                 patchesAchieved++;
-                PatchObject patchObj = obj.Key.GetComponent<PatchObject>();
+                PatchObject patchObj = entry.Key.GetComponent<PatchObject>();
                 patchObj.newIcon.SetActive(save.IsNew);
                 patchObj.greyOutArea.SetActive(false);
                 patchObj.IsActive = true;
@@ -111,25 +111,25 @@ public class ScreenMainPatchGallery : ScreenInterstellar
         string zeroPadding = string.Empty;
         foreach(var patch in patches)
         {
-            PatchObject obj = patch.Key.GetComponent<PatchObject>();
+            PatchObject patchObj = patch.Key.GetComponent<PatchObject>();
             // set the new status
-            obj.newIcon.SetActive(patch.Value.IsNew);
+            patchObj.newIcon.SetActive(patch.Value.IsNew);
             // set the ordering
             if(patch.Value.IsNew)
             {
                 // Keys beginning "A" sort ahead of "B" (achieved) and "C" (not achieved) under
                 // alphabetical sorting.
-                obj.gridPosition = "A" + obj.gridPosition;
+                patchObj.gridPosition = "A" + patchObj.gridPosition;
             }
-            else if(obj.IsActive)
+            else if(patchObj.IsActive)
             {
-                obj.gridPosition = "B" + obj.gridPosition;
+                patchObj.gridPosition = "B" + patchObj.gridPosition;
             }
             else
             {
                 for(var i = 0; i < PatchesLibrary.Patches.Length; i++)
                 {
-                    if(PatchesLibrary.Patches[i].Title != obj.PatchTitle)
+                    if(PatchesLibrary.Patches[i].Title != patchObj.PatchTitle)
                     {
                         continue;
                     }
@@ -140,13 +140,13 @@ public class ScreenMainPatchGallery : ScreenInterstellar
                         zeroPadding = zeroPadding + "99";
                     }
                     // A patch with no match in the library keeps its previous name.
-                    obj.gridPosition = "C9999" + zeroPadding + i.ToString();
+                    patchObj.gridPosition = "C9999" + zeroPadding + i.ToString();
                     break;
                 }
                
             }
             // assign the name value as the grid sorts by the name of the gameObject
-            patch.Key.name = obj.gridPosition;
+            patch.Key.name = patchObj.gridPosition;
             index++;
         }
 
@@ -185,15 +185,15 @@ public class ScreenMainPatchGallery : ScreenInterstellar
 
             // Each new object gets the placeholder name "9999" until OnEnable gives it a real sort
             // key.
-            GameObject obj = Instantiate(patchPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject instance = Instantiate(patchPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             // The dictionary key is the GameObject, and the value is the save's PatchData, which
             // can be shared with NewPatches.
-            patches.Add(obj, save);
+            patches.Add(instance, save);
 
-            PatchObject patchObj = obj.GetComponent<PatchObject>();
+            PatchObject patchObj = instance.GetComponent<PatchObject>();
             if(patchObj == null)
             {
-                patchObj = obj.AddComponent<PatchObject>();
+                patchObj = instance.AddComponent<PatchObject>();
             }
 
             patchObj.SpriteName = PatchesLibrary.Patches[i].SpriteName;
@@ -209,7 +209,7 @@ public class ScreenMainPatchGallery : ScreenInterstellar
 
             // Without OnEnable, every patch keeps the same placeholder name, so the grid order
             // among them is undefined.
-            obj.name = "9999";
+            instance.name = "9999";
         }
     }
 
