@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// This game's NGUI label: its text is a StringItem from the localization library, so the label lives beside
-/// that library rather than in the NGUI stand-in. Parameters are filled into a localized text.
+/// This game's NGUI label: its text is a StringItem from the localization library. Parameters are
+/// filled into a localized text.
 /// </summary>
 public class UILabel : UIWidget
 {

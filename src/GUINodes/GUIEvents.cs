@@ -103,14 +103,7 @@ namespace GUINodes
     public class State : Nodes.State
     {
     }
-}
 
-namespace SpaghettiMachine.GUINodes
-{
-}
-
-namespace GUINodes
-{
     /// <summary>
     /// Passes while the loading overlay is requested, or, with Shown false, while it is not.
     /// </summary>
@@ -124,10 +117,7 @@ namespace GUINodes
             get { return ScreenInterstellar.OverlayShown == Shown; }
         }
     }
-}
 
-namespace GUINodes
-{
     /// <summary>
     /// A button that sends a new event of the chosen type to one of the GUI machines when clicked.
     /// </summary>
@@ -141,10 +131,7 @@ namespace GUINodes
             UnitySingleton<GUINodesMachineEventSystem>.Instance.InvokeUIEvent(Machine, (GUIEvent)System.Activator.CreateInstance(Event.SelectedType));
         }
     }
-}
 
-namespace GUINodes
-{
     /// <summary>
     /// Passes on a PreviousScreenEvent while a game of the given mode is running, so that going
     /// back leads to that game.
@@ -159,10 +146,7 @@ namespace GUINodes
             get { return base.IsValid && Hub.Game.GameManager.CurrentSolarSystem != null && Hub.Game.GameManager.CurrentMode == Mode; }
         }
     }
-}
 
-namespace GUINodes
-{
     /// <summary>
     /// Passes once its state is finished if the game was started with a solar system's token, the
     /// link a shared system is opened with.
@@ -177,4 +161,9 @@ namespace GUINodes
             get { return From.IsFinished && SolarSystemDataManager.GetSolarSystemToken() != null; }
         }
     }
+}
+
+// Imported by screens that take nothing from it.
+namespace SpaghettiMachine.GUINodes
+{
 }

@@ -29,10 +29,7 @@ namespace GUINodes
     public class MainJourneyResultCondition : Nodes.ActiveEventTriggeredCondition<MainJourneyResultConditionEvent>
     {
     }
-}
 
-namespace GUINodes
-{
     /// <summary>
     /// Passes while the journey's overview is where the player is: a journey is in progress and its
     /// current stop is not being played. A black hole is played while the navigation mode is
