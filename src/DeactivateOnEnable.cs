@@ -31,14 +31,14 @@ public class DeactivateOnEnable : MonoBehaviour
 		SetState(true);
 	}
 
-	protected void SetState(bool enabled)
+	protected void SetState(bool active)
 	{
 		foreach (GameObject current in affectedObjects)
 		{
 			// Destroyed or unassigned entries are skipped, so a stale array never throws.
 			if (current != null)
 			{
-				current.SetActive(enabled);
+				current.SetActive(active);
 			}
 		}
 	}

@@ -8,13 +8,13 @@ public class DisableOnce : MonoBehaviour {
     /// An instance field, so "first time" counts per component instance and resets whenever it is
     /// created again.
     /// </summary>
-    private bool set;
+    private bool done;
     void OnEnable()
     {
-        if (!set)
+        if (!done)
         {
             gameObject.SetActive(false);
-            set = true;
+            done = true;
         }
     }
 }

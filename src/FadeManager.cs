@@ -11,7 +11,7 @@ public class FadeManager : MonoBehaviour
 	private static FadeManager _instance;
     private static List<InternalFadeHandle> fades = new List<InternalFadeHandle>();
 
-    private List<InternalFadeHandle> del = new List<InternalFadeHandle>();
+    private List<InternalFadeHandle> finished = new List<InternalFadeHandle>();
 
     private static FadeManager instance {get {
             if (_instance == null)
@@ -39,7 +39,7 @@ public class FadeManager : MonoBehaviour
 	/// </summary>
 	private Color GetColor()
 	{
-        del.Clear();
+        finished.Clear();
 		var baseCol = Color.clear;
 		foreach(var f in fades)
 		{
@@ -48,13 +48,13 @@ public class FadeManager : MonoBehaviour
                 f.Release(0.5f);
 			if (f.expired)
 			{
-                del.Add(f);
+                finished.Add(f);
 				continue;
 			}
 			baseCol = Color.Lerp(baseCol, f.color, f.alpha);
 		}
 
-        foreach(var f in del)
+        foreach(var f in finished)
         {
             fades.Remove(f);
         }
