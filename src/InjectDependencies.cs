@@ -28,9 +28,9 @@ public class InjectDependencies : MonoBehaviour
 		if (GameObject.FindGameObjectWithTag("Dependencies") == null)
 		{
 			Debug.Log("<Color=Green>No 'Dependencies' object found so injecting them..</Color>");
-			var insatiate = Instantiate(dependencies) as GameObject;
-			insatiate.transform.parent = transform;
-			insatiate.transform.Reset();
+			var instance = Instantiate(dependencies) as GameObject;
+			instance.transform.parent = transform;
+			instance.transform.Reset();
 			return;
 		}
 		else if (cleanupAutomatically)

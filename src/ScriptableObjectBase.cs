@@ -7,8 +7,7 @@ public class ScriptableObjectBase<T> : ScriptableObject where T : Object {
 	private static T _instance;
 
 	public static ScriptableObject Create() {
-		ScriptableObject instance = ScriptableObject.CreateInstance(typeof(T));
-		return instance;
+		return ScriptableObject.CreateInstance(typeof(T));
 	}
 
 	protected static T instance {
