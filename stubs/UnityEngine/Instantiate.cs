@@ -105,7 +105,7 @@ namespace UnityEngine {
 			Type element = Serialized.ElementType(type);
 			if (element != null) {
 				IList source = (IList)value;
-				IList copy = type.IsArray ? (IList)Array.CreateInstance(element, source.Count) : (IList)Activator.CreateInstance(type);
+				IList copy = type.IsArray ? Array.CreateInstance(element, source.Count) : (IList)Activator.CreateInstance(type);
 				for (int i = 0; i < source.Count; i++) {
 					object item;
 					TryCopy(source[i], element, map, depth, out item);

@@ -232,7 +232,7 @@ namespace UnityEngine {
 				return s;
 			case JsonValueKind.Array:
 				Type element = Serialized.ElementType(type);
-				IList list = type.IsArray ? (IList)Array.CreateInstance(element, v.GetArrayLength()) : (IList)Activator.CreateInstance(type);
+				IList list = type.IsArray ? Array.CreateInstance(element, v.GetArrayLength()) : (IList)Activator.CreateInstance(type);
 				int i = 0;
 				foreach (JsonElement item in v.EnumerateArray()) {
 					bool local = IsLocal(item);
