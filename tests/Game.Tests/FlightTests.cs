@@ -26,9 +26,6 @@ namespace Game.Tests
 			return Camera.main.WorldToScreenPoint(position.x0y());
 		}
 
-		/// <summary>
-		/// Drags behind the ship while the slingshot holds time, then lets go.
-		/// </summary>
 		[Fact]
 		public void ExploringSpawnsTheSystemTheShipTheExitAndPickups()
 		{

@@ -28,7 +28,7 @@ namespace Game.Tests
 			{
 				InterstellarProfileManager.Logout(true);
 				LoginResult result = null;
-				InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", "secret1", "Ann", (error, login) => result = login);
+				InterstellarProfileManager.RegisterEmail(Guid.NewGuid().ToString("N") + "@example.com", Password, "Ann", (error, login) => result = login);
 				Wait(() => result != null);
 			}
 			InterstellarProfileManager.CurrentSaveGame.GameData.TutorialsCompleted = tutorialsCompleted;

@@ -18,8 +18,6 @@ namespace Game.Tests
 
 		private static ObjectiveBase[] Active { get { return Hub.Ship.Objectives.ActiveObjectives; } }
 
-		private static ShipHandle Ship { get { return Hub.Ship.Instance; } }
-
 		/// <summary>
 		/// A new player in a fresh scene explores a system of these bodies.
 		/// </summary>

@@ -62,7 +62,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SLinqRulesThatJobsRestOn()
+		public void SLinqRulesTheGameRestsOn()
 		{
 			Assert.ThrowsAny<Exception>(() => new int[0].First());
 			Assert.Equal("b", new[] { "ccc", "b", "dd" }.Best(s => s.Length));

@@ -94,7 +94,7 @@ namespace Game.Tests
 			Click("ClickWrapAccept");
 			foreach (string input in new[] { "NewAccountName", "NewAccountEmail", "NewAccountPassword", "NewAccountPasswordCheck" })
 			{
-				Device.Apply(new[] { "type", input, input == "NewAccountEmail" ? Guid.NewGuid().ToString("N") + "@example.com" : "secret1" });
+				Device.Apply(new[] { "type", input, input == "NewAccountEmail" ? Guid.NewGuid().ToString("N") + "@example.com" : Password });
 			}
 			Click("NewAccountSubmit");
 			Wait(() => GameObject.Find("PopupInfoClose") != null);
