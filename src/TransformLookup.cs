@@ -1,27 +1,36 @@
 using UnityEngine;
 
-/// <summary>
-/// Broadcast to ask every live TransformLookup to announce its transform again.
-/// </summary>
-public class RequestTransformLookupEvent
+public class TransformLookup : MonoBehaviour
 {
-	
-}
+	[SerializeField] string id;
 
-
-public class TransformLookupEvent
-{
-	public string Id;
-	public Transform LookupTransform;
-	/// <summary>
-	/// True when the object is being destroyed, so listeners drop the reference.
-	/// </summary>
-	public bool WasDestroyed;
-
-	public TransformLookupEvent(string id, Transform lookupTransform, bool wasDestroyed = false)
+	void OnEnable ()
 	{
-		this.Id = id;
-		this.LookupTransform = lookupTransform;
-		this.WasDestroyed = wasDestroyed;
+		GameEvents.Subscribe<RequestTransformLookupEvent>(RequestTransformLookup);
+
+		// Without a set id, the object's name serves as the lookup key.
+		if (string.IsNullOrEmpty(id))
+		{
+			id = gameObject.name;
+		}
+
+		// Announces itself on enable so listeners already waiting receive it without a request.
+		GameEvents.Invoke<TransformLookupEvent>(new TransformLookupEvent(id, transform));
+	}
+
+	void OnDestroy ()
+	{
+		GameEvents.Invoke<TransformLookupEvent>(new TransformLookupEvent(id, transform, true));
+	}
+
+	void OnDisable ()
+	{
+		// Stops answering requests while disabled; the destroy event is still sent from OnDestroy.
+		GameEvents.Unsubscribe<RequestTransformLookupEvent>(RequestTransformLookup);
+	}
+
+	void RequestTransformLookup (RequestTransformLookupEvent evt)
+	{
+		GameEvents.Invoke<TransformLookupEvent>(new TransformLookupEvent(id, transform));
 	}
 }
